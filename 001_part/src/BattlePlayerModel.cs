@@ -1,0 +1,5 @@
+public class BattlePlayerModel
+{
+    public int id;
+    public int petId;
+}

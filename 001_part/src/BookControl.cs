@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BookControl : MonoBehaviour
+{
+    void OnDisable()
+    {
+        gameObject.SetActive(true);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BossMoveTrigger : MonoBehaviour
+{
+    void OnTriggerEnter()
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class FallTrigger : MonoBehaviour
+{
+	void OnTriggerEnter()
+	{
+		//已死亡，不再需要重复检测触发器看看死没死
+		if(Player.self.m_playerState == PlayerState.dead)
+		{
+			return;
+		}
+		
+		Player.self.Dead(false);
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ObstructGroup : MonoBehaviour
+{
+	public GameObject[] obstructions;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PalaceTask : MonoBehaviour
+{
+	private void OnTriggerEnter()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PetFragmentTrigger : MonoBehaviour
+{
+	private void OnTriggerEnter(Collider collider)
+	{
+	}
+}

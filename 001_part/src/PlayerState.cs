@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum PlayerState {
+	initing,
+	normal,
+	idle,
+	dead,
+	pause,
+}

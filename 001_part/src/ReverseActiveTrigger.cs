@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ReverseActiveTrigger : MonoBehaviour
+{
+    void OnTriggerEnter()
+    {
+    }
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public class ReverseBossTrigger : MonoBehaviour
+{
+
+    void OnTriggerEnter(Collider collider)
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ReverseEnemyDrop : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	void FixedUpdate () {
+	
+	}
+	
+
+}

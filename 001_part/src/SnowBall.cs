@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SnowBall : MonoBehaviour 
+{
+	public GameObject[] snowBall;
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class SnowballMoveTrigger : MonoBehaviour {
+	
+	public GameObject[] snowball;
+
+	public void Create(){
+	}
+	
+	void OnTriggerEnter(Collider collider) {
+		if(collider.name.Equals("Player")){		
+			if(snowball != null){
+				for(int i = 0; i < snowball.Length; i ++){
+					SnowRotate sr = snowball[i].GetComponent<SnowRotate>();
+					sr.IsScrollBall=true;
+				}
+			}
+		}	
+	}
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class Trap08Util : MonoBehaviour {
+	public Transform[] positions;
+	
+	private GameObject trap;
+	
+	private int len;
+	
+	void Awake() {
+		len = positions.Length;
+	}
+	public void Init(string _tag, Transform parent) {
+		int index = Random.Range(0, len);
+		trap = ObjectPool.self.getObject(_tag);
+		trap.transform.position = positions[index].position;
+		int high_low = Random.Range(0, 100);
+		if(high_low < 50) {
+			Trap08Trigger t = trap.GetComponentInChildren<Trap08Trigger>();
+			if(t != null) {
+				t.SetHigh(true);
+				trap.transform.position += Vector3.up * 5;
+			}
+		}
+		trap.transform.rotation = positions[index].rotation;
+		
+		trap.SetActive(true);
+		
+		trap.transform.parent = parent;
+	}
+	public void Recycle() {
+		if(trap != null) {
+			ObjectPool.self.addObject(trap);
+			trap = null;
+		}
+	}
+}

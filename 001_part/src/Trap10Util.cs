@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class Trap10Util : MonoBehaviour {
+	public Transform[] positions;
+	public Vector3 localScale = Vector3.one;
+	
+	private GameObject trap;
+	
+	private int len;
+	
+	void Awake() {
+		len = positions.Length;
+	}
+	public void Init(string _tag, Transform parent) {
+		int index = Random.Range(0, len);
+		trap = ObjectPool.self.getObject(_tag);
+		trap.transform.position = positions[index].position;
+		trap.transform.rotation = positions[index].rotation;
+		trap.transform.localScale = localScale;
+		
+		trap.SetActive(true);
+		
+		trap.transform.parent = parent;
+	}
+	public void Recycle() {
+		if(trap != null) {
+			ObjectPool.self.addObject(trap);
+			trap = null;
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class TutorialEndTrigger : MonoBehaviour 
+{
+    void OnTriggerEnter(Collider collider)
+    {
+        RoadManager.self.isPlayerProtect = false;
+
+        RoadManager.self.IsTutorial = false;
+
+        Player.self.attribute.CurHp = Player.self.attribute.MaxHp;
+
+        GameConfig.gameInterface.SetToolsVisible(true);
+        GameConfig.gameInterface.FlushAll();
+    }
+}

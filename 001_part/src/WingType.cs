@@ -1,0 +1,8 @@
+public enum WingType {
+	WING_NONE = 0,
+	WING_PROTECTED,
+	WING_ATTACK,
+	WING_RUSH,
+	WING_MAGNET,
+	WING_REVIVE,
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using DataTable;
+
+
+public class ExchangeItem
+{
+public int itemId;
+public int rewardItemId;
+public int amount;
+
+}

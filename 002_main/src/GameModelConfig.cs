@@ -1,0 +1,5 @@
+[System.Serializable]
+public class GameModelConfig
+{
+    public string data;
+}

@@ -1,0 +1,7 @@
+public class GrowData_LevelExpVO
+{
+    public int Level;
+    public int NeedExp;
+    public int CurrExp;
+    public int LastExp;
+}

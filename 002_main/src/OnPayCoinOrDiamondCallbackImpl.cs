@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class OnPayCoinOrDiamondCallbackImpl : OnCostCurrencyListener
+{
+    public void OnCost(int reqCode, ItemID itemId, int requestCount, string message, CallBack_Void_B onResult)
+    {
+        if (string.IsNullOrEmpty(message))
+        {
+            return;
+        }
+
+        if (reqCode == 400)
+        {
+            if (onResult != null)
+            {
+                onResult(true);
+                return;
+            }
+        }
+
+        if (DataController.IsIos )
+        {
+            NoticeUI.Is_BuyCoinAndDiamond = true;
+            NoticeUI.m_BuyItemId = (int)itemId;
+        }
+        else
+        {
+            NoticeUI.Is_BuyCoinAndDiamond = false;
+            NoticeUI.m_BuyItemId = -1;
+        }
+        NoticeUIParam noticeParam = new NoticeUIParam(NoticePanelType.DoubleButton_Close, message);
+        NoticeUIForPay.Show(onResult, noticeParam, "", "", 5000);
+    }
+}

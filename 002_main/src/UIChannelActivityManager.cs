@@ -1,0 +1,295 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+public class UIChannelActivityManager : MonoBehaviour
+{
+    public static UIChannelActivityManager instance;
+    [HideInInspector]
+    public List<ChannelActivityConfig> ChannelActivityDefaultConfigList;
+    [HideInInspector]
+    public Dictionary<int, ChannelActivityConfig> ChannelActivityDefaultConfigDict;
+    [HideInInspector]
+    public Dictionary<int, LuckyWheelConfig> LuckyWheelConfigDict;
+    [HideInInspector]
+    public Dictionary<int, Texture2D> DownLoadedLuckyImageDict;
+    [HideInInspector]
+    public string ActivityImageCachePath;
+    [HideInInspector]
+    public string ActivityTitle;
+    [HideInInspector]
+    public Dictionary<int, ChargeIdAddTimesConfig> ChargeIdAddTimesConfigDict;
+    [HideInInspector]
+    public string chargeText
+    {
+        get
+        {
+            return PlayerUtils.GetString("LuckyWheelChargeText");
+        }
+        set
+        {
+            PlayerUtils.Save("LuckyWheelChargeText", value);
+        }
+    }
+    [HideInInspector]
+    public int times
+    {
+        get
+        {
+            return PlayerUtils.GetInt("LuckyWheelTimes");
+        }
+        set
+        {
+            PlayerUtils.Save("LuckyWheelTimes", value);
+        }
+    }
+
+    [HideInInspector]
+    public string LuckyStartTime
+    {
+        get
+        {
+            return PlayerUtils.GetString("LuckyStartTime");
+        }
+        set
+        {
+            PlayerUtils.Save("LuckyStartTime", value);
+        }
+    }
+    [HideInInspector]
+    public string LuckyEndTime
+    {
+        get
+        {
+            return PlayerUtils.GetString("LuckyEndTime");
+        }
+        set
+        {
+            PlayerUtils.Save("LuckyEndTime", value);
+        }
+    }
+    [HideInInspector]
+    public string ActivityLabelText;
+    [HideInInspector]
+    public int ActivityID
+    {
+        get
+        {
+            return PlayerUtils.GetInt("ActivityID");
+        }
+        set
+        {
+            PlayerUtils.Save("ActivityID", value);
+        }
+    }
+    [HideInInspector]
+    public List<ChargeMissionConfig> ChargeMissionConfigList = new List<ChargeMissionConfig>();
+    [HideInInspector]
+    public List<ChargeConditionConfig> ChargeConditionConfigList = new List<ChargeConditionConfig>();
+    void Awake()
+    {
+        instance = this;
+        LoadDefaultConfigXml();
+        ActivityImageCachePath = Application.persistentDataPath + "/ImageCache/";
+        if (!Directory.Exists(ActivityImageCachePath))
+        {
+            Directory.CreateDirectory(ActivityImageCachePath);
+        }
+    }
+
+    void Start()
+    {
+
+    }
+
+    private void LoadDefaultConfigXml()
+    {
+        FileUtil.loadConfig<List<ChannelActivityConfig>>("ChannelActivityDefaultConfigList", ref ChannelActivityDefaultConfigList, OnCfgUpdateResult);
+        if (ChannelActivityDefaultConfigList == null)
+        {
+            Debug.Log("加载DefalutConfigError!");
+            return;
+        }
+        ChannelActivityDefaultConfigDict = new Dictionary<int, ChannelActivityConfig>();
+        foreach (ChannelActivityConfig config in ChannelActivityDefaultConfigList)
+        {
+            ChannelActivityDefaultConfigDict.Add(config.sequenceId, config);
+        }
+    }
+
+    private void OnCfgUpdateResult(string cfgName)
+    {
+        if (cfgName == "ChannelActivityDefaultConfigList")
+        {
+            LoadDefaultConfigXml();
+        }
+    }
+
+    [ContextMenu("CreateChannelActivityDefaultXml")]
+    public void CreateChannelActivityDefaultXml()
+    {
+        List<ChannelActivityConfig> ChannelActivityDefaultConfigList = new List<ChannelActivityConfig>();
+        ChannelActivityConfig config = new ChannelActivityConfig();
+        ChannelActivityDefaultConfigList.Add(config);
+        FileUtil.writeConfigToFile<List<ChannelActivityConfig>>("ChannelActivityDefaultConfigList", ChannelActivityDefaultConfigList);
+    }
+
+    [ContextMenu("CreateLuckyWheelConfigXml")]
+    public void CreateLuckyWheelConfigXml()
+    {
+        List<LuckyWheelConfig> LuckyWheelConfigList = new List<LuckyWheelConfig>();
+        LuckyWheelConfig config = new LuckyWheelConfig();
+        LuckyWheelConfigList.Add(config);
+        FileUtil.writeConfigToFile<List<LuckyWheelConfig>>("LuckyWheelConfigList", LuckyWheelConfigList);
+    }
+
+    public void GetLuckyImages(Dictionary<int, LuckyWheelConfig> ConfigDict)
+    {
+        LuckyWheelConfigDict = ConfigDict;
+        StopCoroutine("DownLoadLuckyImages");
+        StartCoroutine("DownLoadLuckyImages");
+    }
+
+    IEnumerator DownLoadLuckyImages()
+    {
+        DownLoadedLuckyImageDict = new Dictionary<int, Texture2D>();
+        for (int i = 0; i < LuckyWheelConfigDict.Count; i++)
+        {
+            var url = GetFileNameFromUrl(LuckyWheelConfigDict[i].ImgUrl);
+
+            if (LuckyWheelConfigDict[i].isInGame == 0)
+            {
+                WWW www;
+                if (File.Exists(ActivityImageCachePath + url))
+                {
+                    string localPath = "file:///" + ActivityImageCachePath + url;
+                    www = new WWW(localPath);
+                    yield return www;
+                }
+                else
+                {
+                    do
+                    {
+                        www = new WWW(LuckyWheelConfigDict[i].ImgUrl);
+                        yield return www;
+                    }
+                    while (www == null || (www != null && !string.IsNullOrEmpty(www.error)));
+                    var bytes = www.texture.EncodeToPNG();
+                    File.WriteAllBytes(ActivityImageCachePath + url, bytes);
+                }
+                DownLoadedLuckyImageDict.Add(i, www.texture);
+            }
+        }
+
+        if (UIChannelActivityMainPanel.instance == null)
+        {
+            yield break;
+        }
+        UIChannelActivityMainPanel.instance.DoDownloadAllResourcesSuccess();
+    }
+
+    public string GetFileNameFromUrl(string url)
+    {
+        string name = null;
+        string[] names = url.Split('/');
+        if (names.Length > 0)
+        {
+            name = names[names.Length - 1];
+        }
+
+        return name;
+    }
+}
+
+public class ChannelActivityConfig
+{
+    public int sequenceId;
+    public int ActivityType = 1;
+    public string ImgUrl = "";
+    public int isOpen = 0;
+    public string moreUrl = "";
+
+    public ChannelActivityConfig()
+    {
+
+    }
+}
+
+public class LuckyWheelConfig
+{
+    public int sequenceId;
+    public int ItemId
+    {
+        get
+        {
+            return PlayerUtils.GetInt("LuckyWheelConfig_" + sequenceId + "_ItemId");
+        }
+        set
+        {
+            PlayerUtils.Save("LuckyWheelConfig_" + sequenceId + "_ItemId", value);
+        }
+    }
+    public int Nums
+    {
+        get
+        {
+            return PlayerUtils.GetInt("LuckyWheelConfig_" + sequenceId + "_Nums");
+        }
+        set
+        {
+            PlayerUtils.Save("LuckyWheelConfig_" + sequenceId + "_Nums", value);
+        }
+    }
+    public int isInGame = 1;
+    public string ImgUrl = "";
+    public string name = "";
+
+    public LuckyWheelConfig()
+    {
+
+    }
+}
+
+public class ChargeIdAddTimesConfig
+{
+    public int chargeId;
+    public int Times
+    {
+        get
+        {
+            return PlayerUtils.GetInt("LuckyWheelConfig_ChargeIdAddTimes_" + chargeId + "_Times");
+        }
+        set
+        {
+            PlayerUtils.Save("LuckyWheelConfig_ChargeIdAddTimes_" + chargeId + "_Times", value);
+        }
+    }
+}
+
+public class ChargeMissionConfig
+{
+    public int id;
+    public bool singleCharge = false;
+    public int chargeTimes;
+    public string chargeLabel;
+    public string chargeData
+    {
+        get
+        {
+            return PlayerUtils.GetString("LuckyWheelChargeData_" + id);
+        }
+        set
+        {
+            PlayerUtils.Save("LuckyWheelChargeData_" + id, value);
+        }
+    }
+}
+
+public class ChargeConditionConfig
+{
+    public int id;
+    public string conditiontext;
+    public int complete = 0;
+}

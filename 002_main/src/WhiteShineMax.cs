@@ -1,0 +1,9 @@
+public class WhiteShineMax: GameEvent
+{
+    public new const string _TAG = "WhiteShineMax";
+    public WhiteShineMax()
+        : base(_TAG)
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+public static class Extensions
+{
+    public static int ToInt(this string str)
+    {
+        return int.Parse(str);
+    }
+}

@@ -1,0 +1,4 @@
+public interface ModelLevel_BigGiftsInterface
+{
+    bool ShowEnterChooseLevelBigGifts( bool isFromRolePanel );
+}

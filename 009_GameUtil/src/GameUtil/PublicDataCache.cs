@@ -1,0 +1,19 @@
+using UnityEngine;
+using LuaInterface;
+
+using CallBack;
+using GameData;
+
+public class PublicData {
+
+
+	public int serverPetVersion = 1;
+	public int localPetVersion = 2;
+	public bool isNeedDeletLocal = false;
+
+}
+
+
+namespace GameUtil
+{
+}

@@ -1,0 +1,5 @@
+internal class PetDownloadInfo
+{
+	public string url;
+	public Pet pet;
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public class cheapbuy
+{
+	
+	public GameObject cheapBuyObj;
+	public UILabel timeLeftLabel;
+	public GameObject OldBtnObj;
+
+
+
+}
