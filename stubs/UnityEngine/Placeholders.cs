@@ -1,0 +1,310 @@
+// Stand-in for what the engine reads from scene and prefab files, which this project does not
+// have: blank placeholder objects built from the plain descriptions Resources/scenes.txt and
+// Resources/prefabs.txt (DESIGN.md, "blank placeholders"), Resources.Load, and Instantiate's copy.
+// Not the real engine.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	internal static class Placeholders
+	{
+		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
+		internal static string ResourcesDir { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+
+		internal static Type FindType(string name)
+		{
+			if (types.TryGetValue(name, out Type t)) return t;
+			try { Assembly.Load("Game"); } catch (Exception) { }
+			t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name, false)).FirstOrDefault(x => x != null);
+			types[name] = t;
+			return t;
+		}
+
+		// A blank child placeholder named `name` under `parent`.
+		internal static Transform Blank(string name, Transform parent)
+		{
+			var g = new GameObject(name, false, parent, false) { isPlaceholder = true };
+			return g.transform;
+		}
+
+		// Builds a placeholder with the named component classes, fills their fields, then wakes it.
+		internal static GameObject Create(string name, IEnumerable<string> classes, Transform parent, bool asset)
+		{
+			var g = new GameObject(name, asset, parent, true) { isPlaceholder = true };
+			foreach (string cls in classes)
+			{
+				Type t = FindType(cls);
+				if (t == null || !typeof(Component).IsAssignableFrom(t)) { Debug.LogError("placeholder " + name + ": no component class " + cls); continue; }
+				g.AddComponent(t);
+			}
+			foreach (Component c in g.components.ToArray()) Fill(c, 0);
+			g.building = false;
+			return g;
+		}
+
+		static bool Serialized(FieldInfo f)
+		{
+			if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute))) return false;
+			return f.IsPublic || f.IsDefined(typeof(SerializeField));
+		}
+
+		// Fills a project component's serialized fields as a scene file would: object references
+		// with blank children named after the field, strings "", arrays and lists empty.
+		internal static void Fill(object target, int depth)
+		{
+			Type type = target.GetType();
+			if (Engine.IsStandInType(type) || depth > 3) return;
+			Component owner = target as Component;
+			foreach (FieldInfo f in AllFields(type).Where(Serialized))
+			{
+				if (f.GetValue(target) != null && !(f.GetValue(target) is Object o && !o)) continue;
+				Type ft = f.FieldType;
+				bool hidden = f.IsDefined(typeof(HideInInspector));
+				object value = null;
+				if (ft == typeof(string)) value = "";
+				else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
+				else if (hidden || owner == null) { }
+				else if (ft == typeof(GameObject)) value = Blank(f.Name, owner.transform).go;
+				else if (ft == typeof(Transform)) value = Blank(f.Name, owner.transform);
+				else if (typeof(Component).IsAssignableFrom(ft))
+				{
+					if (!ft.IsAbstract && !HasAncestorWith(owner.transform, ft))
+					{
+						Transform child = Blank(f.Name, owner.transform);
+						child.go.building = true;
+						Component c = child.go.AddComponent(ft);
+						Fill(c, depth + 1);
+						child.go.building = false;
+						value = c;
+					}
+				}
+				else if (typeof(Object).IsAssignableFrom(ft))
+				{
+					if (!ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
+						value = Activator.CreateInstance(ft);
+					if (value is Object art) art.name = f.Name;
+				}
+				else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute)) && ft.GetConstructor(Type.EmptyTypes) != null && depth < 3)
+				{
+					value = Activator.CreateInstance(ft);
+					FillPlain(value, owner, depth + 1);
+				}
+				if (value != null) f.SetValue(target, value);
+			}
+		}
+
+		static void FillPlain(object value, Component owner, int depth)
+		{
+			foreach (FieldInfo f in AllFields(value.GetType()).Where(Serialized))
+			{
+				if (f.GetValue(value) != null) continue;
+				Type ft = f.FieldType;
+				if (ft == typeof(string)) f.SetValue(value, "");
+				else if (ft.IsArray) f.SetValue(value, Array.CreateInstance(ft.GetElementType(), 0));
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(value, Activator.CreateInstance(ft));
+			}
+		}
+
+		static bool HasAncestorWith(Transform t, Type type)
+		{
+			for (; t != null; t = t.parentT) if (t.go.components.Any(c => type.IsInstanceOfType(c))) return true;
+			return false;
+		}
+
+		internal static IEnumerable<FieldInfo> AllFields(Type type)
+		{
+			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					yield return f;
+		}
+
+		// Reads a description file: blocks headed by a line "[key]" (scenes.txt: "[index name]")
+		// and lines "name: Class Class", indented by two spaces a level for children.
+		internal static Dictionary<string, List<string>> ReadBlocks(string file)
+		{
+			var blocks = new Dictionary<string, List<string>>();
+			string path = Path.Combine(ResourcesDir, file);
+			if (!File.Exists(path)) return blocks;
+			List<string> current = null;
+			foreach (string raw in File.ReadAllLines(path))
+			{
+				string line = raw.TrimEnd();
+				if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
+				if (line.StartsWith("[") && line.EndsWith("]")) blocks[line.Substring(1, line.Length - 2).Trim()] = current = new List<string>();
+				else current?.Add(line);
+			}
+			return blocks;
+		}
+
+		// Builds the objects of a block's lines; returns the top-level ones.
+		internal static List<GameObject> Build(IEnumerable<string> lines, bool asset)
+		{
+			var made = new List<GameObject>();
+			var stack = new List<GameObject>();
+			foreach (string line in lines)
+			{
+				int level = (line.Length - line.TrimStart().Length) / 2;
+				string[] parts = line.Trim().Split(new[] { ':' }, 2);
+				string[] classes = parts.Length > 1 ? parts[1].Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries) : new string[0];
+				while (stack.Count > level) stack.RemoveAt(stack.Count - 1);
+				Transform parent = stack.Count > 0 ? stack[stack.Count - 1].transform : null;
+				GameObject g = Create(parts[0].Trim(), classes, parent, asset);
+				if (parent == null) made.Add(g);
+				stack.Add(g);
+			}
+			return made;
+		}
+	}
+
+	internal static class Scenes
+	{
+		internal class Scene { public int index; public string name; public List<string> lines; }
+
+		static List<Scene> All()
+		{
+			return Placeholders.ReadBlocks("scenes.txt").Select(kv =>
+			{
+				string[] head = kv.Key.Split(new[] { ' ' }, 2);
+				return new Scene { index = int.Parse(head[0]), name = head.Length > 1 ? head[1].Trim() : head[0], lines = kv.Value };
+			}).ToList();
+		}
+
+		internal static Scene ByIndex(int index) { return All().FirstOrDefault(s => s.index == index); }
+
+		internal static Scene ByName(string name) { return All().FirstOrDefault(s => s.name == name); }
+
+		internal static void Build(Scene scene)
+		{
+			foreach (GameObject g in Placeholders.Build(scene.lines, false)) Engine.Refresh(g);
+		}
+	}
+
+	public static class Resources
+	{
+		internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+
+		public static Object Load(string path) { return Load(path, typeof(GameObject)); }
+
+		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+		// A prefab path gives a blank placeholder asset with the classes prefabs.txt names for it;
+		// any other asset (texture, clip ...) is a blank object named after the path's last part.
+		public static Object Load(string path, Type type)
+		{
+			string key = type.Name + ":" + path;
+			if (cache.TryGetValue(key, out Object found) && found) return found;
+			string last = path.Substring(path.LastIndexOf('/') + 1);
+			Object asset;
+			if (type == typeof(GameObject) || type == typeof(Object))
+			{
+				Placeholders.ReadBlocks("prefabs.txt").TryGetValue(path, out List<string> lines);
+				asset = Placeholders.Build(lines ?? new List<string> { last + ":" }, true)[0];
+				((GameObject)asset).name = last;
+			}
+			else if (!type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null && !typeof(Component).IsAssignableFrom(type))
+				asset = (Object)Activator.CreateInstance(type);
+			else return null;
+			asset.name = last;
+			cache[key] = asset;
+			return asset;
+		}
+
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { done = true, progress = 1f }; }
+	}
+
+	// Instantiate: copies the hierarchy and the serialized fields, remapping references inside it.
+	internal static class Cloner
+	{
+		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+		{
+			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
+			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
+			if (source == null)
+			{
+				var copy = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
+				copy.name = original.name + "(Clone)";
+				return copy;
+			}
+			var map = new Dictionary<object, object>();
+			GameObject clone = CopyTree(source, null, map);
+			foreach (var pair in map.ToList())
+				if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
+			clone.name = source.name + "(Clone)";
+			if (parent != null) clone.transform.SetParent(parent, false);
+			if (position.HasValue) clone.transform.position = position.Value;
+			if (rotation.HasValue) clone.transform.rotation = rotation.Value;
+			foreach (GameObject g in map.Values.OfType<GameObject>()) g.building = false;
+			Engine.Refresh(clone);
+			return original is GameObject ? clone : (Object)map[original];
+		}
+
+		static GameObject CopyTree(GameObject source, Transform parent, Dictionary<object, object> map)
+		{
+			var g = new GameObject(source.name, false, parent, true) { isPlaceholder = source.isPlaceholder, layer = source.layer, tag = source.tag };
+			g.activeSelfFlag = source.activeSelfFlag;
+			map[source] = g;
+			map[source.transform] = g.transform;
+			g.transform.localPosition = source.transform.localPosition;
+			g.transform.localRotation = source.transform.localRotation;
+			g.transform.localScale = source.transform.localScale;
+			foreach (Component c in source.components)
+			{
+				if (c is Transform || !c.IsAlive) continue;
+				var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				copy.go = g;
+				g.components.Add(copy);
+				map[c] = copy;
+			}
+			foreach (Transform child in source.transform.children.ToArray()) CopyTree(child.go, g.transform, map);
+			return g;
+		}
+
+		static void CopyFields(Component from, Component to, Dictionary<object, object> map)
+		{
+			bool standIn = Engine.IsStandInType(from.GetType());
+			for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
+					if (!standIn && !f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
+					f.SetValue(to, CopyValue(f.GetValue(from), map, standIn));
+				}
+			if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;
+		}
+
+		static object CopyValue(object v, Dictionary<object, object> map, bool standIn)
+		{
+			if (v == null || v is string || v.GetType().IsValueType) return v;
+			if (v is Object o) return map.TryGetValue(o, out object m) ? m : o;
+			Type t = v.GetType();
+			if (v is Array arr)
+			{
+				Array copy = Array.CreateInstance(t.GetElementType(), arr.Length);
+				for (int i = 0; i < arr.Length; i++) copy.SetValue(CopyValue(arr.GetValue(i), map, standIn), i);
+				return copy;
+			}
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				var list = (IList)Activator.CreateInstance(t);
+				foreach (object item in (IList)v) list.Add(CopyValue(item, map, standIn));
+				return list;
+			}
+			if (t.IsDefined(typeof(SerializableAttribute)) && t.GetConstructor(Type.EmptyTypes) != null && !(v is Delegate))
+			{
+				object copy = Activator.CreateInstance(t);
+				foreach (FieldInfo f in Placeholders.AllFields(t))
+					if (!f.IsStatic && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)))
+						f.SetValue(copy, CopyValue(f.GetValue(v), map, standIn));
+				return copy;
+			}
+			return standIn ? v : null;
+		}
+	}
+}
