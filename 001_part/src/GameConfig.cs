@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using ArmorHeroUI;
-using LevelAttribute;
 
 public class GameConfig
 {

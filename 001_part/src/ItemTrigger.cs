@@ -2,7 +2,6 @@
  * Any trigger contact starts this object's itemType for 3 seconds and hides the object, whether or
  * not UseItem accepted the item.
  */
-using GameEventID;
 using GameUtil;
 using UnityEngine;
 

@@ -7,11 +7,9 @@
  * CheckAItemUsed, GetItemValue and SetItemValue.
  */
 using System;
-using GameEventID;
 using GameUtil;
 using UnityEngine;
 using System.Timers;
-using GameData;
 
 public class ItemsFactory : MonoBehaviour
 {

@@ -2,7 +2,6 @@
  * Each frame, once GameConfig.IsMissPlayer reports this position as missed, counts one lost enemy
  * and hides the object so it is counted only once.
  */
-using GameEventID;
 using UnityEngine;
 
 /// <summary>

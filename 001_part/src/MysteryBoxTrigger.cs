@@ -5,8 +5,6 @@
  * progress or pays 100 coins. The parent is always hidden and a star effect played, even when no
  * branch matched.
  */
-using GameData;
-using GameEventID;
 using GameUtil;
 using UnityEngine;
 

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameEvent;
-using xc.common;
-using WelcomeLoginUI;
 
 public class PVEBoss : MonoBehaviour
 {

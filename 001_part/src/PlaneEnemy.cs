@@ -1,5 +1,4 @@
 using UnityEngine;
-using LevelEnemyAttribute;
 
 public class PlaneEnemy : EnemyBase 
 {

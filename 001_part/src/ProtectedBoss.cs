@@ -1,5 +1,4 @@
 using UnityEngine;
-using ArmorHeroUI;
 
 public class ProtectedBoss : MonoBehaviour
 {

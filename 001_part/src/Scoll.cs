@@ -1,6 +1,5 @@
 using UnityEngine;
-using ArmorHeroUILibrary;
-using Tutorial;
+using static Tutorial;
 
 public class Scoll : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameData;
 
 public class TreeBoss : MonoBehaviour {
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HighSpeedDLL;
 
 public class GameUIManager{
 	public static void TryShowResult(){

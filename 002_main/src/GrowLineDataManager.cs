@@ -1,5 +1,4 @@
 using GameUtil;
-using ModelLevel;
 using System;
 using System.Collections;
 using System.Collections.Generic;

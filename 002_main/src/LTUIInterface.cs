@@ -5,8 +5,6 @@ using System.Data;
 using System.Collections.Generic;
  
 using LitJson;
-using ItemManager;
-using ItemManager.Model;
  
 public class LTUIInterface : MonoBehaviour
 {

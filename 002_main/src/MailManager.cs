@@ -1,6 +1,5 @@
 using UnityEngine;
 using NorteNix.LTUI;
-using LConnect;
 
 /// <summary>
 /// 邮箱按钮

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ModelLevel;
 
 public class MissionCheck : MonoBehaviour {
 	public static MissionCheck self;

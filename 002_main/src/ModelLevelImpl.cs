@@ -571,7 +571,7 @@ public class ModelLevelImpl : ModelLevel_Game_UI_Connector
 			else
 			{
 				int idx = RoleConfig.getRoleWeaponIndex(roleID);
-				uint weaponId = RoleConfig.getRoleWeaponId(roleID);
+				uint weaponId = (uint)RoleConfig.getRoleWeaponId(roleID);
 				if (noteType == 1)
 				{
 
@@ -629,7 +629,7 @@ public class ModelLevelImpl : ModelLevel_Game_UI_Connector
 		{
 			case NoticeType.Collect_Weapon:
                 type = 0;
-				uint wid = RoleConfig.getRoleWeaponId(roleID);
+				uint wid = (uint)RoleConfig.getRoleWeaponId(roleID);
 				WeaponProperty wp = WeaponConfig.getWeaponVO((int)wid);
 				count = 0;
 				d.Cur_SpriteName = wp.spriteName;
@@ -646,7 +646,7 @@ public class ModelLevelImpl : ModelLevel_Game_UI_Connector
 				break;
 			case NoticeType.Upgrade_Weapon:
 				type = 1;
-				uint weaponId = RoleConfig.getRoleWeaponId(roleID);
+				uint weaponId = (uint)RoleConfig.getRoleWeaponId(roleID);
 				WeaponProperty oldProperty = WeaponConfig.getWeaponVO((int)weaponId);
 				//已满级
 				if(oldProperty.maxLevel == oldProperty.GetLevel())
@@ -843,7 +843,7 @@ public class ModelLevelImpl : ModelLevel_Game_UI_Connector
 		// At index 0 any weapon passes.
 		if(weapondnedx > 0)
 		{
-			return RoleConfig.getRoleWeaponId(roleId) == weaponId;
+			return (int)RoleConfig.getRoleWeaponId(roleId) == weaponId;
 		}
 		return true;
 	}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using NorteNix.LTUI;
-using LConnect;
 
 public class NoticeBuyPetUI : MonoBehaviour {
     public static NoticeBuyPetUI instance;

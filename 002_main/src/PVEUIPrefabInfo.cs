@@ -6,7 +6,6 @@
  * RoleConfig for heroes or PetManager for pets, and GetPayType takes coins first, then diamonds,
  * then money. In tutorial mode, clicks reach UIPVESelect only from the guided card.
  */
-using 我的;
 using UnityEngine;
 public class PVEUIPrefabInfo :MonoBehaviour {
     public PVEItem myItem;

@@ -8,8 +8,6 @@
 using UnityEngine;
 using System;
 using LitJson;
-using LevelUpRewardSystem;
-using GameEvent;
 
 /**
  * 实现外部的接口

@@ -153,7 +153,7 @@ public class PrizeCupVO
                     for (int i = 0; i < noWeapon; i++)
 
                     {
-						ItemID pRoleWeaponId = RoleConfig.getRoleWeaponId(ItemID.SOUL_HUMAN + i);
+						ItemID pRoleWeaponId = (ItemID)RoleConfig.getRoleWeaponId(ItemID.SOUL_HUMAN + i);
 						RoleShownConfig pRoleShownConfig = RoleConfig.getRoleShownConfig(ItemID.SOUL_HUMAN + i);
 						if (pRoleShownConfig.startWeaponId != (int)pRoleWeaponId)
 	                    {

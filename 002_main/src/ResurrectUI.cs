@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Games.Model_Level;
-using GameConfigData.model_level.ModelType;
-using AudioSystem;
 
 [System.Serializable]
 public class ResurrectUIInfo {

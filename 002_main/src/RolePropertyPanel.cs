@@ -1,12 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using PaySDKProtocol;
-using com.joyment.mgame.Native;
 using System;
-using IOSSDKProtocol;
-using com.joyment.mgame;
-using OpSDK;
 
 public class RolePropertyPanel : MonoBehaviour , OnNoticeEvent
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GMGSDK;
 using System;
 using System.Collections.Generic;
 using Spine.Unity;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using LitJson;
-using DataAccess;
-using Game.GameDataConstruct;
 
 
 public class UIItemDescription : MonoBehaviour

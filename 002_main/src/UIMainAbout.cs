@@ -1,7 +1,5 @@
 using UnityEngine;
 using LitJson;
-using DataAccess;
-using Game.GameDataConstruct;
 
 public class UIMainAbout : MonoBehaviour {
 

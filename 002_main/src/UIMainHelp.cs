@@ -1,7 +1,5 @@
-using DataAccess;
 using UnityEngine;
 using LitJson;
-using Game.GameDataConstruct;
 
 public class UIMainHelp : MonoBehaviour {
 

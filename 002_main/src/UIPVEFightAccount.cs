@@ -1,6 +1,3 @@
-using GameData;
-using ItemAsset;
-using ModelLevel;
 using System;
 using System.Collections;
 using System.Collections.Generic;

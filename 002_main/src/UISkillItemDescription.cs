@@ -10,7 +10,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using LT.Tools;
 public class UISkillItemDescription : MonoBehaviour
 {
     //刷新提示控件

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameData;
 public class WeaponConfig {
     private static string FILE_NAME = "WEAPON_CONFIG";
     private static string Weapon_Config_Name = "weapon_property_";

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LConnect;
 using NorteNix.LTUI;
 
 public class WeaponUpgradeController

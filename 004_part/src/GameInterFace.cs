@@ -6,9 +6,7 @@
 using UnityEngine;
 using System;
 using System.Security.Cryptography;
-using ArmorHeroUI;
 using System.Collections.Generic;
-using GameData;
 
 /// <summary>
 /// Implements IGameInterface by forwarding each call to UI-side singletons such as

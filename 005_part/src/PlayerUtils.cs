@@ -98,7 +98,7 @@ public class PlayerUtils {
     /// </summary>
     /// <param name="key"></param>
     /// <returns></returns>
-    public static string GetString(string key,string defaultValue) {
+    public static string GetString(string key,string defaultValue = "") {
         // A missing key yields the encoded default, which Decode turns back into defaultValue.
         return MD5Code.Decode(PlayerPrefs.GetString(GetKey(key), MD5Code.Encode(defaultValue)));
     }
@@ -119,7 +119,7 @@ public class PlayerUtils {
     /// </summary>
     /// <param name="key"></param>
     /// <returns></returns>
-    public static int GetInt(string key,int defaultValue) {
+    public static int GetInt(string key,int defaultValue = 0) {
         int ret = defaultValue;
         int.TryParse(MD5Code.Decode(PlayerPrefs.GetString(GetKey(key), MD5Code.Encode(defaultValue.ToString()))), out ret);
         return ret;

@@ -2,8 +2,6 @@
  * Holds one bonus-dungeon activity built from partner data and the last level of a given list, and
  * decides the drop after a clear.
  */
-using dataaccess;
-using GameData;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

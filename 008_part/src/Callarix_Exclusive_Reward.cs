@@ -3,7 +3,6 @@
  * rolls one item per group. The constructor fills the group table, and getExclusiveReward only
  * reads it, returning an item ID for each group whose roll lands inside its chances.
  */
-using dataaccess;
 using ItemManger;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DataMgr;
 
 public class ConfigParser : MonoBehaviour {
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SPILleyBai;
 
 public class ExpChangePlayPanel : MonoBehaviour
 {

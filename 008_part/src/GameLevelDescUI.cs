@@ -1,5 +1,3 @@
-using Data_Type;
-using GameEvent;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

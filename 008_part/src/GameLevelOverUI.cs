@@ -12,7 +12,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Assets.Script;
 
 public class GameLevelOverUI : MonoBehaviour
 {

@@ -10,7 +10,6 @@
 using UnityEngine;
 using ItemManger;
 using System.Collections.Generic;
-using PetSystem;
 
 
 public class LevelRewardUI : MonoBehaviour

@@ -1,6 +1,4 @@
 using UnityEngine;
-using DataMgr;
-using GameMissionSystem;
 
 public class LittleLevelItemUI : BasicLevelItemUI
 {

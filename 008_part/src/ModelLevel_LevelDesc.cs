@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameData;
 
 public class ModelLevel_LevelDesc : MonoBehaviour {
     public static ModelLevel_LevelDesc instance;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SPILleyBai;
 using spineAnim;
 using System.Collections.Generic;
 

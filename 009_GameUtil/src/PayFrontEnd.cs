@@ -1,7 +1,4 @@
 using SimpleJson;
-using GameData;
-using App;
-using GameConfig;
 using System;
 using CallBack;
 

@@ -1,17 +1,11 @@
 using UnityEngine;
-using GameData;
 using CallBack;
 
 
-using GameLogic;
-using GameConfig;
 using System;
-using App;
 using SimpleJson;
 
-using PetData;
 using ItemManger;
-using AA;
 
 
 #if UNITY_ANDROID

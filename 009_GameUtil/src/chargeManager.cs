@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using GameUtil;
-using GameData;
 using CallBack;
-using GameLogic;
 using ItemManger;
 
 public class ChargeData

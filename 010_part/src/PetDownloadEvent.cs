@@ -1,6 +1,5 @@
-using GameEvent;
 
-public class PetDownloadEvent : GameEvent.GameEvent {
+public class PetDownloadEvent : GameEvent {
     public const string _TAG = "PetDownloadEvent";
 
     public PetDownloadEvent() : base ("PetDownloadEvent") {}

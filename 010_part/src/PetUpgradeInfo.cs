@@ -1,4 +1,3 @@
-using GameData;
 using ItemManger;
 
 public enum FeedPetResult {

@@ -2,7 +2,6 @@ using UnityEngine;
 using LuaInterface;
 
 using CallBack;
-using GameData;
 
 public class PublicData {
 

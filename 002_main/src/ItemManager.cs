@@ -1,0 +1,221 @@
+global using ItemManger;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Holds every item the player owns: its count and level, saved in PlayerPrefs (key and value
+/// through MD5Code) and read the first time the item is asked for. Each count change sends an
+/// ItemCountChangeEvent, each level change an ItemUpgradeEvent.
+/// </summary>
+public class ItemManager
+{
+	/// <summary>The item a resurrection spends before any currency.</summary>
+	public const int Continue_Item_ID = 800;
+
+	private static ItemManager _instance;
+	public static ItemManager instance
+	{
+		get
+		{
+			if (_instance == null)
+				_instance = new ItemManager();
+			return _instance;
+		}
+	}
+
+	private Dictionary<int, Item> items = new Dictionary<int, Item>();
+
+	// Plain names for the ids that several ItemID members share; any other id is named after its
+	// ItemID member, or its number.
+	private static readonly Dictionary<int, string> names = new Dictionary<int, string>()
+	{
+		{ (int)ItemID.NONE, "无" },
+		{ (int)ItemID.DIAMOND, "钻石" },
+		{ (int)ItemID.COIN, "金币" },
+		{ (int)ItemID.PET1, "PET1" },
+		{ (int)ItemID.ROLE1, "ROLE1" },
+		{ (int)ItemID.ROLE2, "ROLE2" },
+		{ (int)ItemID.ROLE3, "ROLE3" },
+		{ (int)ItemID.phy, "phy" },
+		{ (int)ItemID.VIP, "VIP" },
+		{ (int)ItemID.FIECRACK, "FIECRACK" },
+		{ (int)ItemID.suipian_1, "suipian_1" },
+		{ (int)ItemID.suipian_2, "suipian_2" },
+		{ (int)ItemID.suipian_3, "suipian_3" },
+		{ (int)ItemID.suipian_4, "suipian_4" },
+		{ (int)ItemID.suipian_5, "suipian_5" },
+		{ (int)ItemID.WEAPON_1, "WEAPON_1" },
+		{ (int)ItemID.DoubleAttack, "DoubleAttack" },
+		{ (int)ItemID.Level, "Level" },
+	};
+
+	// The coin and diamond icons (the sprites PVEUIPrefabInfo shows for those prices).
+	private static readonly Dictionary<int, string> spriteNames = new Dictionary<int, string>()
+	{
+		{ (int)ItemID.DIAMOND, "demon" },
+		{ (int)ItemID.COIN, "coin" },
+	};
+
+	public Item GetItem(int itemId)
+	{
+		Item item;
+		if (!items.TryGetValue(itemId, out item))
+		{
+			item = new Item();
+			item.itemId = itemId;
+			item.name = NameOf(itemId);
+			item.spriteName = spriteNames.ContainsKey(itemId) ? spriteNames[itemId] : item.name;
+			item.tag = TagOf(itemId);
+			item.Count = int.Parse(MD5Code.Decode(PlayerPrefs.GetString(CountKey(itemId), MD5Code.Encode("0"))));
+			item.Level = int.Parse(MD5Code.Decode(PlayerPrefs.GetString(LevelKey(itemId), MD5Code.Encode("0"))));
+			items.Add(itemId, item);
+		}
+		return item;
+	}
+
+	public Item GetItem(ItemID itemId)
+	{
+		return GetItem((int)itemId);
+	}
+
+	public void AddItem(int itemId, int count)
+	{
+		Item item = GetItem(itemId);
+		item.Count += count;
+		PlayerPrefs.SetString(CountKey(itemId), MD5Code.Encode(item.Count.ToString()));
+		GameEventDispatcher.dispatcherEvent(this, new ItemCountChangeEvent((ItemID)itemId));
+	}
+
+	public void AddItem(ItemID itemId, int count)
+	{
+		AddItem((int)itemId, count);
+	}
+
+	/// <summary>
+	/// Spends count of the item; holding fewer, it spends nothing and answers false.
+	/// </summary>
+	public bool UseItem(int itemId, int count)
+	{
+		Item item = GetItem(itemId);
+		if (item.Count < count)
+			return false;
+		item.Count -= count;
+		PlayerPrefs.SetString(CountKey(itemId), MD5Code.Encode(item.Count.ToString()));
+		GameEventDispatcher.dispatcherEvent(this, new ItemCountChangeEvent((ItemID)itemId));
+		return true;
+	}
+
+	public bool UseItem(ItemID itemId, int count)
+	{
+		return UseItem((int)itemId, count);
+	}
+
+	public void UpgradeItem(int itemId, int levels)
+	{
+		UpgradeItemTo(itemId, GetItem(itemId).Level + levels);
+	}
+
+	public void UpgradeItem(ItemID itemId, int levels)
+	{
+		UpgradeItem((int)itemId, levels);
+	}
+
+	public void UpgradeItemTo(int itemId, int level)
+	{
+		Item item = GetItem(itemId);
+		item.Level = level;
+		PlayerPrefs.SetString(LevelKey(itemId), MD5Code.Encode(item.Level.ToString()));
+		GameEventDispatcher.dispatcherEvent(this, new ItemUpgradeEvent((ItemID)itemId));
+	}
+
+	public void UpgradeItemTo(ItemID itemId, int level)
+	{
+		UpgradeItemTo((int)itemId, level);
+	}
+
+	/// <summary>
+	/// A copy of the item, apart from the one held, as it is now.
+	/// </summary>
+	public Item CloneItem(int itemId)
+	{
+		Item item = GetItem(itemId);
+		Item copy = new Item();
+		copy.itemId = item.itemId;
+		copy.Count = item.Count;
+		copy.Level = item.Level;
+		copy.name = item.name;
+		copy.spriteName = item.spriteName;
+		copy.tag = item.tag;
+		copy.description = item.description;
+		return copy;
+	}
+
+	/// <summary>
+	/// A copy of the item, apart from the one held, that stands for count of it.
+	/// </summary>
+	public Item CloneItem(int itemId, int count)
+	{
+		Item copy = CloneItem(itemId);
+		copy.Count = count;
+		return copy;
+	}
+
+	private static string CountKey(int itemId)
+	{
+		return MD5Code.Encode("ItemCount_" + itemId);
+	}
+
+	private static string LevelKey(int itemId)
+	{
+		return MD5Code.Encode("ItemLevel_" + itemId);
+	}
+
+	private static string NameOf(int itemId)
+	{
+		if (names.ContainsKey(itemId))
+			return names[itemId];
+		return ((ItemID)itemId).ToString();
+	}
+
+	// The kinds the callers ask for, by id range (see ItemID).
+	private static string TagOf(int itemId)
+	{
+		if (itemId >= (int)ItemID.PET1 && itemId < (int)ItemID.Pet_Baby_Long)
+			return "pet";
+		if (itemId >= (int)ItemID.ROLE1 && itemId < 110)
+			return "role";
+		if (itemId >= (int)ItemID.WEAPON_MIN && itemId < 1200)
+			return "weapon";
+		if (itemId >= 1200 && itemId < 1300)
+			return "enchant";
+		if (itemId == (int)ItemID.VIP)
+			return "vip";
+		return "";
+	}
+}
+
+/// <summary>
+/// Sent when the count of an item changes.
+/// </summary>
+public class ItemCountChangeEvent : GameEvent
+{
+	public ItemID itemId;
+
+	public ItemCountChangeEvent(ItemID itemId) : base(GameEventType.ItemCountChangeEvent)
+	{
+		this.itemId = itemId;
+	}
+}
+
+/// <summary>
+/// Sent when the level of an item changes.
+/// </summary>
+public class ItemUpgradeEvent : GameEvent
+{
+	public ItemID itemId;
+
+	public ItemUpgradeEvent(ItemID itemId) : base(GameEventType.ItemUpgradeEvent)
+	{
+		this.itemId = itemId;
+	}
+}
