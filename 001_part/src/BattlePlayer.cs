@@ -45,7 +45,7 @@ public class BattlePlayer : MonoBehaviour
         roleTrans.localRotation = Quaternion.identity;
         roleTrans.localScale = scale;
 
-        ModelControlArray mData = ModelControlArray.ImportModelXMLData(data);
+        ModelControlData mData = ModelControlArray.ImportModelXMLData(data);
         mData.Deserialize(modelControl);
 
         modelControl.ani = roleTrans.GetComponent<Animation>();

@@ -1583,7 +1583,7 @@ public class Player : MonoBehaviour {
 		Scoll.isGameTouchClosed = false;
 		
 		TreeBoss.ClearEnemy();
-		GameConfig.DeleteAllEnemys();
+		GameConfig.DeleteAllEnemys(true);
 		playerAccelerate.Reset();
 		flyEffect.SetActive(false);
 		changeEffect.SetActive(false);

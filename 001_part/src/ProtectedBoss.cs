@@ -389,7 +389,7 @@ public class ProtectedBoss : MonoBehaviour
             if (curSlideCount == slideCount )
             {
                 normalAttack.SetActive(false);
-                int hp = GameConfig.gameInterface.GetRoleCurrentAttack();
+                int hp = GameConfig.gameInterface.GetRoleCurrentAttack(-1);
                 hp += UnityEngine.Random.Range(0, 10);
                 if (Player.self.wingControl.CheckWingType(WingType.WING_ATTACK))
                 {
@@ -437,7 +437,7 @@ public class ProtectedBoss : MonoBehaviour
     /// </summary>
     public void OnSkillHurt(){
         if (curHp > 0){
-            int hp = GameConfig.gameInterface.GetRoleCurrentAttack();
+            int hp = GameConfig.gameInterface.GetRoleCurrentAttack(-1);
             hp += UnityEngine.Random.Range(0, 10) + skillAddition;
 
 			Player.self.modelControl.HitSound();

@@ -460,7 +460,7 @@ public class ProtectedBossQTE : MonoBehaviour {
 
 	public void OnHurt() {
 		if(curHp > 0) {
-            int baseAttack = GameConfig.gameInterface.GetRoleCurrentAttack();
+            int baseAttack = GameConfig.gameInterface.GetRoleCurrentAttack(-1);
             baseAttack += Random.Range(0, 10);
             if(Player.self.wingControl.CheckWingType(WingType.WING_ATTACK)) {
                 baseAttack += (int)Player.self.wingControl.GetWingValue();

@@ -253,12 +253,12 @@ public class NoticeUI : MonoBehaviour
         {
             if (m_BuyItemId == 1)
             {
-                IosFreeVideoManager.PlayVideo(-8, 1, 10f, null);
+                IosFreeVideoManager.PlayVideo(-8, 1, 10, null);
                 
             }
             else if (m_BuyItemId == 2)
             {
-                IosFreeVideoManager.PlayVideo(-8, 2, 500f, null);
+                IosFreeVideoManager.PlayVideo(-8, 2, 500, null);
             }
             else
             {
@@ -280,12 +280,12 @@ public class NoticeUI : MonoBehaviour
             if (m_BuyItemId == 1)
             {
 
-                GMGSDKAssist.AndroidPlayVideo(-8, 1, 10f, null);
+                GMGSDKAssist.AndroidPlayVideo(-8, 1, 10, null);
             }
             else if (m_BuyItemId == 2)
             {
 
-                GMGSDKAssist.AndroidPlayVideo(-8, 2, 500f, null);
+                GMGSDKAssist.AndroidPlayVideo(-8, 2, 500, null);
             }
             else
             {

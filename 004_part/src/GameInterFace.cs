@@ -554,7 +554,7 @@ public class GameInterface : IGameInterface
 			// shown.
 			if (UIBigGiftsManager.instance.NeedShowBigGifts && showAfterLevels && !isCSDKPlatform_&& HasGotBigGift && containsBigGiftLevel && !PaymentManager.instance.paymentSdk.isCTCard())
 			{
-				UIBigGiftCome.Show(BigGiftComeFrom.PassSceen);
+				UIBigGiftCome.Show(BigGiftComeFrom.AfterLevel);
 			}
 			else
 			{

@@ -1,4 +1,4 @@
-public static class Extensions
+public static partial class Extensions
 {
     public static int ToInt(this string str)
     {

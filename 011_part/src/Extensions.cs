@@ -1,6 +1,6 @@
 using UnityEngine;
 
-    public static class Extensions
+    public static partial class Extensions
     {
         public static void SetColorToYellow(this UILabel label){
             label.GetComponent<UIWidget>().color = new Color(1, 1, 0);

@@ -6,4 +6,5 @@ public class AldeniaUserInfo
 	public string nickName;
 	public string score;
 	public int rank;
+	public bool mySelf;
 }

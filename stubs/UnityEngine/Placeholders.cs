@@ -21,7 +21,9 @@ namespace UnityEngine
 		{
 			if (types.TryGetValue(name, out Type t)) return t;
 			try { Assembly.Load("Game"); } catch (Exception) { }
-			t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name, false)).FirstOrDefault(x => x != null);
+			Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
+			t = assemblies.Select(a => a.GetType(name, false)).FirstOrDefault(x => x != null)
+				?? assemblies.Where(a => a.GetName().Name == "Game").SelectMany(a => a.GetTypes()).FirstOrDefault(x => x.Name == name);
 			types[name] = t;
 			return t;
 		}
@@ -33,18 +35,16 @@ namespace UnityEngine
 			return g.transform;
 		}
 
-		// Builds a placeholder with the named component classes, fills their fields, then wakes it.
-		internal static GameObject Create(string name, IEnumerable<string> classes, Transform parent, bool asset)
+		// A placeholder with the named component classes, still being built (no lifecycle yet).
+		static GameObject Create(string name, IEnumerable<string> classes, Transform parent, bool asset)
 		{
 			var g = new GameObject(name, asset, parent, true) { isPlaceholder = true };
 			foreach (string cls in classes)
 			{
 				Type t = FindType(cls);
-				if (t == null || !typeof(Component).IsAssignableFrom(t)) { Debug.LogError("placeholder " + name + ": no component class " + cls); continue; }
+				if (t == null || !typeof(Component).IsAssignableFrom(t)) { Debug.LogWarning("placeholder " + name + ": no component class " + cls + " in the build"); continue; }
 				g.AddComponent(t);
 			}
-			foreach (Component c in g.components.ToArray()) Fill(c, 0);
-			g.building = false;
 			return g;
 		}
 
@@ -71,13 +71,16 @@ namespace UnityEngine
 				else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
 				else if (hidden || owner == null) { }
-				else if (ft == typeof(GameObject)) value = Blank(f.Name, owner.transform).go;
-				else if (ft == typeof(Transform)) value = Blank(f.Name, owner.transform);
+				else if (ft == typeof(GameObject)) value = (owner.transform.FindExisting(f.Name) ?? Blank(f.Name, owner.transform)).go;
+				else if (ft == typeof(Transform)) value = owner.transform.FindExisting(f.Name) ?? Blank(f.Name, owner.transform);
 				else if (typeof(Component).IsAssignableFrom(ft))
 				{
-					if (!ft.IsAbstract && !HasAncestorWith(owner.transform, ft))
+					Transform described = owner.transform.FindExisting(f.Name);
+					Component given = described?.go.components.FirstOrDefault(c => ft.IsInstanceOfType(c));
+					if (given != null) value = given;
+					else if (!ft.IsAbstract && !HasAncestorWith(owner.transform, ft))
 					{
-						Transform child = Blank(f.Name, owner.transform);
+						Transform child = described ?? Blank(f.Name, owner.transform);
 						child.go.building = true;
 						Component c = child.go.AddComponent(ft);
 						Fill(c, depth + 1);
@@ -148,6 +151,7 @@ namespace UnityEngine
 		{
 			var made = new List<GameObject>();
 			var stack = new List<GameObject>();
+			var all = new List<GameObject>();
 			foreach (string line in lines)
 			{
 				int level = (line.Length - line.TrimStart().Length) / 2;
@@ -158,7 +162,13 @@ namespace UnityEngine
 				GameObject g = Create(parts[0].Trim(), classes, parent, asset);
 				if (parent == null) made.Add(g);
 				stack.Add(g);
+				all.Add(g);
 			}
+			// Fields are filled once every described object stands, so a field can take the
+			// described child named after it (and the subclass on it).
+			foreach (GameObject g in all)
+				foreach (Component c in g.components.ToArray()) Fill(c, 0);
+			foreach (GameObject g in all) g.building = false;
 			return made;
 		}
 	}

@@ -1,0 +1,54 @@
+// Stand-ins for the SDK's promotion and gift-pack services (not the real SDK): PromotionManager
+// (cross-promotion: shown only when the game switches it on, and the page it would open is
+// logged), PackagePushManage (the gift-pack pages it would push are logged) and SDKUIController
+// (the price of a gift pack by its tag: the stand-in knows no gift, so 0).
+using UnityEngine;
+
+public class PromotionManager
+{
+	static PromotionManager _instance;
+
+	public static PromotionManager instance
+	{
+		get
+		{
+			if (_instance == null) _instance = new PromotionManager();
+			return _instance;
+		}
+	}
+
+	public bool Is_ShowPromotion = false;
+
+	public bool CheckIsPromotion()
+	{
+		return Is_ShowPromotion;
+	}
+
+	// pos: the game's PromotionPos; data: its PromotionDataVO.
+	public void OpenUrl(object pos, object data)
+	{
+		Debug.Log("PromotionManager: would open " + data + " from " + pos);
+	}
+}
+
+public static class PackagePushManage
+{
+	// pos: the game's TypePos.
+	public static void Show(System.Enum pos)
+	{
+		Debug.Log("PackagePushManage: would push the gift pack for " + pos);
+	}
+
+	public static void ShowRandomPackage()
+	{
+		Debug.Log("PackagePushManage: would push a random gift pack");
+	}
+}
+
+public static class SDKUIController
+{
+	public static float FindGiftMoney(string tag)
+	{
+		return 0f;
+	}
+}
