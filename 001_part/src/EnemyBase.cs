@@ -11,6 +11,9 @@ public abstract class EnemyBase : MonoBehaviour {
 	public const int STATE_HURT = -2;
 	public const int STATE_ATTACK = -3;
 	public const int STATE_DEAD = -4;
+	public const int STATE_TIMEREADY = STATE_RUN;
+	public const int STATE_ATTACKEREADY = STATE_ATTACK;
+	public const int STATE_HITDEAD = STATE_DEAD;
 
 	public string runName;
 	public string hurtName;

@@ -12,4 +12,14 @@ public enum ItemType {
 	ITEM_SHAPECHANGED,//巨人卡
 	ITEM_MAGNET,//磁铁
 	ITEM_ADDBLOOD,//回血
+	Type_Coin = ITEM_DOUBLECOIN,
+	Type_Shield = ITEM_PROTECT,
+	ATTACK = ITEM_DOUBLEATTACK,
+	SHIELD = ITEM_PROTECT,
+	MAGIC = ITEM_MUSTKILL,
+	BLOOD = ITEM_ADDBLOOD,
+	Type_Scond = 8,
+	Type_Headstart = 9,
+	Type_Frequency = 10,
+	Type_Fly = 11,
 };

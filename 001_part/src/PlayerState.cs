@@ -6,4 +6,6 @@ public enum PlayerState {
 	idle,
 	dead,
 	pause,
+	Dead = dead,
+	Idle = idle,
 }

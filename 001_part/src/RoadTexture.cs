@@ -14,7 +14,7 @@ public class RoadTexture : MonoBehaviour {
 	{
 		foreach(TextureData data in textureData)
 		{
-			if(data.texture!=null)(gameObject.transform.GetComponent<Renderer>().sharedMaterials[data.index].SetTexture("_MainTex",data.texture));
+			if(data.texture!=null)gameObject.transform.GetComponent<Renderer>().sharedMaterials[data.index].SetTexture("_MainTex",data.texture);
 		}	
 	}
 }

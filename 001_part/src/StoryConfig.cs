@@ -14,6 +14,7 @@ public class StoryConfig  {
 		Story5_YiTaGongjiZhan,
 		Story6_Gank,
 		Story7_ZhongLuDaHunZhan,
+		S7 = Story7_ZhongLuDaHunZhan,
 		Story8_WofangFanGank,
 	}
 }

@@ -106,22 +106,22 @@ public class TutorialManager : MonoBehaviour
             case Tutorial.TutorialType.TYPE_PLAYER_LEFT:
                 isTutorial = true;
                 GameConfig.gameInterface.SetTipsShowIndex(2);
-                Player.self.obstructTutorial.SetCurrentType(Player.ObstructTutorial.GO_LEFT);
+                Player.self.obstructTutorial.SetCurrentType(ObstructTutorial.TYPE_LEFT);
                 break;
             case Tutorial.TutorialType.TYPE_PLAYER_UP:
                 isTutorial = true;
                 GameConfig.gameInterface.SetTipsShowIndex(0);
-                Player.self.obstructTutorial.SetCurrentType(Player.ObstructTutorial.JUMP);
+                Player.self.obstructTutorial.SetCurrentType(ObstructTutorial.TYPE_UP);
                 break;
             case Tutorial.TutorialType.TYPE_PLAYER_RIGHT:
                 isTutorial = true;
                 GameConfig.gameInterface.SetTipsShowIndex(3);
-                Player.self.obstructTutorial.SetCurrentType(Player.ObstructTutorial.GO_RIGHT);
+                Player.self.obstructTutorial.SetCurrentType(ObstructTutorial.TYPE_RIGHT);
                 break;
             case Tutorial.TutorialType.TYPE_PLAYER_DOWN:
                 isTutorial = true;
                 GameConfig.gameInterface.SetTipsShowIndex(1);
-                Player.self.obstructTutorial.SetCurrentType(Player.ObstructTutorial.SQUAT);
+                Player.self.obstructTutorial.SetCurrentType(ObstructTutorial.TYPE_DOWN);
                 break;
         }
     }

@@ -5,4 +5,5 @@ public enum WingType {
 	WING_RUSH,
 	WING_MAGNET,
 	WING_REVIVE,
+	NULL = WING_NONE,
 }

@@ -93,9 +93,9 @@ public class DoubleGiftBoxManager
                 if (value < item.showRate)
                 {
                     if (item.giftType == 1)
-                        DoubleGiftBoxUI.Show(pageId, false);
+                        DoubleGiftBoxUI.Show(pageId, false, false);
                     else
-                        DoubleGiftBoxUI.Show(pageId, true);
+                        DoubleGiftBoxUI.Show(pageId, true, true);
                 }
             }
         }

@@ -320,7 +320,7 @@ public class GameRunUI : MonoBehaviour {
 		instance.helpMe.SetActive(show);
 	}
 
-	public static void Hide(bool destroy)
+	public static void Hide(bool destroy = false)
 	{
 		UIManager.instance.HidePanel(Name, destroy);
 	}

@@ -152,6 +152,13 @@ namespace NorteNix.LTUI
             }
         }
 
+        /// <summary>Stops what plays, leaving the object in the pose it has.</summary>
+        public void stop()
+        {
+            mStatus = AnimaStatus.Stop;
+            mDelay = 0f;
+        }
+
         protected virtual void Update()
         {
             float dt = Time.unscaledDeltaTime;

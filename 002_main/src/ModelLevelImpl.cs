@@ -728,7 +728,7 @@ public class ModelLevelImpl : ModelLevel_Game_UI_Connector
 				break;
             case PageType.Unlock_Role_Page:
                 int uRoleId = (int)param;
-                NoteBuyWeaponUI.Show(uRoleId);
+                NoteBuyWeaponUI.Show(uRoleId, callback);
                 break;
 			case PageType.Note_Role_Upgrade:
 				int r_itemId = (int)param;

@@ -38,7 +38,7 @@ public class NoteUnlockSkillUI : MonoBehaviour
     }
 
 
-    public static void Show(int weaponId, CallBack_Void callback, bool isFromGameRun)
+    public static void Show(int weaponId, CallBack_Void callback = null, bool isFromGameRun = true)
     {
         UIManager.instance.ShowPanel(Name, 1000);
         instance.onCloseEvt = callback;

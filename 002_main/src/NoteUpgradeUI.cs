@@ -1106,7 +1106,7 @@ public class NoteUpgradeUI : MonoBehaviour {
                 Item item2 = ItemManager.instance.GetItem(803);
                 VIPPanelShowMessage price2 = VipManager.instance.getVIPShowMessage(item2.Level);
                 vipLabel.text = "" + price2.price + "元购买";
-                DataController.instance.TryShowPaymentNote(labPayAnnotate);
+                DataController.instance.TryShowPaymentNote(labPayAnnotate, price2.price);
             } else {
                 freeResurrectPanel.gameObject.SetActive(false);
             }

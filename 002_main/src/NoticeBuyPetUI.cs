@@ -22,7 +22,7 @@ public class NoticeBuyPetUI : MonoBehaviour {
     bool hasSkill = false;
     PetShownModel preGameObj = null;
 
-    public static void Show(int petId, bool isEvolve, bool result, int depth = -1) {
+    public static void Show(int petId, bool isEvolve = false, bool result = false, int depth = -1) {
 
         if (depth < 0)
         {

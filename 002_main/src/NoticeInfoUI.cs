@@ -363,9 +363,9 @@ public class NoticeInfoUI
 		
 		Item item = ItemManager.instance.GetItem(gameGoalId);
 		if(item.Level == 5)
-			RolePropertyPanel.Show(SELECT_INDEX.WAKE,null, this.onBackEvt);
+			RolePropertyPanel.Show(SELECT_INDEX.WAKE,null, this.onBackEvt, false);
 		else
-			RolePropertyPanel.Show(SELECT_INDEX.UPGRADE,null, this.onBackEvt);
+			RolePropertyPanel.Show(SELECT_INDEX.UPGRADE,null, this.onBackEvt, false);
 		GameRunUI.Hide();
 	}
 

@@ -7,7 +7,7 @@ public class OnNoNetCallback : UIInf {
         if (reason == NOTE_REASON.NOTE_NO_NET) {
             UIManager.instance.ShowPanel(UIName.NoticeUI);
             NoticeUI.instance.setOnNoticeEvent(null);
-            NoticeUI.instance.SetModel(NoticePanelType.SingleButon);
+            NoticeUI.instance.SetModel(NoticePanelType.SingleButon, -1);
             NoticeUI.instance.SetMessage("网络无连接！", "确 定");
         }
     }

@@ -222,6 +222,8 @@ public class Pet
 	public int m_SkillId;
 	/// <summary>version of its model bundle</summary>
 	public int m_Version;
+	/// <summary>name of its model bundle (without .unity3d)</summary>
+	public string m_ModelPrefabName;
 	public int MaxLevel;
 	/// <summary>price of the pet (payConfig id)</summary>
 	public int unlockPayConfigId;

@@ -230,7 +230,7 @@ public class RolePropertyPanel : MonoBehaviour , OnNoticeEvent
         UIOnlineComplain.Show();
     }
 
-    public static void Show(SELECT_INDEX index, string fromName, CallBack_Void onCloseEvt, bool canGoStart, bool forceUpgrade = false)
+    public static void Show(SELECT_INDEX index, string fromName, CallBack_Void onCloseEvt = null, bool canGoStart = true, bool forceUpgrade = false)
     {
         isForceUpgrade = forceUpgrade;
         isUpgrade = !isForceUpgrade;
@@ -821,7 +821,7 @@ public class RolePropertyPanel : MonoBehaviour , OnNoticeEvent
     {
         if (result)
         {
-            PetDownloadUI.Show((ItemID)PetManager.SharedPetManager().m_ActivePetId);
+            PetDownloadUI.Show((ItemID)PetManager.SharedPetManager().m_ActivePetId, false);
         }
     }
 
@@ -1938,7 +1938,7 @@ public class RolePropertyPanel : MonoBehaviour , OnNoticeEvent
         DataController.instance.InitUserData((int)mCurSelectRoleId);
         if (DataController.instance.CurSelectGameMode == GameMode.Adventure)
         {
-            ModelLevel_Gamelevel.Show();
+            ModelLevel_Gamelevel.Show(false, true);
             if (ModelLevel_Gamelevel.self != null) 
                 ModelLevel_Gamelevel.self.RegisterInf(new ModelLevelBigGiftInfImpl());
         }

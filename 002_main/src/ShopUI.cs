@@ -35,7 +35,7 @@ public class ShopUI : MonoBehaviour
 
 	public VipUI mVip;
 
-	public static void Show(string formName,int depth=-1 ,CallBack_Void onBackEvt=null)
+	public static void Show(string formName=null,int depth=-1 ,CallBack_Void onBackEvt=null)
 	{
 		if (depth < 0)
         {

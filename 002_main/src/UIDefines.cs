@@ -126,10 +126,17 @@ public enum EArenaData
 {
     BEG = 0,
     ARENA_阵营_敌方 = 1,
+    EAD_ENEMY_HP = ARENA_阵营_敌方,
+    PveBoss = ARENA_阵营_敌方,
     ARENA_阵营_我方 = 2,
+    EAD_USER_HP = ARENA_阵营_我方,
     ARENA_类型_初始血量 = 3,
+    EAD_HP = ARENA_类型_初始血量,
+    当前血量 = ARENA_类型_初始血量,
     ARENA_类型_战斗力 = 4,
+    EAD_ATTACK = ARENA_类型_战斗力,
     ARENA_类型_暴击概率 = 5,
+    EAD_RATE = ARENA_类型_暴击概率,
     END = 6,
 }
 
@@ -141,9 +148,21 @@ public enum EAttackType
     技能_角色2技能1 = 12,
     技能_角色2技能2 = 13,
     技能_宠物1技能 = 14,
+    EAttack_FirstPet = 技能_宠物1技能,
     技能_宠物2技能 = 15,
+    EAttack_SecondPet = 技能_宠物2技能,
+    EAttack_First6Pet = 16,
+    EAttack_FirstNormalPet = 17,
+    EAttack_Second6Pet = 18,
+    EAttack_SecondNormalPet = 19,
     攻击_普通 = 21,
     攻击_暴击 = 22,
+    其他角色攻击_倩女突击 = 30,
+    其他角色攻击_飞叶弑魂 = 31,
+    其他角色攻击_无音战斧 = 32,
+    其他角色攻击_战斧雷霆 = 33,
+    其他角色攻击_银狼帅击 = 34,
+    其他角色攻击_云霄闪步 = 35,
     Boss_攻击_普通 = 50,
     Boss_攻击_暴击 = 51,
     Boss_技能 = 52,
@@ -168,7 +187,9 @@ public enum EnterWeaponFrom
 public enum GameMode
 {
     Classic = 0,
+    GameMode_Normal = Classic,
     Adventure = 1,
+    _ZhouMoXianJing = Adventure,
     FightPVP = 2,
     FightPVE = 3,
     _END = 4,
@@ -279,6 +300,9 @@ public enum NoteUIType
     Skill = 3,
     Pet = 4,
     Random = 5,
+    NUT_CommonUpgrade = Random,
+    NUT_RetryUpgrade = Random,
+    NUT_ContinueUpgrade = Random,
     SchoolBus = 6,
     NewYearActivity = 7,
 }
@@ -326,6 +350,9 @@ public enum NoticeType
     SchoolBus_Max = 19,
     NewYearActivity_NotRoleMax = 20,
     NewYearActivity_RoleMax = 21,
+    End_Boss = 22,
+    Skill_Unlock = 23,
+    Skill_Upgrade = 24,
 }
 
 public enum ObjectId
@@ -450,6 +477,7 @@ public enum ShowReason
     Weapon_Upgrade = 5,
     Show_Skill = 6,
     ReStart_Level = 7,
+    SR_EnterGameFailed = 8,
 }
 
 [System.Serializable]
@@ -487,18 +515,25 @@ public enum TypePos
 public enum UICurrencyType
 {
     Coin = 0,
+    COIN = Coin,
     Diamond = 1,
+    TICKETS = Diamond,
     Diamond_Coin = 2,
     Tools2_WudiChange = 3,
     Tools1_Protect = 4,
+    SHIELD = Tools1_Protect,
     Tools3_DoubleAttack = 5,
+    ATTACK = Tools3_DoubleAttack,
     Tools4_HpRecovery = 6,
+    HP = Tools4_HpRecovery,
     Tools5_YijiBisha = 7,
+    MAGIC = Tools5_YijiBisha,
     Tools_all = 8,
     Tools7_Resist_damage = 9,
     Tools8_Relife = 10,
     Tools9_ToolsTime = 11,
     Red_Rune = 12,
+    Currency_RedRune = Red_Rune,
     Yellow_Rune = 13,
     Blue_Rune = 14,
     Green_Rune = 15,
@@ -509,6 +544,17 @@ public enum UICurrencyType
     Pony_roll4 = 20,
     Pony_roll5 = 21,
     Pony_roll6 = 22,
+    ENERGY = 23,
+    BIGTORTOISE_CURRENCY = 24,
+    BONFIRE_TICKET = 25,
+    HEATER_CURRENCY = 26,
+    GRMail_CURRENCY = 27,
+    Tormenex_CURRENCY = 28,
+    Score = 29,
+    Record = 30,
+    taocan_buy_count = 31,
+    Torch = 32,
+    TwoItem = 33,
 }
 
 public enum UIItemType
@@ -602,7 +648,7 @@ public interface UI_Game_Interface
     bool CheckWingSkill();
     int BackInsertIndex();
     void InsertEventList(string eve, int index);
-    float GetFightById(int id, int petId);
+    float GetFightById(int id, int petId = -1);
     void PVEBuyCallHelpToRelive();
     bool isPVEPlayerDeadByIndex(int i);
     GameObject createMechByRoleID(Transform parent, int id, bool _isShowRole = true);
@@ -613,6 +659,7 @@ public interface UI_Game_Interface
 public enum WeaponID
 {
     None = 0,
+    无 = None,
     Weapon_ONE = 1100,
 }
 

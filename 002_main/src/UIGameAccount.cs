@@ -216,7 +216,7 @@ public class UIGameAccount : MonoBehaviour {
 	void Update () {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            if (LTUIInterface.instance.getState() == UIStateSet.GameRun_State_Account)
+            if (LTUIInterface.instance.getState() == UIconfig.GS_GAME_OVER_ACCOUNT)
             {
                 onBackMenu();
             }
@@ -280,7 +280,7 @@ public class UIGameAccount : MonoBehaviour {
             missionlist = null;
             UIManager.instance.HidePanel("GameRunPanel", false);
             UIManager.instance.ShowPanel("UpdatePropertyPanel", 0);
-            LTUIInterface.instance.setState(UIStateSet.UpdateRole_State_Base);
+            LTUIInterface.instance.setState(UIconfig.GS_GAME_UPDATE_HERO);
             if (UnityEngine.Random.Range(0, 100) > 50)
             {
                 for (ItemID i = ItemID.RoleA1; i < ItemID.RoleA1 + UIconfig.RoleMax; ++i)
@@ -317,7 +317,7 @@ public class UIGameAccount : MonoBehaviour {
             UIManager.instance.GetPanel("GameRunPanel").GetComponent<UIGameTools>().combo.SetActive(false);
             UIManager.instance.HidePanel("GameRunPanel", false);
             UIManager.instance.ShowPanel("UpdatePropertyPanel", 0);
-            LTUIInterface.instance.setState(UIStateSet.UpdateRole_State_Base);
+            LTUIInterface.instance.setState(UIconfig.GS_GAME_UPDATE_HERO);
             if (UnityEngine.Random.Range(0, 100) > 50)
             {
                 for (ItemID i = ItemID.RoleA1; i < ItemID.RoleA1 + UIconfig.RoleMax; ++i)

@@ -49,7 +49,7 @@ public class UIGameDieOver : MonoBehaviour {
 	void Update () {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            if (LTUIInterface.instance.getState() == UIStateSet.GameRun_State_Continue)
+            if (LTUIInterface.instance.getState() == UIconfig.GS_GAME_DIEOVER)
             {
                 OnGameAgain();
             }
@@ -333,7 +333,7 @@ public class UIGameDieOver : MonoBehaviour {
             closedialog = false;
             UIGameAccount.refreshMissionShow = true;
             UIManager.instance.ShowPanel("GameAccountPanel", 100);
-            LTUIInterface.instance.setState(UIStateSet.GameRun_State_Account);
+            LTUIInterface.instance.setState(UIconfig.GS_GAME_OVER_ACCOUNT);
             UIGameAccount panelGO = UIManager.instance.GetPanel("GameAccountPanel").GetComponent<UIGameAccount>();
 
             TweenScale t = UIManager.instance.GetPanel("GameAccountPanel").transform.FindChild("all/btn/update").GetComponent<TweenScale>();
@@ -350,7 +350,7 @@ public class UIGameDieOver : MonoBehaviour {
             continueGame = false;
             LTUIInterface.instance.ContinueGame();
             UIManager.instance.HidePanel("GameDieOverPanel", false);
-            LTUIInterface.instance.setState(UIStateSet.GameRun_State_Runing);
+            LTUIInterface.instance.setState(UIconfig.GS_GAME_RUN);
 
             LTUIInterface.instance.setGameRunPause(false);
         }

@@ -241,7 +241,7 @@ public class UIPVEGameRun : MonoBehaviour
 			Debug.LogError("宠物不可能在PVE的时候升级，检查逻辑");
 			ItemUpgradeEvent itemEvt = (ItemUpgradeEvent)evt;
 			Item item = ItemManager.instance.GetItem(itemEvt.itemId);
-			if (itemEvt.itemId == GameDataManager.getCurrentRoleId())
+			if ((int)itemEvt.itemId == GameDataManager.getCurrentRoleId())
 			{
 				RoleLevelProperty temp = RoleConfig.getRoleLevelInfo(itemEvt.itemId);
               	if (temp != null)

@@ -1,16 +1,5 @@
 using UnityEngine;
 
-/// <summary>Where the pet page was opened from (OpenEggUI logs it as a number).</summary>
-public enum EnterPetFrom
-{
-    None = 0,
-    Normal = 1,
-    Manual = 2,
-    BagSelect = 3,
-    GasStation = 4,
-    ActiveLevelWithoutPet = 5,
-}
-
 /// <summary>
 /// The pet page: one pet with its name, level and model, and the call (unlock) button, which
 /// the timed cheap offer (PlayerUtils "NeedShowCheapBtn") replaces while it runs. Show returns

@@ -101,7 +101,7 @@ public class UISkillUpdateProperty : MonoBehaviour {
 			
 			UIManager.instance.HidePanel("SkillUpdatePanel", false);
 			UtilsDfriftingWord.self.RemoveAllWords();
-			UIManager.instance.ShowPanel("UpdatePropertyPanel", type.IS_Template_Level_Two);
+			UIManager.instance.ShowPanel("UpdatePropertyPanel", 0);
 			LTUIInterface.instance.setState((int)UIState.EHeroAttribute);
 			LTUIInterface.instance.setState((int)UIState.EHeroAttribute);
 			

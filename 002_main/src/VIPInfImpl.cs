@@ -19,7 +19,7 @@ public class VIPInfImpl : VIPInf {
 
 	public void TryShowPaymentNote(UILabel lab, float price)
 	{
-		DataController.instance.TryShowPaymentNote(lab, price, DataController.NoteSys.VIP);
+		DataController.instance.TryShowPaymentNote(lab, price, 1);
 	}
 
 	public void ShowLuckyComeAni()

@@ -51,7 +51,7 @@ public class WeaponInfoTmp
         tmp.weaponShortDesc = weaponShortDesc;
         tmp.showText1 = showText1;
         tmp.showText2 = showText2;
-        tmp.levelInfoIds = new List<int>();
+        tmp.levelInfosIds = new List<int>();
         tmp.levelSpriteName = levelSpriteName;
 
         string[] ids = levelInfoIds.Split(',');
@@ -63,7 +63,7 @@ public class WeaponInfoTmp
             int.TryParse(ids[i], out converted);
             if(converted > 0)
             {
-                tmp.levelInfoIds.Add(converted);
+                tmp.levelInfosIds.Add(converted);
             }
             else
             {

@@ -3,6 +3,8 @@
 /// </summary>
 public class MissionEvent : GameEvent
 {
+    public int missionId;
+    public bool isSuccess;
     public MissionEvent(int missionId, bool isSuccess) : base(nameof(MissionEvent))
     {
         this.missionId = missionId;

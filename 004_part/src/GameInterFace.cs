@@ -161,7 +161,7 @@ public class GameInterface : IGameInterface
     public int GetItemToolsUseTime(int itemId)
     {
         // itemId indexes tools_cons directly, so it must be a valid index into that collection.
-        return UIReadData.instance.tools_cons[itemId].toolsUseTime;
+        return (int)UIReadData.instance.tools_cons[itemId].toolsUseTime;
     }
     public int GetMaxHp(int roleId)
     {
@@ -382,7 +382,7 @@ public class GameInterface : IGameInterface
 
     public void SetXiaLaKuang(StoryConfig.StoryType type)
     {
-        LTUIInterface.instance.setXiaLaKuang(type);
+        LTUIInterface.instance.setXiaLaKuang((UIStoryType)type);
     }
 
     public void SetYiJiBiSha(bool flag)

@@ -387,6 +387,9 @@ public enum MapType
     指定,
     随机,
     打组,
-    特殊
+    特殊,
+    Random_Map = 随机,
+    Package_Map = 打组,
+    MAP_TYPE_SPECIAL = 特殊,
 
 }

@@ -34,7 +34,7 @@ public class Callarix_DailyReward:Callarix_NormalActivity
             DropItem drop = ModelLevel_ReadDatas.Alldata.DropLists[dropId];
             tmpDrops.Add(drop);
         }
-        LevelOverRewardUI.Show(tmpDrops, getDailyReward, 3, true);
+        LevelOverRewardUI.Show(tmpDrops, getDailyReward, RewardType.TypeQQ, true);
     }
     //真正获取每日奖励的方法
     private void getDailyReward()

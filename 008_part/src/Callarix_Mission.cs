@@ -64,7 +64,7 @@ public class Callarix_Mission:Callarix_NormalActivity
             DropItem drop = ModelLevel_ReadDatas.Alldata.DropLists[dropId];
             tmpDrops.Add(drop);
         }
-        LevelOverRewardUI.Show(tmpDrops, trueGetMissionReward, 3, false);
+        LevelOverRewardUI.Show(tmpDrops, trueGetMissionReward, RewardType.TypeQQ, false);
     }
 
     private void trueGetMissionReward()

@@ -4,7 +4,9 @@ public enum RewardType
     TypeVIP,
     TypeQQ,
     TypeRealGift,
-    TypeCupReward
+    TypeCupReward,
+    PRIZECUP_REWARD = TypeCupReward,
+    NORMAL_SHOW = TypeRealGift,
 }
 public enum EMissionType
 {
@@ -50,6 +52,7 @@ public enum EOcaserHelpType
 	UpgradeRole,
 	None,
 	_End,
+	Max = _End,
 }
 
 public interface ModelLevel_Game_UI_Connector
@@ -198,7 +201,7 @@ public interface ModelLevel_Game_UI_Connector
     bool CheckWeaponInfo(int weaponId);
     void ReStartGame();
     void NextLevel();
-    void PlayResultMusic(bool isSuccess, bool stop);
+    void PlayResultMusic(bool isSuccess, bool stop = false);
     void BuyPhysic(CallBack_Void callback, PayPos pos);
     void PlayNoteMusic(int noteType);
     void PlayButtonTip();
@@ -278,6 +281,7 @@ public interface ModelLevel_Game_UI_Connector
 
     //双暴礼包
     void TryOpenDoubleGiftBoxUI();
+    void clearCallarixSave();
     #endregion
 
     #region 广告视频事件

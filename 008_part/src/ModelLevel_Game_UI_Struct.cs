@@ -5,14 +5,21 @@ public enum BossAttackType
 	ATK_YJBS = 0,
 	ATK_SKILL,
 	ATK_TOUCH,
+	DashAttack = ATK_TOUCH,
 
 	_END
 }
 public enum ETreeToolType
 {
     TreeToolBucket = 1,
+    ETreeToolType01 = TreeToolBucket,
+    ETreeToolType_QiFu = TreeToolBucket,
     TreeToolMagnifier = 2,
-    TreeToolSpade = 3
+    ETreeToolType02 = TreeToolMagnifier,
+    ETreeToolType_Bell = TreeToolMagnifier,
+    TreeToolSpade = 3,
+    ETreeToolType03 = TreeToolSpade,
+    ETreeToolType_Star = TreeToolSpade,
 }
 
 public enum ETreeToolEffectType
