@@ -24,7 +24,8 @@ public class Host
 		Engine.LoadNow(Scenes.ByIndex(0));
 	}
 
-	public int ErrorCount { get { return Debug.errorCount; } }
+	/// <summary>Errors the engine reported: exceptions out of the game's code, calls it could not make.</summary>
+	public int EngineErrorCount { get { return Debug.engineErrorCount; } }
 
 	public void Wait(float seconds)
 	{
@@ -92,20 +93,20 @@ public class Host
 		string cls = target.Substring(0, dot), method = target.Substring(dot + 1);
 		Type type = Placeholders.FindType(cls);
 		if (type == null) { output.WriteLine("no class " + cls); return; }
-		Object instance = Object.FindObjectOfType(type);
-		if (instance == null) { output.WriteLine("no active " + cls); return; }
 		string[] values = args.Skip(1).ToArray();
 		MethodInfo m = null;
 		for (Type t = type; t != null && m == null; t = t.BaseType)
 			m = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
 				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == values.Length);
 		if (m == null) { output.WriteLine("no method " + cls + "." + method + " taking " + values.Length + " argument(s)"); return; }
+		Object instance = m.IsStatic ? null : Object.FindObjectOfType(type);
+		if (!m.IsStatic && instance == null) { output.WriteLine("no active " + cls); return; }
 		try
 		{
 			object[] parameters = m.GetParameters().Select((p, i) => Convert(values[i], p.ParameterType)).ToArray();
 			object result = m.Invoke(m.IsStatic ? null : instance, parameters);
 			if (result is IEnumerator routine && instance is MonoBehaviour mb) mb.StartCoroutine(routine);
-			output.WriteLine("tapped " + cls + "." + method);
+			output.WriteLine("tapped " + cls + "." + method + (m.ReturnType == typeof(void) || result is IEnumerator ? "" : " = " + result));
 		}
 		catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
 		{
@@ -155,7 +156,7 @@ public class Host
 		if (classes.Length > 0) text.Append(" [").Append(classes).Append(']');
 		foreach (Component c in t.gameObject.GetComponents<Component>())
 		{
-			if (c is UILabel label) text.Append(" label=\"").Append(label.text).Append('"');
+			if (c is UILabel label) text.Append(" label=\"").Append(label.text.Replace("\n", "\\n")).Append('"');
 			if (c is UISprite sprite)
 			{
 				text.Append(" sprite=\"").Append(sprite.spriteName).Append('"');

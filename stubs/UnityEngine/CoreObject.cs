@@ -218,7 +218,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour || Engine.IsStandInType(c.GetType()))
 					received |= Engine.Send(c, methodName, value, true);
 			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+				Debug.LogEngineError("SendMessage " + methodName + " has no receiver!");
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
@@ -321,7 +321,7 @@ namespace UnityEngine
 			MethodInfo m = Engine.FindMethod(GetType(), methodName, value != null ? 1 : 0) ?? Engine.FindMethod(GetType(), methodName, -1);
 			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
 			{
-				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				Debug.LogEngineError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
 			var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : new object[0]);

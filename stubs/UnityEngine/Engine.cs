@@ -57,6 +57,11 @@ namespace UnityEngine
 	{
 		internal static TextWriter output = Console.Out;
 		internal static int errorCount;
+		// Errors the engine itself reports: exceptions thrown out of messages, coroutines and
+		// Invoke, and calls it could not make (the code's own LogError calls are not counted).
+		internal static int engineErrorCount;
+
+		internal static void LogEngineError(object message) { engineErrorCount++; LogError(message); }
 
 		static void Write(string kind, object message)
 		{
@@ -173,7 +178,7 @@ namespace UnityEngine
 				object result = m.Invoke(c, args);
 				if (result is IEnumerator routine && c is MonoBehaviour mb) StartCoroutine(mb, routine, null);
 			}
-			catch (Exception e) { Debug.LogError(c.GetType().Name + "." + message + ": " + Debug.Describe(e)); }
+			catch (Exception e) { Debug.LogEngineError(c.GetType().Name + "." + message + ": " + Debug.Describe(e)); }
 			return true;
 		}
 
@@ -234,7 +239,7 @@ namespace UnityEngine
 			if (routine == null) return null;
 			if (!owner.IsAlive || !owner.go.activeState)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogEngineError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
 			var co = new Coroutine { owner = owner, routine = routine, methodName = name };
@@ -255,7 +260,7 @@ namespace UnityEngine
 			try { more = co.routine.MoveNext(); }
 			catch (Exception e)
 			{
-				Debug.LogError(co.owner.GetType().Name + " coroutine: " + Debug.Describe(e));
+				Debug.LogEngineError(co.owner.GetType().Name + " coroutine: " + Debug.Describe(e));
 				more = false;
 			}
 			if (!more) { co.finished = true; coroutines.Remove(co); return; }
@@ -370,9 +375,9 @@ namespace UnityEngine
 				if (inv.rate > 0) inv.at += inv.rate; else invokes.Remove(inv);
 				if (!inv.owner.IsAlive) { invokes.Remove(inv); continue; }
 				MethodInfo m = FindMethod(inv.owner.GetType(), inv.method, 0);
-				if (m == null) { Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called."); continue; }
+				if (m == null) { Debug.LogEngineError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called."); continue; }
 				try { m.Invoke(inv.owner, null); }
-				catch (Exception e) { Debug.LogError(inv.owner.GetType().Name + "." + inv.method + ": " + Debug.Describe(e)); }
+				catch (Exception e) { Debug.LogEngineError(inv.owner.GetType().Name + "." + inv.method + ": " + Debug.Describe(e)); }
 			}
 			foreach (Coroutine co in coroutines.ToArray())
 				if (!co.finished && coroutines.Contains(co) && Ready(co)) Advance(co);
@@ -409,7 +414,7 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			Application.isQuitting = false;
-			Debug.errorCount = 0;
+			Debug.errorCount = Debug.engineErrorCount = 0;
 		}
 	}
 }

@@ -55,35 +55,38 @@ namespace UnityEngine
 		}
 
 		// Fills a project component's serialized fields as a scene file would: object references
-		// with blank children named after the field, strings "", arrays and lists empty.
+		// with children named after the field, strings "", arrays and lists empty, [Serializable]
+		// classes with a new instance filled the same way (its objects under a child named after it).
 		internal static void Fill(object target, int depth)
 		{
-			Type type = target.GetType();
-			if (Engine.IsStandInType(type) || depth > 3) return;
-			Component owner = target as Component;
-			foreach (FieldInfo f in AllFields(type).Where(Serialized))
+			if (target is Component c && !Engine.IsStandInType(c.GetType())) FillFields(target, () => c.transform, depth);
+		}
+
+		static void FillFields(object target, Func<Transform> under, int depth)
+		{
+			if (depth > 3) return;
+			foreach (FieldInfo f in AllFields(target.GetType()).Where(Serialized))
 			{
 				if (f.GetValue(target) != null && !(f.GetValue(target) is Object o && !o)) continue;
 				Type ft = f.FieldType;
-				bool hidden = f.IsDefined(typeof(HideInInspector));
 				object value = null;
 				if (ft == typeof(string)) value = "";
-				else if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
+				else if (ft.IsArray) value = ft.GetArrayRank() == 1 ? Array.CreateInstance(ft.GetElementType(), 0) : null;
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
-				else if (hidden || owner == null) { }
-				else if (ft == typeof(GameObject)) value = (owner.transform.FindExisting(f.Name) ?? Blank(f.Name, owner.transform)).go;
-				else if (ft == typeof(Transform)) value = owner.transform.FindExisting(f.Name) ?? Blank(f.Name, owner.transform);
+				else if (f.IsDefined(typeof(HideInInspector))) { }
+				else if (ft == typeof(GameObject)) value = (under().FindExisting(f.Name) ?? Blank(f.Name, under())).go;
+				else if (ft == typeof(Transform)) value = under().FindExisting(f.Name) ?? Blank(f.Name, under());
 				else if (typeof(Component).IsAssignableFrom(ft))
 				{
-					Transform described = owner.transform.FindExisting(f.Name);
+					Transform described = under().FindExisting(f.Name);
 					Component given = described?.go.components.FirstOrDefault(c => ft.IsInstanceOfType(c));
 					if (given != null) value = given;
-					else if (!ft.IsAbstract && !HasAncestorWith(owner.transform, ft))
+					else if (!ft.IsAbstract && !HasAncestorWith(under(), ft))
 					{
-						Transform child = described ?? Blank(f.Name, owner.transform);
+						Transform child = described ?? Blank(f.Name, under());
 						child.go.building = true;
 						Component c = child.go.AddComponent(ft);
-						Fill(c, depth + 1);
+						if (!Engine.IsStandInType(ft)) FillFields(c, () => child, depth + 1);
 						child.go.building = false;
 						value = c;
 					}
@@ -94,24 +97,13 @@ namespace UnityEngine
 						value = Activator.CreateInstance(ft);
 					if (value is Object art) art.name = f.Name;
 				}
-				else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute)) && ft.GetConstructor(Type.EmptyTypes) != null && depth < 3)
+				else if (ft.IsClass && !Engine.IsStandInType(ft) && ft.IsDefined(typeof(SerializableAttribute)) && ft.GetConstructor(Type.EmptyTypes) != null)
 				{
 					value = Activator.CreateInstance(ft);
-					FillPlain(value, owner, depth + 1);
+					Transform group = null;
+					FillFields(value, () => group ?? (group = under().FindExisting(f.Name) ?? Blank(f.Name, under())), depth + 1);
 				}
 				if (value != null) f.SetValue(target, value);
-			}
-		}
-
-		static void FillPlain(object value, Component owner, int depth)
-		{
-			foreach (FieldInfo f in AllFields(value.GetType()).Where(Serialized))
-			{
-				if (f.GetValue(value) != null) continue;
-				Type ft = f.FieldType;
-				if (ft == typeof(string)) f.SetValue(value, "");
-				else if (ft.IsArray) f.SetValue(value, Array.CreateInstance(ft.GetElementType(), 0));
-				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(value, Activator.CreateInstance(ft));
 			}
 		}
 
@@ -294,6 +286,7 @@ namespace UnityEngine
 			if (v == null || v is string || v.GetType().IsValueType) return v;
 			if (v is Object o) return map.TryGetValue(o, out object m) ? m : o;
 			Type t = v.GetType();
+			if (v is Array grid && grid.Rank > 1) return standIn ? v : null;
 			if (v is Array arr)
 			{
 				Array copy = Array.CreateInstance(t.GetElementType(), arr.Length);

@@ -1,24 +1,32 @@
-using System.IO;
+using System.Linq;
 using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class BootTests
 {
 	[Fact]
 	public void LoadingGameShowsTheLoadAndLoadsTheMenuScene()
 	{
-		var output = new StringWriter();
-		var host = new Host(output);
-		host.Run("wait 2.2");
-		string loading = host.Show("");
-		Assert.Contains("scene 0 loading", loading);
+		string output = Play.Run("wait 2.2\nshow\nwait 0.8\nshow\nquit\n", Play.NewDataDir());
+		string[] shows = output.Split("\nscene ");
+		string loading = shows.First(s => s.StartsWith("0 loading\n"));
 		Assert.Contains("labProgress label=\"50 %\"", loading);
 		Assert.Contains("spProgress sprite=\"\" fill=0.50", loading);
-		host.Run("wait 0.8");
-		string menu = host.Show("");
-		Assert.Contains("scene 1 menu", menu);
-		Assert.DoesNotContain("LoadingGame", menu);
-		Assert.Contains("StepLoggerManager: SendStep 3", output.ToString());
+		Assert.StartsWith("1 menu\n", shows.Last());
+		Assert.DoesNotContain("LoadingGame", shows.Last());
+		Assert.Contains("StepLoggerManager: SendStep 3", output);
+	}
+
+	[Fact]
+	public void TheMenuSceneShowsTheMainMenuWithTheConfigsLoaded()
+	{
+		Host host = Menu.Host;
+		Assert.Equal(0, Menu.EngineErrorsAfterBoot);
+		Assert.Contains("\n  SelectModePanel [SelectModePanel]\n", Menu.BootShow);
+		if (Menu.TopAfterBoot == "UIBigGifts")
+			host.Run("tap UIBigGifts.OnClose");
+		Assert.Equal("SelectModePanel", UIManager.instance.GetTopPanel().name);
+		Assert.Equal(5, RoleConfig.RoleCount);
+		Assert.Equal((int)ItemID.ROLE1, RoleConfig.getRoleShownConfig(ItemID.ROLE1).roleId);
+		Assert.NotNull(SevenDayLoginManager.instance.GetSevenDayRewardVO(1));
 	}
 }

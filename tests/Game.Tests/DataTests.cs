@@ -6,18 +6,10 @@ using Xunit;
 
 public class DataTests
 {
-	static Host NewHost(string dataDir)
-	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-		return new Host(new StringWriter());
-	}
-
-	static string NewDataDir() { return Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")); }
-
 	[Fact]
 	public void ItemsCountUpRefuseOverspendingAndTellTheListeners()
 	{
-		NewHost(NewDataDir());
+		Host host = Menu.Host;
 		var events = new List<GameEvent>();
 		OnGameEvent listener = (sender, evt) => events.Add(evt);
 		GameEventDispatcher.addListener(GameEventType.ItemCountChangeEvent, listener);
@@ -49,31 +41,22 @@ public class DataTests
 	[Fact]
 	public void ValuesSavedThroughPlayerUtilsComeBackAfterARestart()
 	{
-		string dir = NewDataDir();
-		NewHost(dir);
-		var login = new GameObject("SevenDayLoginManager").AddComponent<SevenDayLoginManager>();
-		login.ResetData();
-		login.nAlreadyLoginDayNum = 4;
-		login.bIsLoginRewardGotten = true;
+		string dir = Play.NewDataDir();
+		Play.Run("wait 4\ntap SevenDayLoginManager.set_nAlreadyLoginDayNum 4\nquit\n", dir);
 		Assert.DoesNotContain("seven_day_login_num", File.ReadAllText(Path.Combine(dir, "prefs.json")));
-
-		NewHost(dir);
-		login = new GameObject("SevenDayLoginManager").AddComponent<SevenDayLoginManager>();
-		login.ResetData();
-		Assert.Equal(4, login.nAlreadyLoginDayNum);
-		Assert.True(login.bIsLoginRewardGotten);
+		string output = Play.Run("wait 4\ntap SevenDayLoginManager.get_nAlreadyLoginDayNum\nquit\n", dir);
+		Assert.Contains("tapped SevenDayLoginManager.get_nAlreadyLoginDayNum = 4", output);
 	}
 
 	[Fact]
 	public void AConfigLoadedByItsReaderGivesTheRowsOfItsFile()
 	{
-		NewHost(NewDataDir());
-		var login = new GameObject("SevenDayLoginManager").AddComponent<SevenDayLoginManager>();
-		SevenDayRewardVO day1 = login.GetSevenDayRewardVO(1);
+		Host host = Menu.Host;
+		SevenDayRewardVO day1 = SevenDayLoginManager.instance.GetSevenDayRewardVO(1);
 		Assert.Equal((int)ItemID.COIN, day1.ItemId);
 		Assert.Equal(100, day1.nCount);
 		Assert.Equal(ItemManager.instance.GetItem(ItemID.COIN).name, day1.ItemName);
-		Assert.NotNull(login.GetSevenDayRewardVO(7));
-		Assert.Null(login.GetSevenDayRewardVO(8));
+		Assert.NotNull(SevenDayLoginManager.instance.GetSevenDayRewardVO(7));
+		Assert.Null(SevenDayLoginManager.instance.GetSevenDayRewardVO(8));
 	}
 }

@@ -4,17 +4,10 @@ using Xunit;
 
 public class PanelTests
 {
-	static Host MenuHost()
-	{
-		var host = new Host(new StringWriter());
-		host.Wait(3f);
-		return host;
-	}
-
 	[Fact]
 	public void ShownPanelsAwakeAtOnceAndStackByDepth()
 	{
-		Host host = MenuHost();
+		Host host = Menu.Host;
 		CUUserPanel.Show();
 		GameObject cu = UIManager.instance.GetPanel(CUUserPanel.Name);
 		Assert.Same(cu, UIManager.instance.GetTopPanel());
@@ -44,7 +37,7 @@ public class PanelTests
 	[Fact]
 	public void AnAlertTipIsOnScreenForAWhile()
 	{
-		Host host = MenuHost();
+		Host host = Menu.Host;
 		UIManager.instance.showAlertTip("Not enough coins");
 		Assert.Contains("AlertTip label=\"Not enough coins\"", host.Show(""));
 		host.Wait(2.1f);
