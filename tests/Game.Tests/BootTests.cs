@@ -19,12 +19,13 @@ public class BootTests
 	[Fact]
 	public void TheMenuSceneShowsTheMainMenuWithTheConfigsLoaded()
 	{
+		string output = Play.Run("wait 4\nshow\ntap UIBigGifts.OnClose\ntap UIManager.GetTopPanel\nquit\n", Play.NewDataDir());
+		Assert.Contains("\n  SelectModePanel [SelectModePanel]\n", output.Split("\nscene ").Last());
+		Assert.Contains("tapped UIManager.GetTopPanel = SelectModePanel", output);
+		Assert.DoesNotContain("Exception", output);
+
 		Host host = Menu.Host;
 		Assert.Equal(0, Menu.EngineErrorsAfterBoot);
-		Assert.Contains("\n  SelectModePanel [SelectModePanel]\n", Menu.BootShow);
-		if (Menu.TopAfterBoot == "UIBigGifts")
-			host.Run("tap UIBigGifts.OnClose");
-		Assert.Equal("SelectModePanel", UIManager.instance.GetTopPanel().name);
 		Assert.Equal(5, RoleConfig.RoleCount);
 		Assert.Equal((int)ItemID.ROLE1, RoleConfig.getRoleShownConfig(ItemID.ROLE1).roleId);
 		Assert.NotNull(SevenDayLoginManager.instance.GetSevenDayRewardVO(1));

@@ -29,6 +29,7 @@ public class PanelTests
 		Assert.Same(dialog, UIManager.instance.GetPanel("ConfirmDialogUI"));
 		Assert.Contains("labMessage label=\"Sure?\"", host.Show("ConfirmDialogUI"));
 
+		UIManager.instance.HidePanel("ConfirmDialogUI", false);
 		UIManager.instance.HidePanel(CUUserPanel.Name, true);
 		host.Wait(0.1f);
 		Assert.Null(UIManager.instance.GetPanel(CUUserPanel.Name));

@@ -13,8 +13,6 @@ static class Menu
 {
 	static Host host;
 
-	public static string BootShow { get; private set; }
-	public static string TopAfterBoot { get; private set; }
 	public static int EngineErrorsAfterBoot { get; private set; }
 
 	public static Host Host
@@ -26,8 +24,6 @@ static class Menu
 				Environment.SetEnvironmentVariable("GAME_DATA_DIR", Play.NewDataDir());
 				host = new Host(new StringWriter());
 				host.Run("wait 4");
-				BootShow = host.Show("");
-				TopAfterBoot = UIManager.instance.GetTopPanel().name;
 				EngineErrorsAfterBoot = host.EngineErrorCount;
 			}
 			return host;
