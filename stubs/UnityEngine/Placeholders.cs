@@ -23,7 +23,7 @@ namespace UnityEngine
 			try { Assembly.Load("Game"); } catch (Exception) { }
 			Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
 			t = assemblies.Select(a => a.GetType(name, false)).FirstOrDefault(x => x != null)
-				?? assemblies.Where(a => a.GetName().Name == "Game").SelectMany(a => a.GetTypes()).FirstOrDefault(x => x.Name == name);
+				?? assemblies.Where(a => a.GetName().Name == "Game").Append(typeof(Engine).Assembly).SelectMany(a => a.GetTypes()).FirstOrDefault(x => x.Name == name);
 			types[name] = t;
 			return t;
 		}
