@@ -66,7 +66,7 @@ public class Host
 			case "type":
 			{
 				GameObject go = words.Length > 1 ? FindPath(words[1]) : null;
-				UIInput input = go == null ? null : go.GetComponent<UIInput>();
+				UIInput input = go == null ? null : go.GetComponents<UIInput>().FirstOrDefault();
 				if (input == null) { output.WriteLine("no input field at " + (words.Length > 1 ? words[1] : "")); break; }
 				input.value = rest.Substring(words[1].Length).Trim();
 				output.WriteLine("typed \"" + input.value + "\" into " + PathOf(go.transform));
