@@ -48,7 +48,7 @@ namespace UnityEngine
 			return g;
 		}
 
-		static bool Serialized(FieldInfo f)
+		internal static bool Serialized(FieldInfo f)
 		{
 			if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute))) return false;
 			return f.IsPublic || f.IsDefined(typeof(SerializeField));
@@ -274,8 +274,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
-					if (!standIn && !f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !standIn && !Placeholders.Serialized(f)) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map, standIn));
 				}
 			if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;
@@ -303,7 +302,7 @@ namespace UnityEngine
 			{
 				object copy = Activator.CreateInstance(t);
 				foreach (FieldInfo f in Placeholders.AllFields(t))
-					if (!f.IsStatic && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)))
+					if (Placeholders.Serialized(f))
 						f.SetValue(copy, CopyValue(f.GetValue(v), map, standIn));
 				return copy;
 			}
