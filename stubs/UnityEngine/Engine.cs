@@ -56,7 +56,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		internal static TextWriter output = Console.Out;
-		internal static int errorCount;
 		// Errors the engine itself reports: exceptions thrown out of messages, coroutines and
 		// Invoke, and calls it could not make (the code's own LogError calls are not counted).
 		internal static int engineErrorCount;
@@ -73,7 +72,7 @@ namespace UnityEngine
 
 		public static void LogWarning(object message) { Write("warning: ", message); }
 
-		public static void LogError(object message) { errorCount++; Write("error: ", message); }
+		public static void LogError(object message) { Write("error: ", message); }
 
 		public static void LogException(Exception e) { LogError(Describe(e)); }
 
@@ -414,7 +413,7 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			Application.isQuitting = false;
-			Debug.errorCount = Debug.engineErrorCount = 0;
+			Debug.engineErrorCount = 0;
 		}
 	}
 }
