@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Globalization;
 using System.Reflection;
 
 namespace UnityEngine
@@ -57,17 +58,20 @@ namespace UnityEngine
 		// Fills a project component's serialized fields as a scene file would: object references
 		// with children named after the field, strings "", arrays and lists empty, [Serializable]
 		// classes with a new instance filled the same way (its objects under a child named after it).
-		internal static void Fill(object target, int depth)
+		// A field given a value by its description (also null) is left as given; a field whose type
+		// the object itself carries takes that component.
+		internal static void Fill(object target, int depth, HashSet<KeyValuePair<object, string>> given = null)
 		{
-			if (target is Component c && !Engine.IsStandInType(c.GetType())) FillFields(target, () => c.transform, depth);
+			if (target is Component c && !Engine.IsStandInType(c.GetType())) FillFields(target, () => c.transform, depth, given);
 		}
 
-		static void FillFields(object target, Func<Transform> under, int depth)
+		static void FillFields(object target, Func<Transform> under, int depth, HashSet<KeyValuePair<object, string>> given = null)
 		{
 			if (depth > 3) return;
 			foreach (FieldInfo f in AllFields(target.GetType()).Where(Serialized))
 			{
 				if (f.GetValue(target) != null && !(f.GetValue(target) is Object o && !o)) continue;
+				if (given != null && given.Contains(new KeyValuePair<object, string>(target, f.Name))) continue;
 				Type ft = f.FieldType;
 				object value = null;
 				if (ft == typeof(string)) value = "";
@@ -79,8 +83,9 @@ namespace UnityEngine
 				else if (typeof(Component).IsAssignableFrom(ft))
 				{
 					Transform described = under().FindExisting(f.Name);
-					Component given = described?.go.components.FirstOrDefault(c => ft.IsInstanceOfType(c));
-					if (given != null) value = given;
+					Component own = described == null ? under().go.components.FirstOrDefault(c => c != target && ft.IsInstanceOfType(c)) : null;
+					Component found = described?.go.components.FirstOrDefault(c => ft.IsInstanceOfType(c)) ?? own;
+					if (found != null) value = found;
 					else if (!ft.IsAbstract && !HasAncestorWith(under(), ft))
 					{
 						Transform child = described ?? Blank(f.Name, under());
@@ -138,30 +143,185 @@ namespace UnityEngine
 			return blocks;
 		}
 
-		// Builds the objects of a block's lines; returns the top-level ones.
+		// Builds the objects of a block's lines; returns the top-level ones. An object's line is
+		// "Name: Class Class key=value ..." (tag, layer, pos, active, size, trigger); a line ".field =
+		// value" (or ".Class.field", "+=" to append) under it is the inspector's value of a field.
 		internal static List<GameObject> Build(IEnumerable<string> lines, bool asset)
 		{
 			var made = new List<GameObject>();
 			var stack = new List<GameObject>();
 			var all = new List<GameObject>();
+			var values = new List<KeyValuePair<GameObject, string>>();
+			var inactive = new List<GameObject>();
 			foreach (string line in lines)
 			{
 				int level = (line.Length - line.TrimStart().Length) / 2;
+				if (line.TrimStart().StartsWith("."))
+				{
+					values.Add(new KeyValuePair<GameObject, string>(stack[level - 1], line.Trim().Substring(1)));
+					continue;
+				}
 				string[] parts = line.Trim().Split(new[] { ':' }, 2);
-				string[] classes = parts.Length > 1 ? parts[1].Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries) : new string[0];
+				string[] words = parts.Length > 1 ? parts[1].Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries) : new string[0];
 				while (stack.Count > level) stack.RemoveAt(stack.Count - 1);
 				Transform parent = stack.Count > 0 ? stack[stack.Count - 1].transform : null;
-				GameObject g = Create(parts[0].Trim(), classes, parent, asset);
+				GameObject g = Create(parts[0].Trim(), words.Where(w => !w.Contains("=")), parent, asset);
+				foreach (string w in words.Where(w => w.Contains("="))) SetProperty(g, w.Substring(0, w.IndexOf('=')), w.Substring(w.IndexOf('=') + 1), inactive);
 				if (parent == null) made.Add(g);
 				stack.Add(g);
 				all.Add(g);
 			}
+			var given = new HashSet<KeyValuePair<object, string>>();
+			foreach (var v in values) SetField(v.Key, v.Value, made, given);
 			// Fields are filled once every described object stands, so a field can take the
 			// described child named after it (and the subclass on it).
 			foreach (GameObject g in all)
-				foreach (Component c in g.components.ToArray()) Fill(c, 0);
+				foreach (Component c in g.components.ToArray()) Fill(c, 0, given);
+			foreach (GameObject g in inactive) g.activeSelfFlag = false;
 			foreach (GameObject g in all) g.building = false;
 			return made;
+		}
+
+		static void SetProperty(GameObject g, string key, string value, List<GameObject> inactive)
+		{
+			switch (key)
+			{
+				case "tag": g.tag = value; break;
+				case "layer": g.layer = int.TryParse(value, out int n) ? n : LayerMask.NameToLayer(value); break;
+				case "pos": g.transform.localPosition = (Vector3)Parse(value, typeof(Vector3), g.transform, null); break;
+				case "active": if (value == "false") inactive.Add(g); break;
+				case "size": Collider(g).size = (Vector3)Parse(value, typeof(Vector3), g.transform, null); break;
+				case "center": Collider(g).center = (Vector3)Parse(value, typeof(Vector3), g.transform, null); break;
+				case "trigger": (g.GetComponents<Collider>().FirstOrDefault() ?? Collider(g)).isTrigger = value == "true"; break;
+				default: Debug.LogWarning("placeholder " + g.name + ": no property " + key); break;
+			}
+		}
+
+		static BoxCollider Collider(GameObject g) { return g.GetComponents<BoxCollider>().FirstOrDefault() ?? g.AddComponent<BoxCollider>(); }
+
+		// ".field = value", ".Class.field = value" or ".field += element" on the object's component
+		// that has the serialized field.
+		static void SetField(GameObject g, string text, List<GameObject> block, HashSet<KeyValuePair<object, string>> given)
+		{
+			int eq = text.IndexOf('=');
+			bool append = eq > 0 && text[eq - 1] == '+';
+			string name = text.Substring(0, append ? eq - 1 : eq).Trim(), value = text.Substring(eq + 1).Trim();
+			string cls = name.Contains('.') ? name.Substring(0, name.IndexOf('.')) : null;
+			if (cls != null) name = name.Substring(cls.Length + 1);
+			foreach (Component c in g.components)
+			{
+				if (cls != null && c.GetType().Name != cls) continue;
+				FieldInfo f = AllFields(c.GetType()).FirstOrDefault(x => x.Name == name && Serialized(x));
+				if (f == null) continue;
+				Func<string, Type, object> parse = (v, t) => Parse(v, t, g.transform, block);
+				object result = append ? Append(f.GetValue(c), f.FieldType, value, parse) : parse(value, f.FieldType);
+				f.SetValue(c, result);
+				given.Add(new KeyValuePair<object, string>(c, name));
+				return;
+			}
+			Debug.LogWarning("placeholder " + g.name + ": no serialized field " + name);
+		}
+
+		static object Append(object list, Type type, string value, Func<string, Type, object> parse)
+		{
+			Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+			var items = new List<object>();
+			if (list is IEnumerable old) foreach (object o in old) items.Add(o);
+			items.Add(parse(value, element));
+			return MakeList(type, items);
+		}
+
+		static object MakeList(Type type, List<object> items)
+		{
+			if (type.IsArray)
+			{
+				Array a = Array.CreateInstance(type.GetElementType(), items.Count);
+				for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
+				return a;
+			}
+			var list = (IList)Activator.CreateInstance(type);
+			foreach (object o in items) list.Add(o);
+			return list;
+		}
+
+		// A value of the notation: null, @path (a described object: under this one, else from a
+		// root), $path (a prefab, as Resources.Load gives it), [a, b] (array or list),
+		// {field=value, ...} (a [Serializable] record), (x, y, z) (a vector or color), "text", or a
+		// plain number, bool, enum member or string.
+		static object Parse(string text, Type type, Transform at, List<GameObject> block)
+		{
+			text = text.Trim();
+			if (text == "null") return null;
+			if (text.StartsWith("@") || text.StartsWith("$"))
+			{
+				GameObject target = text[0] == '$' ? Resources.Load(text.Substring(1)) as GameObject : Lookup(text.Substring(1), at, block);
+				if (target == null) { Debug.LogWarning("placeholder " + at.name + ": no object " + text); return null; }
+				if (type == typeof(GameObject) || type == typeof(Object)) return target;
+				Component c = target.GetComponent(type);
+				if (c == null) Debug.LogWarning("placeholder " + at.name + ": " + text + " carries no " + type.Name);
+				return c;
+			}
+			if (text.StartsWith("["))
+			{
+				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+				return MakeList(type, Split(text.Substring(1, text.Length - 2)).Select(v => Parse(v, element, at, block)).ToList());
+			}
+			if (text.StartsWith("{"))
+			{
+				object record = Activator.CreateInstance(type);
+				foreach (string pair in Split(text.Substring(1, text.Length - 2)))
+				{
+					int eq = pair.IndexOf('=');
+					FieldInfo f = AllFields(type).FirstOrDefault(x => x.Name == pair.Substring(0, eq).Trim());
+					if (f == null) { Debug.LogWarning("placeholder " + at.name + ": " + type.Name + " has no field " + pair.Substring(0, eq)); continue; }
+					f.SetValue(record, Parse(pair.Substring(eq + 1), f.FieldType, at, block));
+				}
+				return record;
+			}
+			if (text.StartsWith("("))
+			{
+				float[] n = Split(text.Substring(1, text.Length - 2)).Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+				if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
+				if (type == typeof(Color)) return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f);
+				return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
+			}
+			if (text.StartsWith("\"")) text = text.Substring(1, text.Length - 2);
+			if (type == typeof(string)) return text;
+			if (type.IsEnum) return Enum.Parse(type, text);
+			return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+		}
+
+		static GameObject Lookup(string path, Transform at, List<GameObject> block)
+		{
+			Transform found = at.FindExisting(path);
+			if (found != null) return found.go;
+			string first = path.Split('/')[0], rest = path.Contains('/') ? path.Substring(first.Length + 1) : null;
+			foreach (GameObject root in (block ?? new List<GameObject>()).Concat(Engine.roots))
+				if (root.name == first && root.IsAlive)
+				{
+					found = rest == null ? root.transform : root.transform.FindExisting(rest);
+					if (found != null) return found.go;
+				}
+			return null;
+		}
+
+		// Splits a list's text at its top-level commas.
+		static List<string> Split(string text)
+		{
+			var parts = new List<string>();
+			int depth = 0, start = 0;
+			bool quoted = false;
+			for (int i = 0; i < text.Length; i++)
+			{
+				char ch = text[i];
+				if (ch == '"') quoted = !quoted;
+				else if (quoted) continue;
+				else if ("[{(".IndexOf(ch) >= 0) depth++;
+				else if ("]})".IndexOf(ch) >= 0) depth--;
+				else if (ch == ',' && depth == 0) { parts.Add(text.Substring(start, i - start).Trim()); start = i + 1; }
+			}
+			if (text.Trim().Length > 0) parts.Add(text.Substring(start).Trim());
+			return parts;
 		}
 	}
 
