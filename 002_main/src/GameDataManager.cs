@@ -228,9 +228,13 @@ public static class GameDataManager
 		GameEventDispatcher.dispatcherEvent(null, new G_ConsumeEvent());
 	}
 
+	/// <summary>
+	/// The role chosen for the game; before the player has chosen one, the role hub's first role.
+	/// </summary>
 	public static int getCurrentRoleId()
 	{
-		return getVali(G_DataType.HERO_ID);
+		int roleId = getVali(G_DataType.HERO_ID);
+		return roleId > 0 ? roleId : (int)ItemID.ROLE1;
 	}
 
 	/// <summary>

@@ -67,7 +67,7 @@ public class ItemManager
 			item.spriteName = spriteNames.ContainsKey(itemId) ? spriteNames[itemId] : item.name;
 			item.tag = TagOf(itemId);
 			item.Count = int.Parse(MD5Code.Decode(PlayerPrefs.GetString(CountKey(itemId), MD5Code.Encode("0"))));
-			item.Level = int.Parse(MD5Code.Decode(PlayerPrefs.GetString(LevelKey(itemId), MD5Code.Encode("0"))));
+			item.Level = int.Parse(MD5Code.Decode(PlayerPrefs.GetString(LevelKey(itemId), MD5Code.Encode(FirstLevel(item)))));
 			items.Add(itemId, item);
 		}
 		return item;
@@ -158,6 +158,15 @@ public class ItemManager
 		Item copy = CloneItem(itemId);
 		copy.Count = count;
 		return copy;
+	}
+
+	// The level an item has before it was ever raised: a weapon stands at its first level (1) even
+	// when not owned, as the callers read its level info (getWeaponLevelInfo reads levelInfosIds[level
+	// - 1] for the role's weapon before it is owned, NoteUnlockSkillUI for a weapon to unlock);
+	// any other item at 0 (VIP 0 is no VIP, a pet or role not owned is below 1).
+	private static string FirstLevel(Item item)
+	{
+		return item.tag == "weapon" ? "1" : "0";
 	}
 
 	private static string CountKey(int itemId)
