@@ -1,4 +1,5 @@
 using ItemManger;
+using System.Collections.Generic;
 using Xunit;
 
 // The shops of the menu: the exchange, the prop shop, the top-up shop, the gift packs, and the
@@ -9,6 +10,18 @@ public class ShopTests
 
 	// Sets the item's count (the tests share one save).
 	static void SetCount(int id, int count) { ItemManager.instance.AddItem(id, count - Item(id).Count); }
+
+	// The result codes the charges of a request answered while the commands ran.
+	static List<int> Results(int request, Host host, params string[] commands)
+	{
+		var codes = new List<int>();
+		OnPayResult listener = (code, result, chargeId, added) => { if (code == request) codes.Add(result); };
+		PaymentManager.instance.onPayResult += listener;
+		foreach (string command in commands) host.Run(command);
+		host.Wait(0.1f);
+		PaymentManager.instance.onPayResult -= listener;
+		return codes;
+	}
 
 	[Fact]
 	public void TheExchangeGivesTheRewardForEnoughFragmentsAndRefusesTooFew()
@@ -33,5 +46,22 @@ public class ShopTests
 			ItemManager.instance.UpgradeItemTo(33, level);
 			UIManager.instance.HidePanel(ExchangeUI.Name);
 		}
+	}
+
+	[Fact]
+	public void TheTopUpShopShowsEachPriceAndBuysThroughBilling()
+	{
+		Host host = Menu.Host;
+		ShopUI.Show(null, 1000);
+		host.Wait(0.1f);
+		string shown = host.Show("StoreUI");
+		Assert.Contains("labName label=\"金币10000\"", shown);
+		Assert.Contains("labButton label=\"5元\"", shown);
+		Assert.Contains("labCoin label=\"" + Item(2).Count + "\"", shown);
+		int coins = Item(2).Count, charges = PaymentManager.instance.getChargeCount();
+		Assert.Equal(new[] { PaymentResultCode.PAYMENT_FAILED }, Results(400, host, "click StoreUI/rlPage/ShopItem(Clone)"));
+		Assert.Equal(coins, Item(2).Count);
+		Assert.Equal(charges, PaymentManager.instance.getChargeCount());
+		ShopUI.instance.OnClose();
 	}
 }
