@@ -49,6 +49,31 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void ThePropShopSellsForCoinsAndOffersCoinsWhenTooFew()
+	{
+		Host host = Menu.Host;
+		int coins = Item(2).Count;
+		UIManager.instance.ShowPanel(PropShopUI.Name, 1000);
+		host.Wait(0.1f);
+		try
+		{
+			SetCount(2, 500);
+			int props = Item(1000).Count;
+			host.Run("tap PropShopItemUI.OnBuy");
+			Assert.Equal(0, Item(2).Count);
+			Assert.Equal(props + 1, Item(1000).Count);
+			Assert.Equal(new[] { PaymentResultCode.PAYMENT_FAILED }, Results(410, host, "tap PropShopItemUI.OnBuy", "tap NoticeUI.OnConfirm"));
+			Assert.Equal(props + 1, Item(1000).Count);
+			Assert.Equal(0, Item(2).Count);
+		}
+		finally
+		{
+			SetCount(2, coins);
+			UIManager.instance.HidePanel(PropShopUI.Name);
+		}
+	}
+
+	[Fact]
 	public void TheTopUpShopShowsEachPriceAndBuysThroughBilling()
 	{
 		Host host = Menu.Host;
