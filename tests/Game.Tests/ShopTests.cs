@@ -89,4 +89,27 @@ public class ShopTests
 		Assert.Equal(charges, PaymentManager.instance.getChargeCount());
 		ShopUI.instance.OnClose();
 	}
+
+	[Fact]
+	public void TheMonthCardAndTheSuperCheapGiftShowTheirPriceAndStayUnboughtUnpaid()
+	{
+		Host host = Menu.Host;
+		int diamonds = Item(1).Count;
+		UIPackageMonth.Show();
+		Assert.Contains("label=\"30元\"", host.Show("UIPackageMonth"));
+		host.Run("tap UIPackageMonth.OnClickBuy");
+		Assert.Contains("是否花费30元购买月卡", host.Show("NoticeUI"));
+		host.Run("tap NoticeUI.OnConfirm");
+		host.Wait(0.1f);
+		Assert.Equal(diamonds, Item(1).Count);
+		host.Run("tap UIPackageMonth.OnClose");
+		UISuperCheap.Show();
+		Assert.Contains("label=\"1元\"", host.Show("UISuperCheap"));
+		host.Run("tap UISuperCheap.OnClickBuy");
+		host.Run("tap NoticeUI.OnConfirm");
+		host.Wait(0.1f);
+		Assert.True(UISuperCheap.isCanBuyPackage);
+		Assert.Equal(diamonds, Item(1).Count);
+		host.Run("tap UISuperCheap.OnClose");
+	}
 }
