@@ -112,4 +112,23 @@ public class ShopTests
 		Assert.Equal(diamonds, Item(1).Count);
 		host.Run("tap UISuperCheap.OnClose");
 	}
+
+	[Fact]
+	public void AGiftAndTheShopVipShowThePriceTheirChargeBills()
+	{
+		Host host = Menu.Host;
+		DoubleGiftBoxUI.Show(GiftPushPageId.无, false, false);
+		Assert.Contains("花费6元立即购买勇士礼包", host.Show("DoubleGiftBoxUI"));
+		host.Run("tap DoubleGiftBoxUI.OnClickBuy");
+		Assert.Contains("是否花费6元购买勇士礼包", host.Show("NoticeUI"));
+		host.Run("tap NoticeUI.OnClose");
+		host.Run("tap DoubleGiftBoxUI.OnClose");
+		host.Wait(0.1f);
+		ShopUI.Show(null, 1000);
+		Assert.Contains("labTitle label=\"20 元\"", host.Show("StoreUI/mVip"));
+		host.Run("click StoreUI/mVip/button");
+		Assert.Contains("是否花费20元购买VIP特权", host.Show("NoticeUI"));
+		host.Run("tap NoticeUI.OnClose");
+		ShopUI.instance.OnClose();
+	}
 }
