@@ -97,13 +97,14 @@ public class Host
 		MethodInfo m = null;
 		for (Type t = type; t != null && m == null; t = t.BaseType)
 			m = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == values.Length);
+				.Where(x => x.Name == method && x.GetParameters().Length >= values.Length && x.GetParameters().Skip(values.Length).All(p => p.IsOptional))
+				.OrderBy(x => x.GetParameters().Length).FirstOrDefault();
 		if (m == null) { output.WriteLine("no method " + cls + "." + method + " taking " + values.Length + " argument(s)"); return; }
 		Object instance = m.IsStatic ? null : Object.FindObjectOfType(type);
 		if (!m.IsStatic && instance == null) { output.WriteLine("no active " + cls); return; }
 		try
 		{
-			object[] parameters = m.GetParameters().Select((p, i) => Convert(values[i], p.ParameterType)).ToArray();
+			object[] parameters = m.GetParameters().Select((p, i) => i < values.Length ? Convert(values[i], p.ParameterType) : p.DefaultValue).ToArray();
 			object result = m.Invoke(m.IsStatic ? null : instance, parameters);
 			if (result is IEnumerator routine && instance is MonoBehaviour mb) mb.StartCoroutine(routine);
 			output.WriteLine("tapped " + cls + "." + method + (m.ReturnType == typeof(void) || result is IEnumerator ? "" : " = " + result));
@@ -121,6 +122,7 @@ public class Host
 	static object Convert(string value, Type type)
 	{
 		if (type.IsEnum) return Enum.Parse(type, value, true);
+		if (type == typeof(GameObject)) return FindPath(value) ?? throw new ArgumentException("no active object at " + value);
 		return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 	}
 
