@@ -11,7 +11,8 @@
  *   1000 .. 1003 props (1000 slow down, 1001 camera, 1002 hide, 1003 firecracker); 1344 rebuild prop
  *   1040 .. 1045 fragments of a run, also the exchange currencies (1040 + i)
  *   1053 pve item; 1320 .. 1322 christmas tools; 1399 mission reward
- *   1100 .. 1199 weapons, 1100 first (WeaponID.Weapon_ONE, (ItemID)(1100 + i)); role 100 + i starts with 1100 + i
+ *   1100 .. 1199 weapons, 1100 first (WeaponID.Weapon_ONE, (ItemID)(1100 + i)); role 100 + i starts with 1100 + i,
+ *                then 1105 + i and 1110 + i (nextLevelWeaponId)
  *   1200 .. 1299 weapon enchant items
  *   9001 ..      members whose number no caller or config shows
  */

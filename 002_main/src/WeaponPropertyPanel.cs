@@ -4,8 +4,9 @@ using UnityEngine;
 /// The weapon page: the current role's weapon (or the weapon given to ShowForce) with its level,
 /// attack and one-key upgrade price, its model, and an upgrade page and an enchant page. The
 /// one-key upgrade goes through WeaponUpgradeController.dealPay (request 270, as the other one-key
-/// weapon upgrades). When the timed cheap offer is on (PlayerUtils "NeedShowCheapBtn"), m_CheapBuy
-/// is the offer button shown in place of the buy or the one-key button.
+/// weapon upgrades); while the page is open a paid request 270 applies it. When the timed cheap
+/// offer is on (PlayerUtils "NeedShowCheapBtn"), m_CheapBuy is the offer button shown in place of
+/// the buy or the one-key button.
 /// On close it shows the panel it was opened from and runs the back callback.
 /// </summary>
 public class WeaponPropertyPanel : MonoBehaviour
@@ -64,6 +65,8 @@ public class WeaponPropertyPanel : MonoBehaviour
     public static void ShowForce(EnterWeaponFrom from, string fromName, CallBack_Void onBack, bool isGuide, int weaponId)
     {
         UIManager.instance.ShowPanel(Name, 0);
+        PaymentManager.instance.onPayResult -= instance.OnPayResult;
+        PaymentManager.instance.onPayResult += instance.OnPayResult;
         instance.from = from;
         instance.fromPanelName = fromName;
         instance.onBackEvt = onBack;
@@ -185,9 +188,17 @@ public class WeaponPropertyPanel : MonoBehaviour
         RefreshPage();
     }
 
+    /// <summary>A paid one-key upgrade (request 270) is applied as dealPay applies it with force.</summary>
+    public void OnPayResult(int requestCode, int resultCode, int chargeId, bool alreadyAddToUserData)
+    {
+        if (resultCode == PaymentResultCode.PAYMENT_SUCCESS && requestCode == REQ_ONEKEY_UPGRADE)
+            dealOneKeyUpgrade(true);
+    }
+
     public void OnClose()
     {
         UIMusicManager.instance.PlayButton(true);
+        PaymentManager.instance.onPayResult -= OnPayResult;
         m_CheapBuy = null;
         if (!string.IsNullOrEmpty(fromPanelName))
         {

@@ -1,0 +1,59 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The screens that grow the player: the start of a run and the skill unlock, the weapon page,
+// training, prize cups and the egg draw, each from a new save.
+public class GrowthTests
+{
+	static int Count(int itemId) { return ItemManager.instance.GetItem(itemId).Count; }
+
+	[Fact]
+	public void TheRoleHubStartsARunOnANewSave()
+	{
+		string output = Play.Run("wait 4.1\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickClassicMode\nwait 1\n"
+			+ "tap RolePropertyPanel.OnClickStartGame\nwait 2\nquit\n", Play.NewDataDir());
+		Assert.Contains("tapped RolePropertyPanel.OnClickStartGame\n", output);
+		Assert.Contains("scene 3 game", output);
+	}
+
+	[Fact]
+	public void TheSkillUnlockPageAsksItsPriceAndAnUnpaidUnlockGrantsNothing()
+	{
+		Host host = Menu.Host;
+		host.Run("tap NoteUnlockSkillUI.Show 1102");
+		Assert.Contains("labButtonMsg label=\"6元购买解锁\"", host.Show("NoteUnlockSkillUI"));
+		host.Run("tap NoteUnlockSkillUI.Ungrade");
+		Assert.Contains("是否花费6元购买解锁武器", host.Show("NoticeUI"));
+		host.Run("tap NoticeUI.OnConfirm");
+		host.Wait(0.1f);
+		Assert.Equal(0, Count(1102));
+		host.Run("tap NoteUnlockSkillUI.Refuse");
+	}
+
+	[Fact]
+	public void TheWeaponPageOneKeyUpgradeIsBilledAndOnlyAPaidOneRaisesTheWeapon()
+	{
+		Host host = Menu.Host;
+		WeaponPropertyPanel.ShowForce(EnterWeaponFrom.Normal, null, null, false, 1103);
+		Assert.Contains("labOneKeyPrice label=\"10元\"", host.Show("WeapPropertyPanel"));
+		host.Run("tap WeaponPropertyPanel.OnClickOneKeyUpgrade");
+		host.Run("tap NoticeUI.OnConfirm");
+		host.Wait(0.1f);
+		Assert.Equal(1, ItemManager.instance.GetItem(1103).Level);
+		Assert.Equal(0, Count(1108));
+
+		PaymentSdk.Paid = true;
+		try
+		{
+			host.Run("tap WeaponPropertyPanel.OnClickOneKeyUpgrade");
+			host.Run("tap NoticeUI.OnConfirm");
+			host.Wait(0.1f);
+		}
+		finally { PaymentSdk.Paid = false; }
+		Assert.Equal(3, ItemManager.instance.GetItem(1103).Level);
+		Assert.Equal(1, Count(1108));
+		Assert.Contains("labWeaponName label=\"Weapon 9\"", host.Show("WeapPropertyPanel"));
+		host.Run("tap WeaponPropertyPanel.OnClose");
+	}
+}
