@@ -14,6 +14,8 @@
  *   1100 .. 1199 weapons, 1100 first (WeaponID.Weapon_ONE, (ItemID)(1100 + i)); role 100 + i starts with 1100 + i,
  *                then 1105 + i and 1110 + i (nextLevelWeaponId)
  *   1200 .. 1299 weapon enchant items
+ *   1301 .. 1305 training values in GrowType order (GrowLineDataManager.GrowValueIdList), level 1
+ *                from the start; 1306 training stars bought (RmbStarItemId)
  *   9001 ..      members whose number no caller or config shows
  */
 public enum ItemID

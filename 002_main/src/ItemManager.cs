@@ -163,10 +163,11 @@ public class ItemManager
 	// The level an item has before it was ever raised: a weapon stands at its first level (1) even
 	// when not owned, as the callers read its level info (getWeaponLevelInfo reads levelInfosIds[level
 	// - 1] for the role's weapon before it is owned, NoteUnlockSkillUI for a weapon to unlock);
-	// any other item at 0 (VIP 0 is no VIP, a pet or role not owned is below 1).
+	// a training value starts at level 1 too (its callers read level - 1 as the grow level, 0 the
+	// first); any other item at 0 (VIP 0 is no VIP, a pet or role not owned is below 1).
 	private static string FirstLevel(Item item)
 	{
-		return item.tag == "weapon" ? "1" : "0";
+		return item.tag == "weapon" || item.tag == "train" ? "1" : "0";
 	}
 
 	private static string CountKey(int itemId)
@@ -197,6 +198,8 @@ public class ItemManager
 			return "weapon";
 		if (itemId >= 1200 && itemId < 1300)
 			return "enchant";
+		if (itemId >= 1301 && itemId <= 1305)
+			return "train";
 		if (itemId == (int)ItemID.VIP)
 			return "vip";
 		return "";

@@ -56,4 +56,32 @@ public class GrowthTests
 		Assert.Contains("labWeaponName label=\"Weapon 9\"", host.Show("WeapPropertyPanel"));
 		host.Run("tap WeaponPropertyPanel.OnClose");
 	}
+
+	[Fact]
+	public void TrainingShowsItsFiveValuesAndSellsStarsForCoinsNotUnpaidMoney()
+	{
+		Host host = Menu.Host;
+		host.Run("tap GrowLineMainPanel.Show false");
+		string page = host.Show("UIGrowLineMainPanel");
+		foreach (string name in new[] { "分数", "道具时间", "金币", "攻击", "暴击" })
+			Assert.Contains("NameLabel label=\"" + name + "\"", page);
+		Assert.DoesNotContain("AddValueLabel label=\"\"", page);
+
+		int stars = Count(1306);
+		ItemManager.instance.AddItem(ItemID.COIN, 2000);
+		int coins = Count((int)ItemID.COIN);
+		host.Run("tap GrowLineMainPanel.OnClickBuyStar");
+		host.Run("tap UIGrowLineBuyRmbStarPanel.OnClickBuyStar");
+		Assert.Contains("是否花费6元购买40颗训练星", host.Show("NoticeUI"));
+		host.Run("tap NoticeUI.OnConfirm");
+		host.Wait(0.1f);
+		Assert.Equal(stars, Count(1306));
+
+		host.Run("tap UIGrowLineBuyRmbStarPanel.OnClickLeftItem");
+		host.Run("tap UIGrowLineBuyRmbStarPanel.OnClickBuyStar");
+		Assert.Equal(stars + 1, Count(1306));
+		Assert.Equal(coins - 2000, Count((int)ItemID.COIN));
+		host.Run("tap UIGrowLineBuyRmbStarPanel.OnClickClose");
+		host.Run("tap GrowLineMainPanel.OnClose");
+	}
 }
