@@ -84,4 +84,18 @@ public class GrowthTests
 		host.Run("tap UIGrowLineBuyRmbStarPanel.OnClickClose");
 		host.Run("tap GrowLineMainPanel.OnClose");
 	}
+
+	[Fact]
+	public void ThePrizeCupsOpenFromTheMapWithTheirTwentyCupsAndAnUnpaidCupStaysOpen()
+	{
+		string output = Play.Run("wait 4.1\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickAdventureMode\nwait 1\n"
+			+ "tap RolePropertyPanel.OnClickStartGame\ntap ModelLevel_Gamelevel.OnClickItem06PrizeCup\nwait 1\n"
+			+ "tap PrizeCupMainPanel.OnClickNext\nwait 1\ntap PrizeCupMainPanel.OnClickNext\nwait 1\ntap PrizeCupMainPanel.OnClickNext\nwait 1\n"
+			+ "tap PrizeCupMainPanel.OnClickItem Item11\ntap NoticeUI.OnConfirm\nwait 0.1\nshow UIPrizeCupMainPanel\nquit\n", Play.NewDataDir());
+		string page = output.Split("\nscene ").Last();
+		Assert.Equal(20, Enumerable.Range(1, 20).Count(i => page.Contains("labTitle label=\"Cup " + i + "\"")));
+		Assert.Contains("labCost label=\"6元购买\"", page);
+		Assert.Contains("PaymentSdk: Buy weapon (charge 24): unpaid", output);
+		Assert.DoesNotContain("SpriteStamp", page);
+	}
 }
