@@ -97,11 +97,13 @@ public class UIChannelActivityMainPanel : MonoBehaviour
         OnGetEgg(false);
     }
 
-    /// <summary>The activity's ten-draw of the advanced egg; its rewards go back to this activity.</summary>
+    /// <summary>
+    /// The activity's ten-draw of the advanced egg, for the fragments of a pet as the pet egg
+    /// draws them; its rewards go back to this activity.
+    /// </summary>
     public void OnGetEgg(bool force)
     {
-        OpenEggParam param = new OpenEggParam();
-        param.from = OpenEggFrom.LevelMap;
+        OpenEggParam param = Callarix_PetEgg.PetEggParam(OpenEggFrom.LevelMap);
         OpenEggUI.Show(param);
         if (EggRewardUI.instance != null)
             EggRewardUI.instance.isChannelActivity = true;

@@ -13,6 +13,15 @@ public class Callarix_PetEgg:Callarix_NormalActivity
 
     public void OnClickOpenEggPage()
     {
+        OpenEggUI.Show(PetEggParam(OpenEggFrom.callarixActivity), -1);
+    }
+
+    /// <summary>
+    /// The egg page's parameters for the pet of the current role (once it is owned, a pet not yet
+    /// owned) and the fragments it still needs.
+    /// </summary>
+    public static OpenEggParam PetEggParam(OpenEggFrom from)
+    {
         //获取当前人物模型对应的精灵
         int roleIndex = GameDataManager.getCurrentRoleId();
         int curRolePet = ModelLevel_ReadDatas.self.Data_interface.getInterface().getRolePet(roleIndex);
@@ -36,7 +45,7 @@ public class Callarix_PetEgg:Callarix_NormalActivity
         Pet curPet = PetManager.SharedPetManager().getPet((ItemID)curRolePet);
         PayConfigItem curPayConfig = PayConfigManager.getPayConfig(curPet.unlockPayConfigId);
         OpenEggParam OEPM = new OpenEggParam();
-        OEPM.from = OpenEggFrom.callarixActivity;
+        OEPM.from = from;
         OEPM.requireItemId = curRolePet;
         if (ItemManager.instance.GetItem(curRolePet).Count > 0)
         {
@@ -47,6 +56,6 @@ public class Callarix_PetEgg:Callarix_NormalActivity
             OEPM.fragmentCout = curPayConfig.priceInFragment - ItemManager.instance.GetItem(curPayConfig.buyInFragmentId).Count;
         }
         OEPM.fragmentId = curPayConfig.buyInFragmentId;
-        OpenEggUI.Show(OEPM, -1);
+        return OEPM;
     }
 }

@@ -98,4 +98,30 @@ public class GrowthTests
 		Assert.Contains("PaymentSdk: Buy weapon (charge 24): unpaid", output);
 		Assert.DoesNotContain("SpriteStamp", page);
 	}
+
+	[Fact]
+	public void TheSuperEggBuysDiamondsUnpaidInVainAndDrawsFragmentsOfAPet()
+	{
+		Host host = Menu.Host;
+		int held = Count((int)ItemID.DIAMOND), nothing = Count(0);
+		ItemManager.instance.UseItem(ItemID.DIAMOND, held);
+		host.Run("tap UIChannelActivityMainPanel.Show false");
+		host.Run("tap UIChannelActivityMainPanel.OnClickMystery");
+		Assert.Contains("是否花费30元购买500钻石", host.Show("NoticeUI"));
+		host.Run("tap NoticeUI.OnConfirm");
+		host.Wait(0.1f);
+		Assert.Equal(0, Count((int)ItemID.DIAMOND));
+
+		ItemManager.instance.AddItem(ItemID.DIAMOND, held + 300);
+		OpenEggParam param = Callarix_PetEgg.PetEggParam(OpenEggFrom.LevelMap);
+		int fragments = Count(param.fragmentId);
+		host.Run("tap UIChannelActivityMainPanel.OnClickMystery");
+		host.Wait(0.5f);
+		Assert.InRange(Count((int)ItemID.DIAMOND), held, held + 10);
+		Assert.InRange(Count(param.fragmentId), fragments + 9, fragments + 10);
+		Assert.Equal(nothing, Count(0));
+		host.Run("tap EggRewardUI.OnClose");
+		Assert.Contains("no active object at OpenEggUI", host.Show("OpenEggUI"));
+		host.Run("tap UIChannelActivityMainPanel.OnClose");
+	}
 }
