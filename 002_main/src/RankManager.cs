@@ -4,7 +4,9 @@ using UnityEngine;
 /// <summary>
 /// The player's records, kept on the device (no rank server): the highest score and distance,
 /// and the best scores of the last runs (at most RANK_SIZE), in PlayerPrefs through MD5Code.
-/// GetGameRank fills rankUsersInfo with those scores, best first, and mUserInfo with the best one.
+/// GetGameRank fills rankUsersInfo with those scores, best first, under the player's nickname
+/// (the account SDK's, named on the rank panel; PLAYER_NAME until then), and mUserInfo with the
+/// best one.
 /// </summary>
 public class RankManager {
 	private const int RANK_SIZE = 10;
@@ -67,12 +69,13 @@ public class RankManager {
 
 	public void GetGameRank(CallBack_Void onGetRank) {
 		List<int> scores = getScores();
+		string nickName = AldeniaManager.instance.aldeniaSDK.getNickName();
 		rankUsersInfo = new AldeniaUserInfo[scores.Count];
 		for (int i = 0; i < scores.Count; i++) {
 			AldeniaUserInfo info = new AldeniaUserInfo();
 			info.rank = i + 1;
 			info.score = scores[i].ToString();
-			info.nickName = PLAYER_NAME;
+			info.nickName = string.IsNullOrEmpty(nickName) ? PLAYER_NAME : nickName;
 			rankUsersInfo[i] = info;
 		}
 		mUserInfo = scores.Count > 0 ? rankUsersInfo[0] : null;

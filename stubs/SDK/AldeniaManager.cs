@@ -1,6 +1,7 @@
 // Stand-in for the channel and account SDK's entry point AldeniaManager.instance (not the real
 // SDK): it holds the SDK (aldeniaSDK), its analytics sender (logSender), whose calls only log a
-// line, and the game's UI callbacks registered with RegisterUIInf. The SDK also names it
+// line, and the game's UI callbacks registered with RegisterUIInf, through which the SDK's
+// answers and pages reach the game's UI (registeredUI). The SDK also names it
 // JoymentSDK.AldeniaManager; that name reaches the same object.
 using LConnect;
 using UnityEngine;
@@ -27,6 +28,12 @@ public class AldeniaManager
 	public void RegisterUIInf(UIInf inf)
 	{
 		uiInf = inf;
+	}
+
+	// The game's UI callbacks, null until the game registers them.
+	internal UIInf registeredUI
+	{
+		get { return uiInf; }
 	}
 }
 

@@ -4,9 +4,13 @@
 // signed in as a local guest: each handler added to OnChannelLoginListener hears true on the
 // next frame, and all of them hear it again when the game asks the channel SDK to log in.
 // The nickname is kept on the device. The pages it would open (rank, service, sign-in, lottery,
-// mail, activity, ads) are logged; it redeems no code and grants no item or reward.
+// mail, activity, ads) are logged; it grants no item or reward. It redeems no code: there is no
+// code server, so a code is answered through the game's registered UI callbacks (UIInf) on the
+// next frame, with the game's no-network note when offline, else this stand-in's own alert
+// "兑换码无效" (the code is not valid).
 using System;
 using System.Collections.Generic;
+using LConnect;
 using UnityEngine;
 
 public class AldeniaSDK
@@ -156,6 +160,16 @@ public class AldeniaSDK
 	public void getCDKeyData(string code)
 	{
 		Debug.Log("AldeniaSDK: getCDKeyData " + code + ": no code redeemed");
+		SdkFrameRunner.NextFrame(() =>
+		{
+			UIInf ui = AldeniaManager.instance.registeredUI;
+			if (ui == null)
+				return;
+			if (!SdkSettings.Online)
+				ui.showNotePanel(default(NOTE_FROM), NOTE_REASON.NOTE_NO_NET, code);
+			else
+				ui.ShowAlertTip("兑换码无效");
+		});
 	}
 
 	public void addUserItem(string items)

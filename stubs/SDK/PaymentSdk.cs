@@ -1,7 +1,9 @@
 // Stand-in for the carrier billing SDK behind PaymentManager.instance.paymentSdk (not the real
 // SDK). The carrier checks answer from the settings in SdkSupport.cs (online, no CM/CU/CT card,
-// sound on, no "more games" page); the pages it would open are logged. A purchase is never paid:
-// Buy answers false on the next frame, as a store that declined would. Only a test sets Paid.
+// sound on, no "more games" page); the pages it would open are logged. The about and help texts
+// it gives the game's note panel are its own plain texts (the build's channel id and carrier, and
+// what this stand-in does), not a carrier's. A purchase is never paid: Buy answers false on the
+// next frame, as a store that declined would. Only a test sets Paid.
 using System;
 using UnityEngine;
 
@@ -62,12 +64,13 @@ public class PaymentSdk
 
 	public string getAbout()
 	{
-		return "";
+		string carrier = IsCMUser() ? "CM" : isCUCard() ? "CU" : isCTCard() ? "CT" : "无";
+		return "计费 SDK 替身\n\n渠道号：" + SdkSettings.ChannelId + "\n\n运营商：" + carrier;
 	}
 
 	public string getHelp()
 	{
-		return "";
+		return "计费 SDK 替身：不连接运营商，购买一律答未支付。";
 	}
 
 	// Asks the carrier to charge for productTag (chargeId); onResult gets true only when paid.

@@ -1,7 +1,9 @@
 // Stand-in for the channel SDK behind SDKManager.instance (not the real SDK): buy only logs the
 // purchase it is told of (it has no answer, and nothing is paid), Login signs in the local guest
-// (AldeniaSDK.OnChannelLoginListener hears it on the next frame), and the rank page, banners,
-// ads and the exit dialog it would show are logged. scriptDefineSymbol is "" (not an iOS build).
+// (AldeniaSDK.OnChannelLoginListener hears it on the next frame), ShowRank opens the game's own
+// rank panel of that name on the next frame through the UI callbacks the game registered with
+// AldeniaManager (the records are the game's, kept on the device), and the banners, ads and
+// the exit dialog it would show are logged. scriptDefineSymbol is "" (not an iOS build).
 using UnityEngine;
 
 public class SDKManager
@@ -43,7 +45,12 @@ public class ChannelSdk
 
 	public void ShowRank(string panelName)
 	{
-		Debug.Log("SDKManager: would open the rank page " + panelName);
+		Debug.Log("SDKManager: ShowRank " + panelName);
+		SdkFrameRunner.NextFrame(() =>
+		{
+			if (AldeniaManager.instance.registeredUI != null)
+				AldeniaManager.instance.registeredUI.ShowPanel(panelName, 0);
+		});
 	}
 
 	// Answers whether a banner was shown (or hidden): there is none.

@@ -1,0 +1,52 @@
+using UnityEngine;
+using Xunit;
+
+// The menu's screens that act on their data (issue 10): redeem code, rank, about, seven-day
+// login, the role hub's gift page and names, the mech gift, leaving the map.
+public class MenuScreenTests2
+{
+	[Fact]
+	public void AMadeUpCodeReachesTheSdkWhichRedeemsNothing()
+	{
+		Host host = Menu.Host;
+		int coins = ItemManager.instance.GetItem(ItemID.COIN).Count;
+		UIManager.instance.ShowPanel(InputCodeUI.Name, 100);
+		host.Run("type InputCodeView/Input ABC123");
+		host.Run("tap InputCodeUI.OnSure");
+		host.Wait(0.1f);
+		Assert.False(UIManager.instance.GetPanel(InputCodeUI.Name).activeSelf);
+		Assert.Contains("AlertTip label=\"兑换码无效\"", host.Show(""));
+		Assert.Equal(coins, ItemManager.instance.GetItem(ItemID.COIN).Count);
+	}
+
+	[Fact]
+	public void TheRankPanelListsTheLocalRecordsUnderThePlayersName()
+	{
+		Host host = Menu.Host;
+		RankManager.instance.HandlePlayerScoreOnGameOver(4321);
+		UIManager.instance.ShowPanel("ActivityUI", 50);
+		host.Run("tap ActivityUI.OnClickShowAwardRankPanel");
+		host.Wait(0.1f);
+		Assert.True(UIManager.instance.GetPanel(RankUIV2.Name).activeSelf);
+		host.Run("tap UpdateNicknameUI.OnEditor");
+		host.Run("type UpdateNicknamePanel/input Ann");
+		host.Run("tap UpdateNicknameUI.OnConfirm");
+		host.Wait(0.1f);
+		string rank = host.Show("RankUI");
+		Assert.Contains("labName label=\"Ann\"", rank);
+		Assert.Contains("labScore label=\"4321\"", rank);
+		host.Run("tap RankUIV2.OnClose");
+		UIManager.instance.HidePanel("ActivityUI", false);
+	}
+
+	[Fact]
+	public void AboutShowsTheBillingSdksText()
+	{
+		Host host = Menu.Host;
+		NotePanelUI.Show(NoteType.About);
+		string about = PaymentManager.instance.paymentSdk.getAbout();
+		Assert.NotEqual("", about);
+		Assert.Contains("labNote label=\"" + about.Replace("\n", "\\n") + "\"", host.Show("NotePanelUI"));
+		host.Run("tap NotePanelUI.OnClose");
+	}
+}
