@@ -143,6 +143,8 @@ public class SevenDayLoginPanel : MonoBehaviour
     {
 		LogSender.SaveIntentPayInfo(PayReason.BUY_ITEM,(int)ItemID.VIP, VipManager.instance.getVipLevel() + 1, -1, PayPos.PAY_ACTIVE_SEVEN_DAY_LOGIN, "");
 		VipManager.instance.BuyVIP(PayReason.BUY_ITEM, -1, PayPos.Other_Advent_VIP_Select, delegate(bool ret, int p1, int p2) {
+            if (!ret)
+                return;
             isVipDouble = true;
             UpdateRewards();
 		}, "");

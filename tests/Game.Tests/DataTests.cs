@@ -56,7 +56,7 @@ public class DataTests
 		Assert.Equal((int)ItemID.COIN, day1.ItemId);
 		Assert.Equal(100, day1.nCount);
 		Assert.Equal(ItemManager.instance.GetItem(ItemID.COIN).name, day1.ItemName);
-		Assert.NotNull(SevenDayLoginManager.instance.GetSevenDayRewardVO(7));
-		Assert.Null(SevenDayLoginManager.instance.GetSevenDayRewardVO(8));
+		Assert.NotNull(SevenDayLoginManager.instance.GetSevenDayRewardVO(14));
+		Assert.Null(SevenDayLoginManager.instance.GetSevenDayRewardVO(15));
 	}
 }

@@ -49,4 +49,28 @@ public class MenuScreenTests2
 		Assert.Contains("labNote label=\"" + about.Replace("\n", "\\n") + "\"", host.Show("NotePanelUI"));
 		host.Run("tap NotePanelUI.OnClose");
 	}
+
+	[Fact]
+	public void TheSecondWeekShowsItsTilesAndGrantsItsRewardAndAnUnpaidVipKeepsTheBuyButton()
+	{
+		Host host = Menu.Host;
+		SevenDayLoginManager days = SevenDayLoginManager.instance;
+		days.nAlreadyLoginDayNum = 8;
+		days.bIsLoginRewardGotten = false;
+		int coins = ItemManager.instance.GetItem(ItemID.COIN).Count;
+		UIManager.instance.ShowPanel(SevenDayLoginPanel.Name, 100);
+		host.Run("tap SevenDayLoginPanel.OnClickBuyVIP");
+		host.Run("tap NoticeUI.OnConfirm");
+		host.Wait(0.1f);
+		Assert.True(SevenDayLoginPanel.instance.BtnBuyVIP.activeSelf);
+		host.Run("tap SevenDayLoginPanel.OnClickGetReward");
+		Assert.Equal(coins + 800, ItemManager.instance.GetItem(ItemID.COIN).Count);
+		Assert.Contains("count label=\"钻石x9\"", host.Show(SevenDayLoginPanel.Name + "/day2"));
+
+		days.nAlreadyLoginDayNum = 7;
+		days.bIsLoginRewardGotten = false;
+		host.Run("tap SevenDayLoginPanel.OnClickGetReward");
+		Assert.Equal(1, ItemManager.instance.GetItem(1111).Count);
+		host.Run("tap SevenDayLoginPanel.OnClose");
+	}
 }
