@@ -4,8 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// Holds every item the player owns: its count and level, saved in PlayerPrefs (key and value
-/// through MD5Code) and read the first time the item is asked for. Each count change sends an
-/// ItemCountChangeEvent, each level change an ItemUpgradeEvent.
+/// through MD5Code) and read the first time the item is asked for, with its name and description
+/// from the configs (NameOf). Each count change sends an ItemCountChangeEvent, each level change
+/// an ItemUpgradeEvent.
 /// </summary>
 public class ItemManager
 {
@@ -25,29 +26,19 @@ public class ItemManager
 
 	private Dictionary<int, Item> items = new Dictionary<int, Item>();
 
-	// Plain names for the ids that several ItemID members share; any other id is named after its
-	// ItemID member, or its number.
-	private static readonly Dictionary<int, string> names = new Dictionary<int, string>()
+	// The names and descriptions of the items that are neither weapons nor pets (config "ItemConfig").
+	private Dictionary<int, ItemConfig> configs = new Dictionary<int, ItemConfig>();
+
+	private ItemManager()
 	{
-		{ (int)ItemID.NONE, "无" },
-		{ (int)ItemID.DIAMOND, "钻石" },
-		{ (int)ItemID.COIN, "金币" },
-		{ (int)ItemID.PET1, "PET1" },
-		{ (int)ItemID.ROLE1, "ROLE1" },
-		{ (int)ItemID.ROLE2, "ROLE2" },
-		{ (int)ItemID.ROLE3, "ROLE3" },
-		{ (int)ItemID.phy, "phy" },
-		{ (int)ItemID.VIP, "VIP" },
-		{ (int)ItemID.FIECRACK, "FIECRACK" },
-		{ (int)ItemID.suipian_1, "suipian_1" },
-		{ (int)ItemID.suipian_2, "suipian_2" },
-		{ (int)ItemID.suipian_3, "suipian_3" },
-		{ (int)ItemID.suipian_4, "suipian_4" },
-		{ (int)ItemID.suipian_5, "suipian_5" },
-		{ (int)ItemID.WEAPON_1, "WEAPON_1" },
-		{ (int)ItemID.DoubleAttack, "DoubleAttack" },
-		{ (int)ItemID.Level, "Level" },
-	};
+		List<ItemConfig> ret = new List<ItemConfig>();
+		FileUtil.loadConfig<List<ItemConfig>>("ItemConfig", ref ret, null, false);
+		if (ret != null)
+		{
+			foreach (ItemConfig config in ret)
+				configs[config.itemId] = config;
+		}
+	}
 
 	// The coin and diamond icons (the sprites PVEUIPrefabInfo shows for those prices).
 	private static readonly Dictionary<int, string> spriteNames = new Dictionary<int, string>()
@@ -64,7 +55,8 @@ public class ItemManager
 			item = new Item();
 			item.itemId = itemId;
 			item.name = NameOf(itemId);
-			item.spriteName = spriteNames.ContainsKey(itemId) ? spriteNames[itemId] : item.name;
+			item.description = configs.ContainsKey(itemId) ? configs[itemId].description : "";
+			item.spriteName = spriteNames.ContainsKey(itemId) ? spriteNames[itemId] : ((ItemID)itemId).ToString();
 			item.tag = TagOf(itemId);
 			item.Count = int.Parse(MD5Code.Decode(PlayerPrefs.GetString(CountKey(itemId), MD5Code.Encode("0"))));
 			item.Level = int.Parse(MD5Code.Decode(PlayerPrefs.GetString(LevelKey(itemId), MD5Code.Encode(FirstLevel(item)))));
@@ -179,11 +171,17 @@ public class ItemManager
 		return MD5Code.Encode("ItemLevel_" + itemId);
 	}
 
-	private static string NameOf(int itemId)
+	// A weapon is named in weapon_property_ (WeaponConfig), a pet in PetConfig, any other item in
+	// ItemConfig; an item none of them names has an empty name.
+	private string NameOf(int itemId)
 	{
-		if (names.ContainsKey(itemId))
-			return names[itemId];
-		return ((ItemID)itemId).ToString();
+		WeaponProperty weapon = WeaponConfig.getWeaponVO(itemId);
+		if (weapon != null)
+			return weapon.weaponName;
+		Pet pet = PetManager.SharedPetManager().getPet((ItemID)itemId);
+		if (pet != null)
+			return pet.m_Name;
+		return configs.ContainsKey(itemId) ? configs[itemId].name : "";
 	}
 
 	// The kinds the callers ask for, by id range (see ItemID).
@@ -201,6 +199,16 @@ public class ItemManager
 			return "vip";
 		return "";
 	}
+}
+
+/// <summary>
+/// The name and description of an item that is neither a weapon nor a pet (a row of ItemConfig).
+/// </summary>
+public class ItemConfig
+{
+	public int itemId;
+	public string name = "";
+	public string description = "";
 }
 
 /// <summary>

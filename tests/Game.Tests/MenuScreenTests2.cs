@@ -73,4 +73,21 @@ public class MenuScreenTests2
 		Assert.Equal(1, ItemManager.instance.GetItem(1111).Count);
 		host.Run("tap SevenDayLoginPanel.OnClose");
 	}
+
+	[Fact]
+	public void TheRoleHubShowsItsRoleByNameAndItsGiftPageLeftOfTheFirstRole()
+	{
+		Host host = Menu.Host;
+		host.Run("tap SelectModePanel.OnClickClassicMode");
+		host.Wait(0.5f);
+		string role = host.Show("RolePropertyPanel/mRoleInfo");
+		Assert.Contains("labName label=\"Hero 1\"", role);
+		Assert.Contains("labDesc label=\"第一位英雄，开始游戏即可使用。\"", role);
+		host.Run("tap RolePropertyPanel.OnClickShowPreRole");
+		Assert.True(RolePropertyPanel.instance.m_tweenerPackage.enabled);
+		Assert.Contains("extraPage", host.Show("RolePropertyPanel/mExtraMsg"));
+		host.Run("tap RolePropertyPanel.OnClickShowNextRole");
+		host.Run("tap RolePropertyPanel.OnClose");
+		host.Wait(0.5f);
+	}
 }
