@@ -71,7 +71,8 @@ public class MechModelControl : MonoBehaviour
         obj.transform.localRotation = Quaternion.identity;
         obj.transform.localPosition = Vector3.zero;
         m_objectRole = obj;
-        RoleModelManager.instance.PlayMechAnimation(obj.GetComponentInChildren<Animation>(), 5f);
+        m_animationRole = obj.GetComponentInChildren<Animation>();
+        RoleModelManager.instance.PlayMechAnimation(m_animationRole, 5f);
     }
 
     public void initModelForUI(GameObject obj, ModelControl model)
@@ -83,7 +84,8 @@ public class MechModelControl : MonoBehaviour
         obj.transform.localPosition = Vector3.zero;
         m_objectRole = obj;
         m_modelControl = model;
-        RoleModelManager.instance.PlayMechAnimation(obj.GetComponentInChildren<Animation>(), 5f);
+        m_animationRole = obj.GetComponentInChildren<Animation>();
+        RoleModelManager.instance.PlayMechAnimation(m_animationRole, 5f);
     }
 
     private void DestroyRole()

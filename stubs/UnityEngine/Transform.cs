@@ -93,14 +93,15 @@ namespace UnityEngine
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
+		// A part of the path that is not there is made a blank child where its parent is a
+		// placeholder (also a placeholder below an object the code made itself).
 		public Transform Find(string path)
 		{
-			Transform t = FindExisting(path);
-			if (t == null && go.isPlaceholder)
+			Transform t = this;
+			foreach (string part in path.Split('/'))
 			{
-				t = this;
-				foreach (string part in path.Split('/'))
-					t = t.FindExisting(part) ?? Placeholders.Blank(part, t);
+				t = t.FindExisting(part) ?? (t.go.isPlaceholder ? Placeholders.Blank(part, t) : null);
+				if (t == null) return null;
 			}
 			return t;
 		}

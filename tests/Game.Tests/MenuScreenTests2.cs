@@ -90,4 +90,16 @@ public class MenuScreenTests2
 		host.Run("tap RolePropertyPanel.OnClose");
 		host.Wait(0.5f);
 	}
+
+	[Fact]
+	public void TheMechGiftShowsTheRoleOnItsMech()
+	{
+		Host host = Menu.Host;
+		int errors = host.EngineErrorCount;
+		UIPackageMech.Show();
+		host.Wait(0.1f);
+		Assert.Contains("[ModelControl]", host.Show("UIPackageMech/m_transformParent/Mech_1(Clone)/Player"));
+		Assert.Equal(errors, host.EngineErrorCount);
+		host.Run("tap UIPackageMech.OnClose");
+	}
 }
