@@ -102,4 +102,19 @@ public class MenuScreenTests2
 		Assert.Equal(errors, host.EngineErrorCount);
 		host.Run("tap UIPackageMech.OnClose");
 	}
+
+	[Fact]
+	public void BackOnTheMapThePhysicalStrengthCountsDown()
+	{
+		Host host = Menu.Host;
+		ModelLevel_Gamelevel.Show(false);
+		host.Wait(0.2f);
+		host.Run("tap ModelLevel_Gamelevel.OnClickItem01Train");
+		int errors = host.EngineErrorCount;
+		host.Run("tap GrowLineMainPanel.OnClose");
+		host.Wait(1f);
+		Assert.Equal(errors, host.EngineErrorCount);
+		Assert.Matches("EnargyCountDownLabel label=\"0[0-4]:[0-5][0-9]\"", host.Show("Game_LevelPanel/EnargyCountDownLabel"));
+		UIManager.instance.HidePanel(ModelLevel_Gamelevel.Name, false);
+	}
 }
