@@ -162,7 +162,8 @@ namespace UnityEngine
 					continue;
 				}
 				string[] parts = line.Trim().Split(new[] { ':' }, 2);
-				string[] words = parts.Length > 1 ? parts[1].Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries) : new string[0];
+				// Words split at spaces and commas, but a key's vector value "pos=(x, y, z)" stays whole.
+				string[] words = parts.Length > 1 ? System.Text.RegularExpressions.Regex.Matches(parts[1], @"[^\s,=]+=\([^)]*\)|[^\s,]+").Select(m => m.Value).ToArray() : new string[0];
 				while (stack.Count > level) stack.RemoveAt(stack.Count - 1);
 				Transform parent = stack.Count > 0 ? stack[stack.Count - 1].transform : null;
 				GameObject g = Create(parts[0].Trim(), words.Where(w => !w.Contains("=")), parent, asset);
@@ -245,13 +246,15 @@ namespace UnityEngine
 		}
 
 		// A value of the notation: null, @path (a described object: under this one, else from a
-		// root), $path (a prefab, as Resources.Load gives it), [a, b] (array or list),
+		// root), $path (a prefab or other asset, as Resources.Load gives it), [a, b] (array or list),
 		// {field=value, ...} (a [Serializable] record), (x, y, z) (a vector or color), "text", or a
 		// plain number, bool, enum member or string.
 		static object Parse(string text, Type type, Transform at, List<GameObject> block)
 		{
 			text = text.Trim();
 			if (text == "null") return null;
+			if (text.StartsWith("$") && typeof(Object).IsAssignableFrom(type) && type != typeof(Object) && type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
+				return Resources.Load(text.Substring(1), type);
 			if (text.StartsWith("@") || text.StartsWith("$"))
 			{
 				GameObject target = text[0] == '$' ? Resources.Load(text.Substring(1)) as GameObject : Lookup(text.Substring(1), at, block);
