@@ -5,7 +5,7 @@
  * OnFinish all switch on that same value, so it must not change while loading. Start runs
  * LoadScene, which tears down menu panels or saves state and begins the load. Update polls
  * progress each frame and calls OnFinish once it reaches 1, which sets music, panels and the
- * IS_NEW_GAME value, then hides this panel and saves PlayerPrefs.
+ * IS_NEW_GAME value, then closes this panel and saves PlayerPrefs.
  */
 using UnityEngine;
 using System.Collections;
@@ -232,7 +232,8 @@ public class LoadingInGame : MonoBehaviour
                 break;
         }
 
-        UIManager.instance.HidePanel(Name);
+        // Destroyed, so the next Show makes a new panel whose Start begins its own load.
+        UIManager.instance.HidePanel(Name, true);
 
         // Writes the IS_NEW_GAME value and any other PlayerPrefs changes to disk.
         PlayerPrefs.Save();

@@ -150,7 +150,8 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static readonly List<Touch> touches = new List<Touch>();
 
-		public static Vector3 mousePosition { get; internal set; }
+		// The pointer stands at the screen's centre until something moves it.
+		public static Vector3 mousePosition { get; internal set; } = new Vector3(Screen.width / 2, Screen.height / 2, 0f);
 		public static Vector3 acceleration { get { return Vector3.zero; } }
 		public static int touchCount { get { return touches.Count; } }
 		public static bool anyKeyDown { get { return down.Count > 0; } }

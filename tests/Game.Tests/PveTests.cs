@@ -1,0 +1,52 @@
+using System.Linq;
+using Xunit;
+
+// The boss battle (scene 5) from its line-up to both results.
+public class PveTests
+{
+	// A new save's first battle, as its guide leads: helper hero 104 and pet 32, the boss's QTE
+	// tapped, the helper's skill, then finger taps on the boss; the rewards, the gift push and the
+	// event rank, and back to the menu (scene 2).
+	static readonly string FirstBattle = "wait 4\ntap UIBigGifts.OnClose\ntap UIPVESelect.Show\n"
+		+ "tap UIPVESelect.OnClickShowAllHero\ntap UIPVESelect.OnClickTeachHero 104\n"
+		+ "tap UIPVESelect.OnClickShowAllPet\ntap UIPVESelect.OnClickTeachPet 32\nwait 1\n"
+		+ "tap UIPVESelect.OnClickEnterGame\nwait 20\nshow QTEContainer\n"
+		+ string.Concat(Enumerable.Repeat("tap BossHitPve.OnClickBoss\n", 5))
+		+ "wait 5\nshow UIPVEGameRun\ntap UIPVEGameRun.OnClickUseRole2Skill1\nwait 3\nshow BloodBoss\n"
+		+ string.Concat(Enumerable.Repeat("key Mouse0\nwait 0.1\n", 10))
+		+ "wait 6\ntap UIPVEFightAccount.OnClickWinGetBox\nwait 3\nshow UIPVEFightAccount\n"
+		+ "tap UIPVEFightAccount.OnClose\ntap UIPVEGiftPush.OnClickAgain\ntap UIGameOverTwoYears.OnClose\nwait 4\n";
+
+	[Fact]
+	public void TheFirstBattleIsWonAndItsRewardsAreKeptInTheSave()
+	{
+		string dir = Play.NewDataDir();
+		string[] shows = Play.Run(FirstBattle + "show\nquit\n", dir).Split("\nscene ");
+		Assert.Contains("UIPVEQTE(Clone) [BossHitPve]", shows[1]);
+		Assert.Contains("BloodRole2\n    icon sprite=\"hero5_large\"\n    progress sprite=\"\" fill=0.00\n    blood label=\"1/1000\"", shows[2]);
+		Assert.Contains("blood label=\"10000/100000\"", shows[3]);
+		Assert.Contains("spIcon sprite=\"coin\"\n          labCount label=\"x2000\"", shows[4]);
+		Assert.StartsWith("2 menu2\n", shows[5]);
+		Assert.DoesNotContain("Exception", string.Join("", shows));
+
+		string after = Play.Run("wait 4\ntap UIPVESelect.Show\nshow UIPVESelect/labCoin\nquit\n", dir);
+		Assert.Contains("labCoin label=\"7000\"", after);
+	}
+
+	[Fact]
+	public void ASecondBattleActsOnSkillsAndPauseAndIsLostBackToTheMenu()
+	{
+		string output = Play.Run(FirstBattle + "tap UIBigGifts.OnClose\ntap UIPVESelect.Show\ntap UIPVESelect.OnClickEnterGame\n"
+			+ "wait 5\ntap UIPVEGameRun.OnClickUseRole1Skill1\nwait 1\nshow BloodBoss\n"
+			+ "tap UIPVEGameRun.OnPause\ntap UIManager.GetTopPanel\nwait 1\ntap UnityEngine.Time.get_timeScale\n"
+			+ "tap UIPVEPause.OnContinue\nwait 1\ntap UnityEngine.Time.get_timeScale\n"
+			+ "wait 60\nshow UIPVEGiftPush/callHelpUIPanel\ntap UIPVEGiftPush.OnClose\nwait 4\nshow\nquit\n", Play.NewDataDir());
+		string[] shows = output.Split("\nscene ");
+		Assert.Contains("blood label=\"90000/100000\"", shows[5]);
+		Assert.Contains("tapped UIManager.GetTopPanel = UIPVEPause", output);
+		Assert.Contains("tapped UnityEngine.Time.get_timeScale = 0\ntapped UIPVEPause.OnContinue", output);
+		Assert.Contains("bt_label_1 label=\"再次挑战\"", shows[6]);
+		Assert.StartsWith("2 menu2\n", shows[7]);
+		Assert.Contains("labCoin label=\"7000\"", shows[7]);
+	}
+}
