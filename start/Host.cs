@@ -121,6 +121,8 @@ public class Host
 	static object Convert(string value, Type type)
 	{
 		if (type.IsEnum) return Enum.Parse(type, value, true);
+		// An object argument (a button's own object, as its wiring passes it) is named by its path.
+		if (type == typeof(GameObject)) return FindPath(value) ?? throw new ArgumentException("no active object at " + value);
 		return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 	}
 

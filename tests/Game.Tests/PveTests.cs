@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The boss battle (scene 5) from its line-up to both results.
+// The boss battle (scene 5) from its line-up to both results, and the arena lobby.
 public class PveTests
 {
 	// A new save's first battle, as its guide leads: helper hero 104 and pet 32, the boss's QTE
@@ -48,5 +48,21 @@ public class PveTests
 		Assert.Contains("bt_label_1 label=\"再次挑战\"", shows[6]);
 		Assert.StartsWith("2 menu2\n", shows[7]);
 		Assert.Contains("labCoin label=\"7000\"", shows[7]);
+	}
+
+	[Fact]
+	public void TheArenaLobbysButtonsActAndItsCloseReturnsToTheRoleHub()
+	{
+		string output = Play.Run("wait 4\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickClassicMode\ntap UIBigGifts.OnClose\n"
+			+ "tap RolePropertyPanel.OnClickEnterPVP\ntap UIManager.GetTopPanel\ntap PvpMainPanel.OnClickRank\nshow AlertTip\n"
+			+ "tap PvpMainPanel.OnClickFight Rival2\nshow AlertTip\ntap PvpMainPanel.OnClickShop\ntap UIManager.GetTopPanel\n"
+			+ "tap ShopUI.OnClose\ntap PvpMainPanel.OnClose\ntap UIManager.GetTopPanel\n"
+			+ "tap RolePropertyPanel.OnClickEnterPVP\ntap PvpMainPanel.OnClickBatchUp\ntap UIManager.GetTopPanel\nquit\n", Play.NewDataDir());
+		Assert.Contains("tapped UIManager.GetTopPanel = Arena01_PvpMainPanel", output);
+		Assert.Contains("AlertTip label=\"进入排行榜界面\"", output);
+		Assert.Contains("AlertTip label=\"挑战Rival2\"", output);
+		Assert.Contains("tapped UIManager.GetTopPanel = StoreUI", output);
+		Assert.Contains("tapped PvpMainPanel.OnClose\ntapped UIManager.GetTopPanel = RolePropertyPanel", output);
+		Assert.Contains("tapped PvpMainPanel.OnClickBatchUp\ntapped UIManager.GetTopPanel = Arena04_FightPreparePanel", output);
 	}
 }
