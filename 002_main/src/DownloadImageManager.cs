@@ -2,7 +2,8 @@
  * Downloads the art of the boss event that the server names (the online parameters
  * "SpringBossSingleImage": the level map's boss button, and "SpringBossImages": the event
  * lobby's pictures, ','-separated) and keeps it with the event's title and description. A picture
- * not downloaded is null, and its screen shows its built-in art instead.
+ * not downloaded is null, and its screen shows its built-in art instead; a title or description
+ * the server does not give is the boss level's own (level -14: its name and its mission's text).
  */
 using System;
 using System.Collections;
@@ -61,11 +62,12 @@ public class DownloadImageManager : MonoBehaviour
 
     public string GetSpringBossTitle()
     {
-        return ServerData.GetStringParam("SpringBossTitle", "");
+        return ServerData.GetStringParam("SpringBossTitle", ModelLevel_ReadDatas.Alldata.GetLittleLevelData(-14).levelName);
     }
 
     public string GetSpringBossDescr()
     {
-        return ServerData.GetStringParam("SpringBossDescr", "");
+        LittleLevelData level = ModelLevel_ReadDatas.Alldata.GetLittleLevelData(-14);
+        return ServerData.GetStringParam("SpringBossDescr", ModelLevel_ReadDatas.Alldata.MissionList[level.unDoneMissionIds[0]].Mission_Desc);
     }
 }
