@@ -49,4 +49,24 @@ public class ActivityTests
 		Assert.Contains("tapped GameDataManager.getVali = -15", output);
 		Assert.Contains("LoadingInGameUI [LoadingInGame]", output);
 	}
+
+	[Fact]
+	public void AnOnlineRewardIsClaimedOnceItsTimeIsUp()
+	{
+		Host host = Menu.Host;
+		PlayerUtils.Save(Online_Reward_Mananger.LastGetTime(), DateTime.Now.AddMinutes(-10).Ticks.ToString());
+		host.Wait(0.1f);
+		Assert.Contains("remainTime label=\"领取\"", host.Show("OnlineReward"));
+		host.Run("tap Online_Reward_Mananger.OnGetReward");
+		host.Wait(0.1f);
+
+		int coins = ItemManager.instance.GetItem(ItemID.COIN).Count;
+		host.Run("tap Online_Reward_Panel.OnClickNormalRewards");
+		Assert.Equal(coins + 100, ItemManager.instance.GetItem(ItemID.COIN).Count);
+		host.Wait(0.1f);
+		host.Run("tap Online_Reward_Panel.OnClickNormalRewards");
+		Assert.Equal(coins + 100, ItemManager.instance.GetItem(ItemID.COIN).Count);
+		Assert.Contains("时间未到，不可领取", host.Show("AlertTip"));
+		host.Run("tap Online_Reward_Panel.OnClickClose");
+	}
 }
