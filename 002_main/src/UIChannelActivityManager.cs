@@ -92,6 +92,8 @@ public class UIChannelActivityManager : MonoBehaviour
     {
         instance = this;
         LoadDefaultConfigXml();
+        LoadChargeConfigXml();
+        PaymentManager.instance.onPayResult += OnPayResult;
         ActivityImageCachePath = Application.persistentDataPath + "/ImageCache/";
         if (!Directory.Exists(ActivityImageCachePath))
         {
@@ -102,6 +104,11 @@ public class UIChannelActivityManager : MonoBehaviour
     void Start()
     {
 
+    }
+
+    void OnDestroy()
+    {
+        PaymentManager.instance.onPayResult -= OnPayResult;
     }
 
     private void LoadDefaultConfigXml()
@@ -119,11 +126,39 @@ public class UIChannelActivityManager : MonoBehaviour
         }
     }
 
+    // The charges the activity counts (each adds its spins of the lucky wheel) and its charge
+    // missions, whose labels are the activity's text.
+    private void LoadChargeConfigXml()
+    {
+        List<ChargeIdAddTimesConfig> addTimesList = new List<ChargeIdAddTimesConfig>();
+        FileUtil.loadConfig<List<ChargeIdAddTimesConfig>>("ChargeIdAddTimesConfigList", ref addTimesList, OnCfgUpdateResult);
+        ChargeIdAddTimesConfigDict = new Dictionary<int, ChargeIdAddTimesConfig>();
+        foreach (ChargeIdAddTimesConfig config in addTimesList)
+        {
+            ChargeIdAddTimesConfigDict.Add(config.chargeId, config);
+        }
+        FileUtil.loadConfig<List<ChargeMissionConfig>>("ChargeMissionConfigList", ref ChargeMissionConfigList, OnCfgUpdateResult);
+        ActivityLabelText = string.Join("\n", ChargeMissionConfigList.ConvertAll(mission => mission.chargeLabel).ToArray());
+    }
+
+    private void OnPayResult(int requestCode, int resultCode, int chargeId, bool alreadyAddToUserData)
+    {
+        ChargeIdAddTimesConfig config;
+        if (resultCode == PaymentResultCode.PAYMENT_SUCCESS && ChargeIdAddTimesConfigDict.TryGetValue(chargeId, out config))
+        {
+            times = times + config.Times;
+        }
+    }
+
     private void OnCfgUpdateResult(string cfgName)
     {
         if (cfgName == "ChannelActivityDefaultConfigList")
         {
             LoadDefaultConfigXml();
+        }
+        else if (cfgName == "ChargeIdAddTimesConfigList" || cfgName == "ChargeMissionConfigList")
+        {
+            LoadChargeConfigXml();
         }
     }
 

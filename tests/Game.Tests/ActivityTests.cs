@@ -69,4 +69,38 @@ public class ActivityTests
 		Assert.Contains("时间未到，不可领取", host.Show("AlertTip"));
 		host.Run("tap Online_Reward_Panel.OnClickClose");
 	}
+
+	[Fact]
+	public void AChargeBuysALuckyWheelTurnThatGrantsItsPrize()
+	{
+		Host host = Menu.Host;
+		UIChannelActivityManager.instance.times = 0;
+		UIChannelActivityMainPanel.Show(false);
+		Assert.Contains("获得1次幸运转盘机会", host.Show("ActivityLabel"));
+		host.Run("tap UIChannelActivityMainPanel.OnClickLucky");
+		host.Wait(0.5f);
+		host.Run("tap UIChannelActivityLuckyPanel.OnClickStart");
+		Assert.Contains("抽奖次数不足", host.Show("AlertTip"));
+
+		PaymentSdk.Paid = true;
+		try
+		{
+			PaymentManager.instance.StartBuyItem(-1, ItemID.DIAMOND, 70);
+			host.Run("tap NoticeUI.OnConfirm");
+			host.Wait(0.1f);
+		}
+		finally { PaymentSdk.Paid = false; }
+		Assert.Equal(1, UIChannelActivityManager.instance.times);
+
+		Dictionary<int, int> counts = UIChannelActivityManager.instance.LuckyWheelConfigDict.Values.Select(c => c.ItemId).Distinct().ToDictionary(id => id, id => ItemManager.instance.GetItem(id).Count);
+		host.Run("tap UIChannelActivityLuckyPanel.OnClickStart");
+		Assert.Equal(0, UIChannelActivityManager.instance.times);
+		host.Wait(2.1f);
+		string prizeName = host.Show("UIChannelActivityLuckyGetItemPanel/ItemName").Split('"')[1];
+		LuckyWheelConfig prize = UIChannelActivityManager.instance.LuckyWheelConfigDict.Values.First(c => c.name == prizeName);
+		host.Run("tap UIChannelActivityLuckyGetItemPanel.OnOKClick");
+		Assert.Equal(counts[prize.ItemId] + prize.Nums, ItemManager.instance.GetItem(prize.ItemId).Count);
+		host.Run("tap UIChannelActivityLuckyPanel.OnClose");
+		host.Run("tap UIChannelActivityMainPanel.OnClose");
+	}
 }
