@@ -103,4 +103,22 @@ public class ActivityTests
 		host.Run("tap UIChannelActivityLuckyPanel.OnClose");
 		host.Run("tap UIChannelActivityMainPanel.OnClose");
 	}
+
+	[Fact]
+	public void TheTwoYearsEventRefusesAnEmptyNameAndRegistersAName()
+	{
+		Host host = Menu.Host;
+		UIActivityTwoYears.Show();
+		UIManager.instance.GetPanel(UIRegisteredTwoYears.c_name).GetComponent<UIRegisteredTwoYears>().m_input.label.text = "";
+		host.Run("tap UIRegisteredTwoYears.OnClickSure");
+		Assert.Contains("昵称不能为空!", host.Show("AlertTip"));
+		Assert.DoesNotContain("Online_activity_Panel", host.Show(""));
+
+		host.Run("type Online_registered_Panel/m_input 小明");
+		host.Run("tap UIRegisteredTwoYears.OnClickSure");
+		host.Wait(0.1f);
+		Assert.Equal("小明", UIDataSever.s_firstName);
+		Assert.Contains("m_labelFighting label=\"战力：", host.Show("Online_activity_Panel"));
+		host.Run("tap UIActivityTwoYears.OnClose");
+	}
 }
