@@ -121,4 +121,24 @@ public class ActivityTests
 		Assert.Contains("m_labelFighting label=\"战力：", host.Show("Online_activity_Panel"));
 		host.Run("tap UIActivityTwoYears.OnClose");
 	}
+
+	[Fact]
+	public void TheExclusiveActivityGivesItsDailyRewardOnceAndOpensItsMissionLevel()
+	{
+		Host host = Menu.Host;
+		Assert.Contains("enterButton", host.Show("Managers"));
+		host.Run("tap CallarixManager.OnClickOpenCallarix");
+		int diamonds = ItemManager.instance.GetItem(ItemID.DIAMOND).Count, coins = ItemManager.instance.GetItem(ItemID.COIN).Count;
+		host.Run("tap Callarix_DailyReward.OnClickGetReward");
+		host.Run("tap LevelOverRewardUI.OnCollect");
+		host.Wait(1f);
+		Assert.True(ItemManager.instance.GetItem(ItemID.DIAMOND).Count > diamonds || ItemManager.instance.GetItem(ItemID.COIN).Count > coins);
+		host.Run("tap Callarix_DailyReward.OnClickGetReward");
+		Assert.Contains("今日的腾讯专版奖励已经领取过了", host.Show("AlertTip"));
+
+		host.Run("tap Callarix_Mission.OnClickEnterMission");
+		Assert.Contains("labTitle label=\"Exclusive mission 1\"", host.Show("GameLevelDescPanel"));
+		host.Run("tap GameLevelDescUI.OnClose");
+		host.Run("tap CallarixPanel.OnClickClose");
+	}
 }
