@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The activities, each from its entry as a player reaches it.
+public class ActivityTests
+{
+	[Fact]
+	public void ATreeToolGrowsTheTreeAndShakingItAddsCoins()
+	{
+		Host host = Menu.Host;
+		ActivityChristmasManager tree = ActivityChristmasManager.instance;
+		tree.nCurrTreePower = 80;
+		ActivityChristmasMainPanel.Show();
+		host.Wait(2.5f);
+		Assert.Equal(10, ItemManager.instance.GetItem(ActivityChristmasManager.ConstSpadeID).Count);
+
+		host.Run("tap ActivityChristmasMainPanel.OnClickUseSpade");
+		Assert.Equal(9, ItemManager.instance.GetItem(ActivityChristmasManager.ConstSpadeID).Count);
+		Assert.Equal(tree.TreePowerMax, tree.nCurrTreePower);
+		Assert.Equal(1, ItemManager.instance.GetItem(ActivityChristmasMainPanel.matureId).Count);
+		host.Wait(2f);
+
+		int coins = ItemManager.instance.GetItem(ItemID.COIN).Count;
+		host.Run("tap ActivityChristmasMainPanel.OnClickShakeTree");
+		host.Wait(1f);
+		Assert.Equal(tree.TreePowerMax - tree.TreePowerDecreaseSpeed, tree.nCurrTreePower);
+		int shaken = ItemManager.instance.GetItem(ItemID.COIN).Count;
+		Assert.True(shaken > coins);
+
+		host.Run("tap ActivityChristmasMainPanel.OnClose");
+		Assert.Equal(0, tree.nCurrTreePower);
+		Assert.True(ItemManager.instance.GetItem(ItemID.COIN).Count > shaken);
+	}
+
+	[Fact]
+	public void TheNewYearBossOffersTheRefillThenSpendsItsCostAndEntersItsLevel()
+	{
+		string output = Play.Run("wait 4\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickAdventureMode\nwait 1\n"
+			+ "tap RolePropertyPanel.OnClickStartGame\nwait 0.1\ntap ModelLevel_Gamelevel.OnClickNewYearActivity\nwait 12\n"
+			+ "show NewYearActivityPanel\ntap NewYearActivityPanel.OnClickEnterGame\nshow curPhys\n"
+			+ "tap ModelLevel_AddPhysicles.FillPhy\ntap ModelLevel_AddPhysicles.OnClose\ntap NewYearActivityPanel.OnClickEnterGame\n"
+			+ "tap GameDataManager.getVali G_CURRENT_LEVELS\nshow LoadingInGameUI\ntap UIManager.ShowPanel AddPhysiclePanel 0\nshow curPhys\nquit\n", Play.NewDataDir());
+		Assert.Contains("LabTitleText label=\"New Year boss\"", output);
+		string[] stamina = output.Split('\n').Where(l => l.Contains("curPhys label=")).ToArray();
+		Assert.Equal(new[] { "curPhys label=\"0/100\"", "curPhys label=\"5/100\"" }, stamina);
+		Assert.Contains("tapped GameDataManager.getVali = -15", output);
+		Assert.Contains("LoadingInGameUI [LoadingInGame]", output);
+	}
+
+	[Fact]
+	public void AnOnlineRewardIsClaimedOnceItsTimeIsUp()
+	{
+		Host host = Menu.Host;
+		PlayerUtils.Save(Online_Reward_Mananger.LastGetTime(), DateTime.Now.AddMinutes(-10).Ticks.ToString());
+		host.Wait(0.1f);
+		Assert.Contains("remainTime label=\"领取\"", host.Show("OnlineReward"));
+		host.Run("tap Online_Reward_Mananger.OnGetReward");
+		host.Wait(0.1f);
+
+		int coins = ItemManager.instance.GetItem(ItemID.COIN).Count;
+		host.Run("tap Online_Reward_Panel.OnClickNormalRewards");
+		Assert.Equal(coins + 100, ItemManager.instance.GetItem(ItemID.COIN).Count);
+		host.Wait(0.1f);
+		host.Run("tap Online_Reward_Panel.OnClickNormalRewards");
+		Assert.Equal(coins + 100, ItemManager.instance.GetItem(ItemID.COIN).Count);
+		Assert.Contains("时间未到，不可领取", host.Show("AlertTip"));
+		host.Run("tap Online_Reward_Panel.OnClickClose");
+	}
+
+	[Fact]
+	public void AChargeBuysALuckyWheelTurnThatGrantsItsPrize()
+	{
+		Host host = Menu.Host;
+		UIChannelActivityManager.instance.times = 0;
+		UIChannelActivityMainPanel.Show(false);
+		Assert.Contains("获得1次幸运转盘机会", host.Show("ActivityLabel"));
+		host.Run("tap UIChannelActivityMainPanel.OnClickLucky");
+		host.Wait(0.5f);
+		host.Run("tap UIChannelActivityLuckyPanel.OnClickStart");
+		Assert.Contains("抽奖次数不足", host.Show("AlertTip"));
+
+		PaymentSdk.Paid = true;
+		try
+		{
+			PaymentManager.instance.StartBuyItem(-1, ItemID.DIAMOND, 70);
+			host.Run("tap NoticeUI.OnConfirm");
+			host.Wait(0.1f);
+		}
+		finally { PaymentSdk.Paid = false; }
+		Assert.Equal(1, UIChannelActivityManager.instance.times);
+
+		Dictionary<int, int> counts = UIChannelActivityManager.instance.LuckyWheelConfigDict.Values.Select(c => c.ItemId).Distinct().ToDictionary(id => id, id => ItemManager.instance.GetItem(id).Count);
+		host.Run("tap UIChannelActivityLuckyPanel.OnClickStart");
+		Assert.Equal(0, UIChannelActivityManager.instance.times);
+		host.Wait(2.1f);
+		string prizeName = host.Show("UIChannelActivityLuckyGetItemPanel/ItemName").Split('"')[1];
+		LuckyWheelConfig prize = UIChannelActivityManager.instance.LuckyWheelConfigDict.Values.First(c => c.name == prizeName);
+		host.Run("tap UIChannelActivityLuckyGetItemPanel.OnOKClick");
+		Assert.Equal(counts[prize.ItemId] + prize.Nums, ItemManager.instance.GetItem(prize.ItemId).Count);
+		host.Run("tap UIChannelActivityLuckyPanel.OnClose");
+		host.Run("tap UIChannelActivityMainPanel.OnClose");
+	}
+
+	[Fact]
+	public void TheTwoYearsEventRefusesAnEmptyNameAndRegistersAName()
+	{
+		Host host = Menu.Host;
+		UIActivityTwoYears.Show();
+		UIManager.instance.GetPanel(UIRegisteredTwoYears.c_name).GetComponent<UIRegisteredTwoYears>().m_input.label.text = "";
+		host.Run("tap UIRegisteredTwoYears.OnClickSure");
+		Assert.Contains("昵称不能为空!", host.Show("AlertTip"));
+		Assert.DoesNotContain("Online_activity_Panel", host.Show(""));
+
+		host.Run("type Online_registered_Panel/m_input 小明");
+		host.Run("tap UIRegisteredTwoYears.OnClickSure");
+		host.Wait(0.1f);
+		Assert.Equal("小明", UIDataSever.s_firstName);
+		Assert.Contains("m_labelFighting label=\"战力：", host.Show("Online_activity_Panel"));
+		host.Run("tap UIActivityTwoYears.OnClose");
+	}
+
+	[Fact]
+	public void TheExclusiveActivityGivesItsDailyRewardOnceAndOpensItsMissionLevel()
+	{
+		Host host = Menu.Host;
+		Assert.Contains("enterButton", host.Show("Managers"));
+		host.Run("tap CallarixManager.OnClickOpenCallarix");
+		int diamonds = ItemManager.instance.GetItem(ItemID.DIAMOND).Count, coins = ItemManager.instance.GetItem(ItemID.COIN).Count;
+		host.Run("tap Callarix_DailyReward.OnClickGetReward");
+		host.Run("tap LevelOverRewardUI.OnCollect");
+		host.Wait(1f);
+		Assert.True(ItemManager.instance.GetItem(ItemID.DIAMOND).Count > diamonds || ItemManager.instance.GetItem(ItemID.COIN).Count > coins);
+		host.Run("tap Callarix_DailyReward.OnClickGetReward");
+		Assert.Contains("今日的腾讯专版奖励已经领取过了", host.Show("AlertTip"));
+
+		host.Run("tap Callarix_Mission.OnClickEnterMission");
+		Assert.Contains("labTitle label=\"Exclusive mission 1\"", host.Show("GameLevelDescPanel"));
+		host.Run("tap GameLevelDescUI.OnClose");
+		host.Run("tap CallarixPanel.OnClickClose");
+	}
+}
