@@ -100,6 +100,11 @@ public class MenuScreenTests2
 		host.Wait(0.1f);
 		Assert.Contains("[ModelControl]", host.Show("UIPackageMech/m_transformParent/Mech_1(Clone)/Player"));
 		Assert.Equal(errors, host.EngineErrorCount);
+		Assert.Contains("m_labelPrice label=\"6元\"", host.Show("UIPackageMech"));
+		host.Run("tap UIPackageMech.OnClickBuy");
+		host.Run("tap NoticeUI.OnConfirm");
+		host.Wait(0.1f);
+		Assert.Equal(0, ItemManager.instance.GetItem(110).Count);
 		host.Run("tap UIPackageMech.OnClose");
 	}
 
