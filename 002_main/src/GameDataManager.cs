@@ -479,8 +479,6 @@ public enum G_DataType
 	Dungeons_ID,
 	Dungeons_Selected_Level_ID,
 	EC_USER_FC,
-	END_LIVE_BONES,
-	END_RESULT,
 	EVENTTYPE,
 	FIRST_OPEN_VIP_VIDEO,
 	FirstEnter,
@@ -513,7 +511,6 @@ public enum G_DataType
 	PVEROLE,
 	RecordLevelId,
 	RoleChoose,
-	RoleData,
 	SCHOOLBUS_MAX_BLOOD,
 	SCORE,
 	SCORE_RATE,
@@ -551,6 +548,7 @@ public enum G_DataType
 	CurRoleId = HERO_ID,
 	Current_Role_ID = HERO_ID,
 	ROLE_ID = HERO_ID,
+	RoleData = HERO_ID,
 	UserId = HERO_ID,
 	CUR_GAMELEVEL = G_CURRENT_LEVELS,
 	LEVEL_ENDLESS = G_CURRENT_LEVELS,
@@ -592,6 +590,7 @@ public enum G_DataType
 	CURRENT_SCORE = CacheScore,
 	BEFORE_LEVEL_END_SCORE = BaseScore,
 	G_CURRENT_LIVES = TYPE_HEART,
+	END_LIVE_BONES = TYPE_HEART,
 	userHp = TYPE_HEART,
 	角色生命 = TYPE_HEART,
 	G_MAX_LIFE = TYPE_MAXHEART,
@@ -627,5 +626,6 @@ public enum G_DataType
 	MonterNum = FUSHI_COUNT,
 	BARRIER_CROSS_NUM = GAMEING_ITEM,
 	pveHelpHeroRoleId = HERO_ID2,
-	PVE_PVE支援选择的ID = HERO_ID2
+	PVE_PVE支援选择的ID = HERO_ID2,
+	END_RESULT = TempForSucceedORFail
 }

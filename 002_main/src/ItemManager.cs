@@ -58,7 +58,7 @@ public class ItemManager
 			item.description = configs.ContainsKey(itemId) ? configs[itemId].description : "";
 			item.spriteName = spriteNames.ContainsKey(itemId) ? spriteNames[itemId] : ((ItemID)itemId).ToString();
 			item.tag = TagOf(itemId);
-			item.Count = int.Parse(MD5Code.Decode(PlayerPrefs.GetString(CountKey(itemId), MD5Code.Encode("0"))));
+			item.Count = int.Parse(MD5Code.Decode(PlayerPrefs.GetString(CountKey(itemId), MD5Code.Encode(FirstCount(itemId)))));
 			item.Level = int.Parse(MD5Code.Decode(PlayerPrefs.GetString(LevelKey(itemId), MD5Code.Encode(FirstLevel(item)))));
 			items.Add(itemId, item);
 		}
@@ -160,6 +160,14 @@ public class ItemManager
 	private static string FirstLevel(Item item)
 	{
 		return item.tag == "weapon" || item.tag == "train" ? "1" : "0";
+	}
+
+	// The count an item has before it was ever changed: stamina starts full, as the map shows it at
+	// rest (its refill stops at ModelLevel_AddPhysicles.MaxPHY) and the first level's guide starts
+	// that level at once; any other item at 0.
+	private static string FirstCount(int itemId)
+	{
+		return itemId == (int)ItemID.phy ? ModelLevel_AddPhysicles.MaxPHY.ToString() : "0";
 	}
 
 	private static string CountKey(int itemId)

@@ -637,8 +637,10 @@ public class GameLevelOverUI : MonoBehaviour
 		{
 			if (data.id > 0)
 	        {
-	            // Records the tier as collected only for normal levels with a positive id.
-	            data.SaveCollectedRewardForStar(star, true);
+	            // Records the tiers as collected only for normal levels with a positive id: every
+	            // tier up to star was either collected before or gathered in this pass.
+	            for (int tier = 1; tier <= star; tier++)
+	                data.SaveCollectedRewardForStar(tier, true);
 	        }
 		}
 		

@@ -36,16 +36,15 @@ public class ActivityTests
 	}
 
 	[Fact]
-	public void TheNewYearBossOffersTheRefillThenSpendsItsCostAndEntersItsLevel()
+	public void TheNewYearBossSpendsItsCostAndEntersItsLevel()
 	{
 		string output = Play.Run("wait 4\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickAdventureMode\nwait 1\n"
 			+ "tap RolePropertyPanel.OnClickStartGame\nwait 0.1\ntap ModelLevel_Gamelevel.OnClickNewYearActivity\nwait 12\n"
-			+ "show NewYearActivityPanel\ntap NewYearActivityPanel.OnClickEnterGame\nshow curPhys\n"
-			+ "tap ModelLevel_AddPhysicles.FillPhy\ntap ModelLevel_AddPhysicles.OnClose\ntap NewYearActivityPanel.OnClickEnterGame\n"
+			+ "show NewYearActivityPanel\ntap NewYearActivityPanel.OnClickEnterGame\n"
 			+ "tap GameDataManager.getVali G_CURRENT_LEVELS\nshow LoadingInGameUI\ntap UIManager.ShowPanel AddPhysiclePanel 0\nshow curPhys\nquit\n", Play.NewDataDir());
 		Assert.Contains("LabTitleText label=\"New Year boss\"", output);
 		string[] stamina = output.Split('\n').Where(l => l.Contains("curPhys label=")).ToArray();
-		Assert.Equal(new[] { "curPhys label=\"0/100\"", "curPhys label=\"5/100\"" }, stamina);
+		Assert.Equal(new[] { "curPhys label=\"95/100\"" }, stamina);
 		Assert.Contains("tapped GameDataManager.getVali = -15", output);
 		Assert.Contains("LoadingInGameUI [LoadingInGame]", output);
 	}

@@ -112,6 +112,7 @@ public class MenuScreenTests2
 	public void BackOnTheMapThePhysicalStrengthCountsDown()
 	{
 		Host host = Menu.Host;
+		ItemManager.instance.UseItem(ItemID.phy, 5);
 		ModelLevel_Gamelevel.Show(false);
 		host.Wait(0.2f);
 		host.Run("tap ModelLevel_Gamelevel.OnClickItem01Train");
