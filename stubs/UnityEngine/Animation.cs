@@ -1,10 +1,15 @@
 // Stand-in for the engine's (UnityEngine) legacy Animation component with AnimationState and
 // AnimationClip, and the Animator (not the real engine). No clip data exists, so nothing is
-// sampled and no animation events fire: the component only holds its clips and states and
-// advances the playing state's time each frame. A clip whose length nothing gives lasts 1 s.
+// sampled: the component holds its clips and states and advances the playing state's time each
+// frame. Resources/clips.txt gives, per clip name, its length and its animation events (a method
+// at a time); a playing clip sends each event's method, when its time is reached, to the object
+// that plays it. A clip the file does not list lasts 1 s and has no events.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -12,8 +17,41 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		// The engine reads it from the clip asset; here it is 1 s unless the stand-in is told.
+		// The engine reads it from the clip asset; here from Resources/clips.txt, else 1 s.
 		public float length { get; internal set; } = 1f;
+
+		// Its events: a method name at a time, in time order.
+		internal List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
+
+		static Dictionary<string, AnimationClip> listed;
+
+		// A clip of that name, with the length and events clips.txt gives it. A line of the file
+		// is "name length time=Method time=Method ..." ('#' starts a comment).
+		internal static AnimationClip Named(string name)
+		{
+			if (listed == null)
+			{
+				listed = new Dictionary<string, AnimationClip>();
+				string path = Path.Combine(Placeholders.ResourcesDir, "clips.txt");
+				foreach (string raw in File.Exists(path) ? File.ReadAllLines(path) : new string[0])
+				{
+					string[] words = raw.Split('#')[0].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+					if (words.Length < 2) continue;
+					var clip = new AnimationClip { name = words[0], length = float.Parse(words[1], CultureInfo.InvariantCulture) };
+					foreach (string e in words.Skip(2))
+						clip.events.Add(new KeyValuePair<float, string>(float.Parse(e.Substring(0, e.IndexOf('=')), CultureInfo.InvariantCulture), e.Substring(e.IndexOf('=') + 1)));
+					clip.events.Sort((a, b) => a.Key.CompareTo(b.Key));
+					listed[clip.name] = clip;
+				}
+			}
+			var made = new AnimationClip { name = name };
+			if (name != null && listed.TryGetValue(name, out AnimationClip known))
+			{
+				made.length = known.length;
+				made.events = known.events;
+			}
+			return made;
+		}
 	}
 
 	public class AnimationState
@@ -75,7 +113,8 @@ namespace UnityEngine
 			AnimationClip c = Clip(newName, false);
 			if (c == null)
 			{
-				c = new AnimationClip { name = newName, length = clip != null ? clip.length : 1f };
+				c = AnimationClip.Named(newName);
+				if (clip != null) c.length = clip.length;
 				clips.Add(c);
 			}
 		}
@@ -126,7 +165,10 @@ namespace UnityEngine
 			foreach (AnimationState s in States.ToArray())
 			{
 				if (!s.playing) continue;
+				float before = s.time;
 				s.time += Time.deltaTime * s.speed;
+				SendEvents(s, before);
+				if (!s.playing) continue;
 				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
 				if (mode == WrapMode.Loop || mode == WrapMode.PingPong) continue;
 				bool ended = s.speed >= 0f ? s.time >= s.length : s.time <= 0f;
@@ -140,6 +182,14 @@ namespace UnityEngine
 					Play(next);
 				}
 			}
+		}
+
+		// Sends the events whose time the state passed this frame (from its start, one at time 0).
+		void SendEvents(AnimationState s, float before)
+		{
+			foreach (var e in s.clip.events)
+				if ((e.Key > before || before == 0f && e.Key == 0f) && e.Key <= s.time && s.playing)
+					gameObject.SendMessage(e.Value, null, SendMessageOptions.DontRequireReceiver);
 		}
 
 		static void Rewind(AnimationState s)
@@ -157,7 +207,7 @@ namespace UnityEngine
 			AnimationClip c = clips.Find(x => x != null && x.name == name);
 			if (c == null && create)
 			{
-				c = new AnimationClip { name = name };
+				c = AnimationClip.Named(name);
 				clips.Add(c);
 			}
 			return c;

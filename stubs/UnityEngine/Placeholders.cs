@@ -162,7 +162,7 @@ namespace UnityEngine
 					continue;
 				}
 				string[] parts = line.Trim().Split(new[] { ':' }, 2);
-				string[] words = parts.Length > 1 ? parts[1].Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries) : new string[0];
+				List<string> words = parts.Length > 1 ? Words(parts[1]) : new List<string>();
 				while (stack.Count > level) stack.RemoveAt(stack.Count - 1);
 				Transform parent = stack.Count > 0 ? stack[stack.Count - 1].transform : null;
 				GameObject g = Create(parts[0].Trim(), words.Where(w => !w.Contains("=")), parent, asset);
@@ -246,8 +246,8 @@ namespace UnityEngine
 
 		// A value of the notation: null, @path (a described object: under this one, else from a
 		// root), $path (a prefab, as Resources.Load gives it), [a, b] (array or list),
-		// {field=value, ...} (a [Serializable] record), (x, y, z) (a vector or color), "text", or a
-		// plain number, bool, enum member or string.
+		// {field=value, ...} (a [Serializable] record), (x, y, z) (a vector, a color, or a rotation as
+		// its angles in degrees), "text", or a plain number, bool, enum member or string.
 		static object Parse(string text, Type type, Transform at, List<GameObject> block)
 		{
 			text = text.Trim();
@@ -283,6 +283,7 @@ namespace UnityEngine
 				float[] n = Split(text.Substring(1, text.Length - 2)).Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
 				if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
 				if (type == typeof(Color)) return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f);
+				if (type == typeof(Quaternion)) return Quaternion.Euler(n[0], n[1], n[2]);
 				return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
 			}
 			if (text.StartsWith("\"")) text = text.Substring(1, text.Length - 2);
@@ -303,6 +304,25 @@ namespace UnityEngine
 					if (found != null) return found.go;
 				}
 			return null;
+		}
+
+		// Splits an object line's classes and key=value words at spaces and commas outside brackets.
+		static List<string> Words(string text)
+		{
+			var words = new List<string>();
+			int depth = 0, start = 0;
+			for (int i = 0; i <= text.Length; i++)
+			{
+				char ch = i < text.Length ? text[i] : ' ';
+				if ("[{(".IndexOf(ch) >= 0) depth++;
+				else if ("]})".IndexOf(ch) >= 0) depth--;
+				else if ((ch == ' ' || ch == ',') && depth == 0)
+				{
+					if (i > start) words.Add(text.Substring(start, i - start));
+					start = i + 1;
+				}
+			}
+			return words;
 		}
 
 		// Splits a list's text at its top-level commas.
@@ -342,9 +362,13 @@ namespace UnityEngine
 
 		internal static Scene ByName(string name) { return All().FirstOrDefault(s => s.name == name); }
 
+		// The scene's objects are all active (as GameObject.Find sees them) before the first Awake.
 		internal static void Build(Scene scene)
 		{
-			foreach (GameObject g in Placeholders.Build(scene.lines, false)) Engine.Refresh(g);
+			List<GameObject> roots = Placeholders.Build(scene.lines, false);
+			foreach (GameObject g in roots)
+				foreach (Transform t in g.GetComponentsInChildren<Transform>(true)) t.go.activeState = t.go.ComputedActive;
+			foreach (GameObject g in roots) Engine.Refresh(g);
 		}
 	}
 
