@@ -226,8 +226,8 @@ public class ItemsFactory : MonoBehaviour
 	
 	/// <summary>
 	/// The checks run in order: a dead player or a finished level refuses everything. The super
-	/// skill defers to SuperSkill, and the firecracker is refused while the boss is stopped or
-	/// dead, one is already lit, or the spring boss tutorial is running.
+	/// skill defers to SuperSkill, and the firecracker is refused where there is no spring boss, while
+	/// the boss is stopped or dead, one is already lit, or the spring boss tutorial is running.
 	/// </summary>
 	public bool CheckUseItem(ItemType itemType)
 	{
@@ -245,7 +245,7 @@ public class ItemsFactory : MonoBehaviour
 		}
 		if (itemType == ItemType.ITEM_FIRECRACKER)
 		{
-			if (Player.self.isBossStop || Player.self.springBoss.CheckDead() || CheckAItemUsed(ItemType.ITEM_FIRECRACKER) || Player.self.IsSpringBossTutorial())
+			if (Player.self.springBoss == null || Player.self.isBossStop || Player.self.springBoss.CheckDead() || CheckAItemUsed(ItemType.ITEM_FIRECRACKER) || Player.self.IsSpringBossTutorial())
 			{
 				return false;
 			}

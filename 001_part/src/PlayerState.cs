@@ -7,5 +7,4 @@ public enum PlayerState {
 	dead,
 	pause,
 	Dead = dead,
-	Idle = idle,
 }

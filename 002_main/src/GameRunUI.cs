@@ -738,8 +738,7 @@ public class GameRunUI : MonoBehaviour {
 		{
 			if(gameObject.activeSelf)
             {
-				StopCoroutine("ShowBreath");
-				StartCoroutine("ShowBreath");
+				ShowBreath();
                 StartCoroutine(doHurt());
             }
 		}

@@ -232,7 +232,7 @@ public class LoadingInGame : MonoBehaviour
                 break;
         }
 
-        UIManager.instance.HidePanel(Name);
+        UIManager.instance.HidePanel(Name, true);
 
         // Writes the IS_NEW_GAME value and any other PlayerPrefs changes to disk.
         PlayerPrefs.Save();

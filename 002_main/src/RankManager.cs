@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The player's records, kept on the device (no rank server): the highest score and distance,
 /// and the best scores of the last runs (at most RANK_SIZE), in PlayerPrefs through MD5Code.
-/// GetGameRank fills rankUsersInfo with those scores, best first, and mUserInfo with the best one.
+/// GetGameRank fills rankUsersInfo with those scores, best first, under the player's nickname (the
+/// SDK's, else "Guest"), and mUserInfo with the best one.
 /// </summary>
 public class RankManager {
 	private const int RANK_SIZE = 10;
@@ -72,7 +73,7 @@ public class RankManager {
 			AldeniaUserInfo info = new AldeniaUserInfo();
 			info.rank = i + 1;
 			info.score = scores[i].ToString();
-			info.nickName = PLAYER_NAME;
+			info.nickName = AldeniaManager.instance.aldeniaSDK.getNickName() != "" ? AldeniaManager.instance.aldeniaSDK.getNickName() : PLAYER_NAME;
 			rankUsersInfo[i] = info;
 		}
 		mUserInfo = scores.Count > 0 ? rankUsersInfo[0] : null;

@@ -70,7 +70,7 @@ public class ScoreCountUI : MonoBehaviour
     }
 
     public void ShowRank() {
-        SDKManager.instance.sdkInstance.ShowRank(RankUI.Name);
+        SDKManager.instance.sdkInstance.ShowRank(RankUIV2.Name);
     }
 
     public void onBackEvt() {

@@ -477,7 +477,7 @@ public enum ShowReason
     Weapon_Upgrade = 5,
     Show_Skill = 6,
     ReStart_Level = 7,
-    SR_EnterGameFailed = 8,
+    SR_EnterGameFailed = Resurrect,
 }
 
 [System.Serializable]

@@ -248,7 +248,7 @@ public class Interface_connector : UI_Game_Interface {
     }
     //暂停播放
     public bool PauseGame() {
-        return Player.self == null || Player.self.m_playerState == PlayerState.Idle;
+        return Player.self == null || Player.self.m_playerState == PlayerState.normal;
     }
 
     /**

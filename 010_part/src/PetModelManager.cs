@@ -23,6 +23,7 @@ public class PetModelManager : MonoBehaviour
     {
         // PetModelManager 是持久对象，不能随场景切换而销毁
         DontDestroyOnLoad(this);
+        Initialize();
     }
 
     private const String PET_PREFAB_PATH = "Pets/prefab/";

@@ -1,6 +1,7 @@
 // Stand-in for the channel and account SDK's entry point AldeniaManager.instance (not the real
 // SDK): it holds the SDK (aldeniaSDK), its analytics sender (logSender), whose calls only log a
-// line, and the game's UI callbacks registered with RegisterUIInf. The SDK also names it
+// line, and the game's UI callbacks registered with RegisterUIInf (through which the SDK shows
+// the game's own panels, such as its rank page). The SDK also names it
 // JoymentSDK.AldeniaManager; that name reaches the same object.
 using LConnect;
 using UnityEngine;
@@ -22,7 +23,7 @@ public class AldeniaManager
 
 	public AldeniaLogSender logSender = new AldeniaLogSender();
 
-	UIInf uiInf;
+	internal UIInf uiInf;
 
 	public void RegisterUIInf(UIInf inf)
 	{

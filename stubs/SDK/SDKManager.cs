@@ -1,6 +1,7 @@
 // Stand-in for the channel SDK behind SDKManager.instance (not the real SDK): buy only logs the
 // purchase it is told of (it has no answer, and nothing is paid), Login signs in the local guest
-// (AldeniaSDK.OnChannelLoginListener hears it on the next frame), and the rank page, banners,
+// (AldeniaSDK.OnChannelLoginListener hears it on the next frame), the rank page is the game's own
+// panel, shown through the UI callbacks the game registered with AldeniaManager, and the banners,
 // ads and the exit dialog it would show are logged. scriptDefineSymbol is "" (not an iOS build).
 using UnityEngine;
 
@@ -41,9 +42,11 @@ public class ChannelSdk
 		Debug.Log("SDKManager: OnGamePause");
 	}
 
+	// The rank page is the game's panel of that name, shown through the game's UI callbacks.
 	public void ShowRank(string panelName)
 	{
-		Debug.Log("SDKManager: would open the rank page " + panelName);
+		Debug.Log("SDKManager: ShowRank " + panelName);
+		if (AldeniaManager.instance.uiInf != null) AldeniaManager.instance.uiInf.ShowPanel(panelName, 0);
 	}
 
 	// Answers whether a banner was shown (or hidden): there is none.

@@ -1,0 +1,75 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The classic run, started from the role hub on a new save: its first piece is the tutorial road,
+// whose prompts stop the player until the key they ask for (left, right, up, down) is pressed.
+public class RunTests
+{
+	const string Start = "wait 4\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickClassicMode\nwait 1\ntap RolePropertyPanel.OnClickStartGame\nwait 5\n";
+	const string Tutorial = "key A\nwait 1\nkey D\nwait 1\nkey W\nwait 1.5\nkey S\n";
+
+	// The label's text each time `show` printed the object at that path.
+	static int[] Shown(string output, string name)
+	{
+		return Regex.Matches(output, "\n *" + name + " label=\"(\\d+)\"").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+	}
+
+	[Fact]
+	public void KeysMoveThePlayerAlongTheTrackAndTheHudCountsTheCoins()
+	{
+		string output = Play.Run(Start + "show labCoin\nwait 1\nshow labCoin\nkey A\nwait 1\nshow labCoin\nkey D\nwait 1\nkey W\nwait 1.5\nshow labCoin\nkey S\nwait 8\nshow Road\nquit\n", Play.NewDataDir());
+		int[] coins = Shown(output, "labCoin");
+		Assert.Equal(8, coins[0]);
+		Assert.Equal(8, coins[1]);
+		Assert.Equal(12, coins[2]);
+		Assert.True(coins[3] > 12);
+		string road = output.Split("\nscene ").Last();
+		Assert.Contains("scene10_", road);
+		Assert.DoesNotContain("scene_jiaoxue1", road);
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	[Fact]
+	public void APropSpendsOneOwnedAndASkillKillsTheEnemyAhead()
+	{
+		string output = Play.Run(Start + Tutorial + "wait 1\nshow btnProp3/Label\ntap GameRunUI.OnClickShield\nshow btnProp3/Label\ntap ItemsFactory.GetItemValue ITEM_PROTECT\n"
+			+ "key Keypad1\ntap ItemsFactory.GetItemValue ITEM_DOUBLEATTACK\nwait 0.8\nkey Alpha1\nwait 2\nshow labKiller\nquit\n", Play.NewDataDir());
+		Assert.Equal(new[] { 1, 0 }, Regex.Matches(output, "Label label=\"x(\\d+)\"").Select(m => int.Parse(m.Groups[1].Value)));
+		Assert.Contains("tapped ItemsFactory.GetItemValue = 10\n", output);
+		Assert.Equal(2, Regex.Matches(output, "tapped ItemsFactory.GetItemValue = 10\n").Count);
+		Assert.Equal(new[] { 1 }, Shown(output, "labKiller"));
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	[Fact]
+	public void APauseStopsTheRunAndLeadsBackToTheMenu()
+	{
+		string output = Play.Run(Start + "key A\nwait 0.5\ntap GameRunUI.OnClickPaueGame\nwait 0.1\nshow labDistance\nwait 1\nshow labDistance\ntap GamePauseUI.OnClose\nwait 1\n"
+			+ "tap GameRunUI.OnClickPaueGame\nwait 0.1\nshow labDistance\ntap GamePauseUI.OnRestartGame\nwait 3\nshow\nquit\n", Play.NewDataDir());
+		int[] distance = Shown(output, "labDistance");
+		Assert.Equal(distance[0], distance[1]);
+		Assert.True(distance[2] > distance[1]);
+		string menu = output.Split("\nscene ").Last();
+		Assert.StartsWith("2 menu2\n", menu);
+		Assert.Contains("\n  SelectModePanel [SelectModePanel]\n", menu);
+		Assert.DoesNotContain("GameRunUI", menu);
+	}
+
+	[Fact]
+	public void DeathOffersTheReviveThenTheResultAndTheRunsCoinsStayInTheSave()
+	{
+		string dir = Play.NewDataDir();
+		string output = Play.Run(Start + Tutorial + "wait 25\ntap UIBigGifts.OnClose\nwait 0.5\nshow NoteUpgradeUI/labTitle\ntap NoteUpgradeUI.OnClose\nwait 0.5\nshow ScoreCountUI\n"
+			+ "tap ScoreCountUI.OnClose\nwait 3\nquit\n", dir);
+		Assert.Contains("labTitle label=\"复 活\"", output);
+		int coins = Shown(output, "labCoin").Single();
+		Assert.True(coins > 12);
+		Assert.True(Shown(output, "labDistance").Single() > 100);
+		Assert.Equal(2 * coins, Shown(output, "labScore").Single());
+		Assert.Contains("waited 3 s; scene 2 menu2", output);
+
+		string restart = Play.Run("wait 4\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickClassicMode\nwait 1\nshow labCoin\nquit\n", dir);
+		Assert.Equal(new[] { 5000 + coins }, Shown(restart, "labCoin"));
+	}
+}
