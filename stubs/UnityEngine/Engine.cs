@@ -250,7 +250,7 @@ namespace UnityEngine
 		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> match)
 		{
 			foreach (Coroutine co in coroutines.ToArray())
-				if ((owner == null || co.owner == (object)owner) && match(co)) { co.finished = true; coroutines.Remove(co); }
+				if ((ReferenceEquals(owner, null) || co.owner == (object)owner) && match(co)) { co.finished = true; coroutines.Remove(co); }
 		}
 
 		static void Advance(Coroutine co)
