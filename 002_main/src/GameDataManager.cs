@@ -245,9 +245,14 @@ public static class GameDataManager
 		return getCurrentRoleId() - 100;
 	}
 
+	/// <summary>
+	/// The pet that goes along in the game; before a game has set it, the pet system's active pet
+	/// (-1 for none: pet ids count from 31, so 0 is never a pet).
+	/// </summary>
 	public static int getCurrentPetId()
 	{
-		return getVali(G_DataType.PET_ID);
+		int petId = getVali(G_DataType.PET_ID);
+		return petId > 0 ? petId : PetSystem.PetManager.SharedPetManager().m_ActivePetId;
 	}
 
 	/// <summary>
