@@ -498,7 +498,6 @@ public enum G_DataType
 	G_VALI_GUIDE,
 	GameIsStart,
 	Gametime,
-	IOSPageEnterType,
 	IS_GAME_RUN,
 	IS_NEW_GAME,
 	ITEM_COUNT,
@@ -549,6 +548,9 @@ public enum G_DataType
 
 	// Other names the code gives the same values.
 	GunIdx = ROLE_WEAPON_LEVEL,
+	// How far along its weapon chain the role in play is (InitUserData sets it; the exclusive
+	// dungeon asks for an evolved weapon, 2 or more).
+	IOSPageEnterType = WEAPON_LEVEL,
 	PlayerModelIndex = HERO_ID,
 	ROLEIDINGAME = HERO_ID,
 	PLAY_TYPE = HERO_ID,

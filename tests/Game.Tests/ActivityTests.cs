@@ -140,5 +140,15 @@ public class ActivityTests
 		Assert.Contains("labTitle label=\"Exclusive mission 1\"", host.Show("GameLevelDescPanel"));
 		host.Run("tap GameLevelDescUI.OnClose");
 		host.Run("tap CallarixPanel.OnClickClose");
+
+		// The dungeon asks the role in play for an evolved weapon (the second of its chain).
+		int dungeon = Callarix_ReadDatas.self.callarixExclusiveDungeons.levelData.id;
+		DataController.instance.InitUserData((int)ItemID.ROLE5);
+		Assert.False(CallarixUI.enterExclusive(dungeon));
+		host.Run("tap NoticeUI.OnClose");
+		foreach (int weapon in new[] { 1100, 1105 })
+			if (ItemManager.instance.GetItem(weapon).Count <= 0) ItemManager.instance.AddItem(weapon, 1);
+		DataController.instance.InitUserData((int)ItemID.ROLE1);
+		Assert.True(CallarixUI.enterExclusive(dungeon));
 	}
 }
