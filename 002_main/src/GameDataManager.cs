@@ -245,9 +245,14 @@ public static class GameDataManager
 		return getCurrentRoleId() - 100;
 	}
 
+	/// <summary>
+	/// The pet that goes along in the game; before a game has set it, the pet system's active pet
+	/// (-1 for none: pet ids count from 31, so 0 is never a pet).
+	/// </summary>
 	public static int getCurrentPetId()
 	{
-		return getVali(G_DataType.PET_ID);
+		int petId = getVali(G_DataType.PET_ID);
+		return petId > 0 ? petId : PetSystem.PetManager.SharedPetManager().m_ActivePetId;
 	}
 
 	/// <summary>
@@ -491,10 +496,8 @@ public enum G_DataType
 	G_VALI_GUIDE,
 	GameIsStart,
 	Gametime,
-	IOSPageEnterType,
 	IS_GAME_RUN,
 	IS_NEW_GAME,
-	ITEM,
 	ITEM_COUNT,
 	IsEnterSinglePanel,
 	IsWin,
@@ -542,6 +545,9 @@ public enum G_DataType
 
 	// Other names the code gives the same values.
 	GunIdx = ROLE_WEAPON_LEVEL,
+	// How far along its weapon chain the role in play is (InitUserData sets it; the exclusive
+	// dungeon asks for an evolved weapon, 2 or more).
+	IOSPageEnterType = WEAPON_LEVEL,
 	PlayerModelIndex = HERO_ID,
 	ROLEIDINGAME = HERO_ID,
 	PLAY_TYPE = HERO_ID,
@@ -550,6 +556,7 @@ public enum G_DataType
 	ROLE_ID = HERO_ID,
 	RoleData = HERO_ID,
 	UserId = HERO_ID,
+	ITEM = HERO_ID,
 	CUR_GAMELEVEL = G_CURRENT_LEVELS,
 	LEVEL_ENDLESS = G_CURRENT_LEVELS,
 	CURRENT_SELECT_LEVEL = G_CURRENT_LEVELS,
