@@ -184,7 +184,9 @@ public class StoryCheck : MonoBehaviour
 	/// </summary>
 	public void TutorialsCheck(int tutorialType,int index)
 	{
-		int roTrailLength = UIGameTools.self.effection.Length;
+		// The old HUD (UIGameTools) counts the trails it holds itself; the run's HUD has none of it,
+		// and then no trail is loaded here.
+		int roTrailLength = UIGameTools.self != null ? UIGameTools.self.effection.Length : RoleConfig.RoleCount;
 		for (int i = roTrailLength; i < RoleConfig.RoleCount; i++) {
 			// particleName must hold at least RoleConfig.RoleCount entries for this index.
 			Transform tr = attacktips[0].transform.Find (particleName [i]);

@@ -4,28 +4,40 @@ using UnityEngine;
 using Xunit;
 
 // Adventure mode: the map of chapters and levels, its stamina, a level's detail and start, and a
-// level's end with its stars, rewards and the next level.
+// level played in the run to its end, with its stars, rewards and the next level.
 public class AdventureTests
 {
 	const string ToTheMap = "wait 4\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickAdventureMode\nwait 1\n"
 		+ "tap RolePropertyPanel.OnClickStartGame\nwait 6\n";
 
+	// Level 1 (collect 50 coins, no obstacle) from the map; a new save's first level opens with the
+	// boss movie and its story.
+	const string PlayLevel1 = "click mGrid/littleLevelPrefab(Clone)\ntap GameLevelDescUI.OnStart\nwait 7\nshow ModelLevel_Stroy\nwait 38\n";
+
+	// Won level 1 collected and left for the next level: back on the map.
+	const string WinLevel1 = ToTheMap + PlayLevel1 + "show GameLevelOverPanel\ntap LevelOverRewardUI.OnCollect\nwait 1\n"
+		+ "tap GameLevelOverUI.OnClickBtnRight\nwait 13\ntap UIBigGiftCome.OnClose\n";
+
+	static string[] Shows(string output) { return output.Split("\nscene "); }
+
 	[Fact]
-	public void TheMapsLevelDetailShowsItsTargetAndItsStartSpendsTheStamina()
+	public void TheMapsLevelDetailShowsItsTargetAndItsStartSpendsTheStaminaAndPlaysTheLevel()
 	{
 		string output = Play.Run(ToTheMap + "show Game_LevelPanel/AddEnargyLabel\nclick mGrid/littleLevelPrefab(Clone)\n"
-			+ "show GameLevelDescPanel\ntap GameLevelDescUI.OnStart\nwait 0.5\ntap GameDataManager.getVali G_CURRENT_LEVELS\n"
-			+ "tap UIManager.ShowPanel AddPhysiclePanel 0\nshow curPhys\nquit\n", Play.NewDataDir());
+			+ "show GameLevelDescPanel\ntap GameLevelDescUI.OnStart\nwait 15\ntap GameDataManager.getVali G_CURRENT_LEVELS\n"
+			+ "show mTaskItemInfo/labMsg\ntap UIManager.ShowPanel AddPhysiclePanel 0\nshow curPhys\nquit\n", Play.NewDataDir());
 		Assert.Contains("AddEnargyLabel label=\"x100\"", output);
-		string detail = output.Split("\nscene ")[2];
+		string detail = Shows(output)[2];
 		Assert.Contains("labTitle label=\"Level 1\"", detail);
-		Assert.Contains("labTarget label=\"Collect 100 coins\"", detail);
+		Assert.Contains("labTarget label=\"Collect 50 coins\"", detail);
 		Assert.Contains("labCost label=\"消耗5点\"", detail);
 		Assert.Contains("labButton label=\"挑 战\"", detail);
 		Assert.Contains("drop1\n      spLogo sprite=\"suipian_1\"", detail);
 		Assert.Contains("reward3\n        spLogo sprite=\"demon\"\n        labNums label=\"X5\"", detail);
 		Assert.Contains("tapped GameDataManager.getVali = 0", output);
-		Assert.Contains("scene 3 game\ncurPhys label=\"95/100\"", output);
+		Assert.Matches("labMsg label=\"[1-9][0-9]*/50\"", output);
+		Assert.Contains("curPhys label=\"95/100\"", output);
+		Assert.DoesNotContain("Exception", output);
 	}
 
 	static Item Item(ItemID id) { return ItemManager.instance.GetItem(id); }
@@ -62,42 +74,71 @@ public class AdventureTests
 		SetCount(ItemID.phy, ModelLevel_AddPhysicles.MaxPHY);
 	}
 
-	// The run reports a won level through the game interface (LevelManager's exit door, then
-	// Player.SetGameSuccess): three lives left earn three stars, whose rewards are given once.
+	// Level 1 won with one life left: one star, its reward, level 2 open on the map; won again
+	// with three lives, only the rewards of stars two and three are given; the next start finds
+	// the best stars saved.
 	[Fact]
 	public void ALevelWonSavesItsStarsAndOpensTheNextLevel()
+	{
+		string dir = Play.NewDataDir();
+		string[] shows = Shows(Play.Run(WinLevel1 + "show Game_LevelPanel/mGrid\n" + PlayLevel1 + "show LevelOverRewardUI/tranRwardContainer\nquit\n", dir));
+		Assert.Contains("heroDialog [LTAnimation]\n    Icon\n    talk\n      wenb label=\"Story 1: I am ready.\"", shows[1]);
+		Assert.Contains("spResult sprite=\"winner\"", shows[2]);
+		Assert.Contains("spStar1 [LTStarAnima] sprite=\"star\"", shows[2]);
+		Assert.Contains("spStar2 [LTStarAnima] sprite=\"star_black\"", shows[2]);
+		Assert.Contains("labRightButton label=\"下一关\"", shows[2]);
+		Assert.StartsWith("2 menu2\nmGrid", shows[3]);
+		Assert.Contains("star1 sprite=\"star\"\n    star2 sprite=\"star_black\"", shows[3]);
+		Assert.Contains("levelStatus sprite=\"red_star\"\n    levelIdLabel label=\"2\"", shows[3]);
+		string[] rewards = shows[5].Split('\n').Where(l => l.Contains("spLogo sprite=") || l.Contains("labNums label=")).Select(l => l.Trim()).ToArray();
+		Assert.Equal(new[] { "spLogo sprite=\"shop_2\"", "labNums label=\"X100\"", "spLogo sprite=\"demon\"", "labNums label=\"X5\"" }, rewards);
+
+		string after = Play.Run(ToTheMap + "show Game_LevelPanel/mGrid\nquit\n", dir);
+		Assert.Contains("star1 sprite=\"star\"\n    star2 sprite=\"star\"\n    star3 sprite=\"star\"", after);
+		Assert.Contains("levelStatus sprite=\"red_star\"\n    levelIdLabel label=\"2\"", after);
+	}
+
+	// The run reports a won level through the game interface: three lives left earn all three
+	// stars' rewards, and a second such win none.
+	[Fact]
+	public void EachStarsRewardIsGivenOnce()
 	{
 		Host host = Menu.Host;
 		DataController.instance.InitUserData(-1);
 		DataController.instance.CurSelectGameMode = GameMode.Adventure;
 		ModelLevel_Gamelevel.Show(false);
-		host.Wait(6f);
-		int stars = ModelLevel_ReadDatas.self.Data_interface.GetGameStars(), coins = Item(ItemID.COIN).Count;
-		GameDataManager.setVal(G_DataType.LEVELID, 0);
-		GameDataManager.setVal(G_DataType.TYPE_HEART, 3);
-		GameConfig.gameInterface.ShowGameSuccessPanel();
-		host.Wait(2f);
-		Assert.Contains("labRightButton label=\"下一关\"", host.Show("GameLevelOverPanel"));
-		host.Run("tap LevelOverRewardUI.OnCollect");
-		Assert.Equal(coins + 200, Item(ItemID.COIN).Count);
-		Assert.Equal(stars + 3, ModelLevel_ReadDatas.self.Data_interface.GetGameStars());
-		Assert.Equal(LockState.Open, ModelLevel_ReadDatas.Alldata.GetLittleLevelData(2).LevelStatue);
-
-		UIManager.instance.HidePanel("GameLevelOverPanel");
-		ModelLevel_Gamelevel.Show(false);
-		host.Wait(2f);
-		Assert.Contains("wenb label=\"Story 2: the enemy is ahead.\"", host.Show("storyCheck"));
-		host.Wait(6f);
-		string map = host.Show("Game_LevelPanel/mGrid");
-		Assert.Contains("star3 sprite=\"star\"", map);
-		Assert.Contains("levelStatus sprite=\"red_star\"\n    levelIdLabel label=\"2\"", map);
-		host.Run("tap UIBigGiftCome.OnClose");
-
-		GameDataManager.setVal(G_DataType.LEVELID, 0);
-		GameConfig.gameInterface.ShowGameSuccessPanel();
-		host.Wait(2f);
-		Assert.Contains("no active object", host.Show("LevelOverRewardUI"));
-		UIManager.instance.HidePanel("GameLevelOverPanel");
+		string[] rewards = new string[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameDataManager.setVal(G_DataType.LEVELID, 0);
+			GameDataManager.setVal(G_DataType.TYPE_HEART, 3);
+			GameConfig.gameInterface.ShowGameSuccessPanel();
+			host.Wait(2f);
+			rewards[i] = host.Show("LevelOverRewardUI/tranRwardContainer");
+			host.Run("tap LevelOverRewardUI.OnCollect");
+			host.Wait(1f);
+			UIManager.instance.HidePanel("GameLevelOverPanel");
+		}
+		Assert.Equal(3, rewards[0].Split("objRewardModel(Clone)").Length - 1);
+		Assert.Contains("no active object", rewards[1]);
 		UIManager.instance.HidePanel(ModelLevel_Gamelevel.Name, false);
+	}
+
+	// Level 2 (run 500 m) played without a move: the player runs into the obstacle; the revive
+	// offer is closed, the failure screen offers the retry, which plays the level again.
+	[Fact]
+	public void ALevelLostShowsTheFailureScreenWhoseRetryPlaysItAgain()
+	{
+		string output = Play.Run(WinLevel1 + "tap GameLevelDescUI.Show 2\ntap GameLevelDescUI.OnStart\nwait 30\n"
+			+ "tap UIBigGifts.OnClose\nshow NoteUpgradeUI/labTitle\ntap NoteUpgradeUI.OnClose\nwait 1\nshow GameLevelOverPanel\n"
+			+ "tap GameLevelOverUI.OnClickBtnLeft\nclick NoteUpgradeUI/button1\nwait 3\ntap UIManager.GetTopPanel\n"
+			+ "tap GameDataManager.getVali G_CURRENT_LEVELS\nquit\n", Play.NewDataDir());
+		string[] shows = Shows(output);
+		Assert.Contains("labTitle label=\"复 活\"", shows[3]);
+		Assert.Contains("spResult sprite=\"Notreached\"", shows[4]);
+		Assert.Contains("spStar1 [LTStarAnima] sprite=\"star_black\"", shows[4]);
+		Assert.Contains("labLeftButton label=\"重新挑战\"", shows[4]);
+		Assert.Contains("tapped UIManager.GetTopPanel = GameRunUI", output);
+		Assert.EndsWith("tapped GameDataManager.getVali = 1\nbye\n", output);
 	}
 }
