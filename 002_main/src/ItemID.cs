@@ -5,14 +5,16 @@
  *   2            coin    (COIN / Coin / 金币 / GOLD ...)             (AddItem(2, 10000 * n))
  *   31 .. 38     pets, 31 first (PET1 + i, (ItemID)(31 + i)); pet of role 100 + i is 31 + i;
  *                32 XINLING, 37 the callarix pet (Ljmen), 38 the last pet (BAIHU)
- *   100 .. 109   roles, 100 first (ROLE1 + i, (ItemID)(100 + i)); 100 warrior, 101 ranger, 102 magician
+ *   100 .. 109   roles, 100 first (ROLE1 + i, (ItemID)(100 + i)); 100 warrior, 101 ranger, 102 magician;
+ *                six roles (100 .. 105), 105 the first new one (NoteUnlockRoleFloatUI.MaxOldRoleCount)
  *   110          mech package; 240 physical strength (phy); 800 free resurrect (Continue_Item_ID)
  *   803          vip (level = vip level); 804 level stars; 805 school bus
  *   1000 .. 1003 props (1000 slow down, 1001 camera, 1002 hide, 1003 firecracker); 1344 rebuild prop
  *   1040 .. 1045 fragments of a run, also the exchange currencies (1040 + i)
  *   1053 pve item; 1320 .. 1322 christmas tools; 1399 mission reward
  *   1100 .. 1199 weapons, 1100 first (WeaponID.Weapon_ONE, (ItemID)(1100 + i)); role 100 + i starts with 1100 + i,
- *                then 1105 + i and 1110 + i (nextLevelWeaponId)
+ *                then 1105 + i and 1110 + i (nextLevelWeaponId), for the five first roles; the sixth, 105
+ *                (a downloaded hero), has 1115, 1116, 1117 (SevenDayLoginPanel, UIMusicManager)
  *   1200 .. 1299 weapon enchant items
  *   1301 .. 1305 training values in GrowType order (GrowLineDataManager.GrowValueIdList), level 1
  *                from the start; 1306 training stars bought (RmbStarItemId)

@@ -201,7 +201,7 @@ public static class RoleConfig {
     /// </summary>
     public static void initRoleLevelConfig(bool flag) {
         List<RoleLevelProperty> levels = new List<RoleLevelProperty>();
-        int[] unlockPayConfigIds = { 30, 31, 32, 33, 34 };
+        int[] unlockPayConfigIds = { 30, 31, 32, 33, 34, 35 };
         for (int i = 0; i < unlockPayConfigIds.Length; i++) {
             for (int j = 0; j <= 10; j++) {
                 RoleLevelProperty lVo = new RoleLevelProperty();

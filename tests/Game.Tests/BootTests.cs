@@ -26,7 +26,7 @@ public class BootTests
 
 		Host host = Menu.Host;
 		Assert.Equal(0, Menu.EngineErrorsAfterBoot);
-		Assert.Equal(5, RoleConfig.RoleCount);
+		Assert.Equal(6, RoleConfig.RoleCount);
 		Assert.Equal((int)ItemID.ROLE1, RoleConfig.getRoleShownConfig(ItemID.ROLE1).roleId);
 		Assert.NotNull(SevenDayLoginManager.instance.GetSevenDayRewardVO(1));
 	}

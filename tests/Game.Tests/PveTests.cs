@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -33,21 +34,37 @@ public class PveTests
 		Assert.Contains("labCoin label=\"7000\"", after);
 	}
 
+	// The second battle, after the role hub has given the first hero (a line-up of 132): lost, its
+	// gift push offers (with this seed) the sixth hero, 105, at its unlock price.
 	[Fact]
 	public void ASecondBattleActsOnSkillsAndPauseAndIsLostBackToTheMenu()
 	{
-		string output = Play.Run(FirstBattle + "tap UIBigGifts.OnClose\ntap UIPVESelect.Show\ntap UIPVESelect.OnClickEnterGame\n"
-			+ "wait 5\ntap UIPVEGameRun.OnClickUseRole1Skill1\nwait 1\nshow BloodBoss\n"
-			+ "tap UIPVEGameRun.OnPause\ntap UIManager.GetTopPanel\nwait 1\ntap UnityEngine.Time.get_timeScale\n"
-			+ "tap UIPVEPause.OnContinue\nwait 1\ntap UnityEngine.Time.get_timeScale\n"
-			+ "wait 60\nshow UIPVEGiftPush/callHelpUIPanel\ntap UIPVEGiftPush.OnClose\nwait 4\nshow\nquit\n", Play.NewDataDir());
+		string output;
+		Environment.SetEnvironmentVariable("GAME_SEED", "8");
+		try
+		{
+			output = Play.Run(FirstBattle + "tap UIBigGifts.OnClose\ntap SelectModePanel.OnClickClassicMode\ntap UIBigGifts.OnClose\n"
+				+ "tap RolePropertyPanel.OnClose\ntap UIPVESelect.Show\nshow TotalFight\ntap UIPVESelect.OnClickEnterGame\n"
+				+ "wait 5\ntap UIPVEGameRun.OnClickUseRole1Skill1\nwait 1\nshow BloodBoss\n"
+				+ "tap UIPVEGameRun.OnPause\ntap UIManager.GetTopPanel\nwait 1\ntap UnityEngine.Time.get_timeScale\n"
+				+ "tap UIPVEPause.OnContinue\nwait 1\ntap UnityEngine.Time.get_timeScale\n"
+				+ "wait 60\nshow UIPVEGiftPush\ntap UIPVEGiftPush.OnClose\nwait 4\nshow\nquit\n", Play.NewDataDir());
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_SEED", null);
+		}
 		string[] shows = output.Split("\nscene ");
-		Assert.Contains("blood label=\"90000/100000\"", shows[5]);
+		Assert.Contains("TotalFight label=\"132\"", shows[5]);
+		Assert.Contains("blood label=\"90000/100000\"", shows[6]);
 		Assert.Contains("tapped UIManager.GetTopPanel = UIPVEPause", output);
 		Assert.Contains("tapped UnityEngine.Time.get_timeScale = 0\ntapped UIPVEPause.OnContinue", output);
-		Assert.Contains("bt_label_1 label=\"再次挑战\"", shows[6]);
-		Assert.StartsWith("2 menu2\n", shows[7]);
-		Assert.Contains("labCoin label=\"7000\"", shows[7]);
+		Assert.Contains("role6_UI [UIRoleController]", shows[7]);
+		Assert.Contains("bt_label_1 label=\"再次挑战\"", shows[7]);
+		Assert.Contains("label_littleTip label=\"是否花费18元立即召唤Hero 6即可复活继续战斗！\"", shows[7]);
+		Assert.StartsWith("2 menu2\n", shows[8]);
+		Assert.Contains("labCoin label=\"7000\"", shows[8]);
+		Assert.DoesNotContain("Exception", output);
 	}
 
 	[Fact]
