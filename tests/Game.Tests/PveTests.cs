@@ -18,16 +18,21 @@ public class PveTests
 		+ "wait 6\ntap UIPVEFightAccount.OnClickWinGetBox\nwait 3\nshow UIPVEFightAccount\n"
 		+ "tap UIPVEFightAccount.OnClose\ntap UIPVEGiftPush.OnClickAgain\ntap UIGameOverTwoYears.OnClose\nwait 4\n";
 
+	// The won battle's event rank (UIGameOverTwoYears) shows the player's rank and score as the
+	// ranking-event server answers them a frame after the score was sent.
 	[Fact]
 	public void TheFirstBattleIsWonAndItsRewardsAreKeptInTheSave()
 	{
 		string dir = Play.NewDataDir();
-		string[] shows = Play.Run(FirstBattle + "show\nquit\n", dir).Split("\nscene ");
+		string[] shows = Play.Run(FirstBattle.Replace("tap UIGameOverTwoYears.OnClose", "wait 0.1\nshow UIGameOverTwoYears\ntap UIGameOverTwoYears.OnClose")
+			+ "show\nquit\n", dir).Split("\nscene ");
 		Assert.Contains("UIPVEQTE(Clone) [BossHitPve]", shows[1]);
 		Assert.Contains("BloodRole2\n    icon sprite=\"hero5_large\"\n    progress sprite=\"\" fill=0.00\n    blood label=\"1/1000\"", shows[2]);
 		Assert.Contains("blood label=\"10000/100000\"", shows[3]);
 		Assert.Contains("spIcon sprite=\"coin\"\n          labCount label=\"x2000\"", shows[4]);
-		Assert.StartsWith("2 menu2\n", shows[5]);
+		Assert.Contains("m_labelScore label=\"当前积分：0\"", shows[5]);
+		Assert.Contains("m_labelRank label=\"当前排名：1\"", shows[5]);
+		Assert.StartsWith("2 menu2\n", shows[6]);
 		Assert.DoesNotContain("Exception", string.Join("", shows));
 
 		string after = Play.Run("wait 4\ntap UIPVESelect.Show\nshow UIPVESelect/labCoin\nquit\n", dir);
@@ -35,7 +40,8 @@ public class PveTests
 	}
 
 	// The second battle, after the role hub has given the first hero (a line-up of 132): lost, its
-	// gift push offers (with this seed) the sixth hero, 105, at its unlock price.
+	// gift push offers (with this seed) the sixth hero, 105, at its unlock price; back in the menu,
+	// the event rank shows the best score the ranking-event server kept.
 	[Fact]
 	public void ASecondBattleActsOnSkillsAndPauseAndIsLostBackToTheMenu()
 	{
@@ -48,7 +54,8 @@ public class PveTests
 				+ "wait 5\ntap UIPVEGameRun.OnClickUseRole1Skill1\nwait 1\nshow BloodBoss\n"
 				+ "tap UIPVEGameRun.OnPause\ntap UIManager.GetTopPanel\nwait 1\ntap UnityEngine.Time.get_timeScale\n"
 				+ "tap UIPVEPause.OnContinue\nwait 1\ntap UnityEngine.Time.get_timeScale\n"
-				+ "wait 60\nshow UIPVEGiftPush\ntap UIPVEGiftPush.OnClose\nwait 4\nshow\nquit\n", Play.NewDataDir());
+				+ "wait 60\nshow UIPVEGiftPush\ntap UIPVEGiftPush.OnClose\nwait 4\nshow\ntap UIActivityTwoYears.Show\n"
+				+ "type Online_registered_Panel/m_input 小明\ntap UIRegisteredTwoYears.OnClickSure\nwait 0.1\nshow Online_activity_Panel\nquit\n", Play.NewDataDir());
 		}
 		finally
 		{
@@ -64,6 +71,8 @@ public class PveTests
 		Assert.Contains("label_littleTip label=\"是否花费18元立即召唤Hero 6即可复活继续战斗！\"", shows[7]);
 		Assert.StartsWith("2 menu2\n", shows[8]);
 		Assert.Contains("labCoin label=\"7000\"", shows[8]);
+		Assert.Contains("name0 label=\"小明\"\n    fighting0 label=\"132\"\n    score0 label=\"132\"", shows[9]);
+		Assert.Contains("m_labelScore label=\"积分：132\"", shows[9]);
 		Assert.DoesNotContain("Exception", output);
 	}
 
