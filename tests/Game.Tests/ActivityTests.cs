@@ -33,6 +33,7 @@ public class ActivityTests
 		host.Run("tap ActivityChristmasMainPanel.OnClose");
 		Assert.Equal(0, tree.nCurrTreePower);
 		Assert.True(ItemManager.instance.GetItem(ItemID.COIN).Count > shaken);
+		UIManager.instance.HidePanel(ModelLevel_Gamelevel.Name, false);
 	}
 
 	[Fact]

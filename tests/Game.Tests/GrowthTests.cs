@@ -83,6 +83,7 @@ public class GrowthTests
 		Assert.Equal(coins - 2000, Count((int)ItemID.COIN));
 		host.Run("tap UIGrowLineBuyRmbStarPanel.OnClickClose");
 		host.Run("tap GrowLineMainPanel.OnClose");
+		UIManager.instance.HidePanel(ModelLevel_Gamelevel.Name, false);
 	}
 
 	[Fact]
