@@ -385,7 +385,7 @@ public class Player : MonoBehaviour {
 		m_playerContainer.transform.localRotation = Quaternion.identity;
 		m_playerContainer.transform.localPosition = Vector3.zero;
 
-		petControl.gameObject.SetActive(true);
+		petControl.gameObject.SetActive(ObjectPool.self.petId >= 0);
 		m_mechContainer.gameObject.SetActive(false);
 		modelControl.SetWeaponId(m_tmpWeaponID, false);
 	}

@@ -178,13 +178,14 @@ public class StoryCheck : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// First ensures that every role from the built-in trail count up to RoleConfig.RoleCount has a
-	/// trail child under the first attack guide. A missing child is loaded, instantiated and left
-	/// inactive. Once it exists, Find succeeds and nothing is loaded again.
+	/// First ensures that every role up to RoleConfig.RoleCount has a trail child under the first
+	/// attack guide. A missing child is loaded, instantiated and left inactive. Once it exists, Find
+	/// succeeds and nothing is loaded again; the built-in trails are found at once.
 	/// </summary>
 	public void TutorialsCheck(int tutorialType,int index)
 	{
-		int roTrailLength = UIGameTools.self.effection.Length;
+		// The old HUD (UIGameTools), whose built-in trail count this started from, is not in the run.
+		int roTrailLength = 0;
 		for (int i = roTrailLength; i < RoleConfig.RoleCount; i++) {
 			// particleName must hold at least RoleConfig.RoleCount entries for this index.
 			Transform tr = attacktips[0].transform.Find (particleName [i]);

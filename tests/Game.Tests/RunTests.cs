@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 // The classic run, started from the role hub on a new save: its first piece is the tutorial road,
@@ -71,5 +73,32 @@ public class RunTests
 
 		string restart = Play.Run("wait 4\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickClassicMode\nwait 1\nshow labCoin\nquit\n", dir);
 		Assert.Equal(new[] { 5000 + coins }, Shown(restart, "labCoin"));
+	}
+
+	// A new save that holds what a purchase leaves: the item's count and level (ItemManager's keys).
+	static string SaveHolding(int itemId)
+	{
+		string dir = Play.NewDataDir(), menu = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+		try
+		{
+			PlayerPrefs.SetString(MD5Code.Encode("ItemCount_" + itemId), MD5Code.Encode("1"));
+			PlayerPrefs.SetString(MD5Code.Encode("ItemLevel_" + itemId), MD5Code.Encode("1"));
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_DATA_DIR", menu); }
+		return dir;
+	}
+
+	[Fact]
+	public void AnOwnedMechCarriesThePlayerThroughItsSkillAndThenCoolsDown()
+	{
+		string output = Play.Run(Start + Tutorial + "wait 1\ntap GameRunUI.OnClickMechSkill\nwait 0.5\nshow m_mechContainer\nwait 4\nshow Player\n"
+			+ "tap GameRunUI.OnClickMechSkill\nshow AlertTip\nquit\n", SaveHolding(110));
+		string[] shown = output.Split("\nscene 3 game\n");
+		Assert.StartsWith("m_mechContainer\n  Mech_1(Clone) [MechModelControl]\n    Player\n      m_playerContainer [ModelControl]\n", shown[1]);
+		Assert.Contains("\n  m_playerContainer [ModelControl]\n", shown[2]);
+		Assert.Contains("\n  petPoint\n  playerCollider\n", shown[2]);
+		Assert.Contains("AlertTip label=\"道具暂时不可用\"", shown[3]);
+		Assert.DoesNotContain("Exception", output);
 	}
 }
