@@ -50,7 +50,7 @@ public class PetAndRunTests
 		GameObject pool = new GameObject("ObjectPool");
 		pool.AddComponent<ObjectPool>();
 		Object.DestroyImmediate(pool);
-		Assert.Equal(15, ObjectPool.skillControl.Length);
+		Assert.Equal(17, ObjectPool.skillControl.Length);
 		Assert.Contains(ObjectPool.skillControl, s => s.isPetSkill && s.skillName == "skill_pet_attack");
 	}
 }

@@ -1,3 +1,4 @@
+using PetSystem;
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -75,8 +76,9 @@ public class RunTests
 		Assert.Equal(new[] { 5000 + coins }, Shown(restart, "labCoin"));
 	}
 
-	// A new save that holds what a purchase leaves: the item's count and level (ItemManager's keys).
-	static string SaveHolding(int itemId)
+	// A new save that holds what a purchase leaves: the item's count and level (ItemManager's keys)
+	// and, for a pet, the pet that goes along.
+	static string SaveHolding(int itemId, bool goesAlong = false)
 	{
 		string dir = Play.NewDataDir(), menu = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
@@ -84,6 +86,8 @@ public class RunTests
 		{
 			PlayerPrefs.SetString(MD5Code.Encode("ItemCount_" + itemId), MD5Code.Encode("1"));
 			PlayerPrefs.SetString(MD5Code.Encode("ItemLevel_" + itemId), MD5Code.Encode("1"));
+			if (goesAlong)
+				PetManager.SharedPetManager().m_ActivePetId = itemId;
 		}
 		finally { Environment.SetEnvironmentVariable("GAME_DATA_DIR", menu); }
 		return dir;
@@ -99,6 +103,23 @@ public class RunTests
 		Assert.Contains("\n  m_playerContainer [ModelControl]\n", shown[2]);
 		Assert.Contains("\n  petPoint\n  playerCollider\n", shown[2]);
 		Assert.Contains("AlertTip label=\"道具暂时不可用\"", shown[3]);
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	// The pet's skill (key Alpha3) by its pet's place among the pets: the sixth and seventh pets take
+	// the wave and the plane of the merged numbering.
+	[Theory]
+	[InlineData(34, "skill_pet_coin", 0, 15)]
+	[InlineData(36, "skill_pet_wave", 1, 0)]
+	[InlineData(37, "skill_pet_plane", 1, 0)]
+	public void EachPetsSkillActsOnTheRoadAhead(int pet, string skill, int killed, int petCoins)
+	{
+		string output = Play.Run(Start + Tutorial + "wait 1.8\nshow labCoin\nkey Alpha3\nwait 0.2\nshow " + skill + "\nwait 2.3\nshow labKiller\nshow labCoin\nquit\n",
+			SaveHolding(pet, true));
+		Assert.Contains("\n" + skill + " [", output);
+		Assert.Equal(killed, Shown(output, "labKiller").Single());
+		int[] coins = Shown(output, "labCoin");
+		Assert.True(coins[1] - coins[0] >= petCoins);
 		Assert.DoesNotContain("Exception", output);
 	}
 }
