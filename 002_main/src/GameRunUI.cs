@@ -596,6 +596,7 @@ public class GameRunUI : MonoBehaviour {
 		}
 
 		ListenerCombo();
+		GameDataManager.setVal(G_DataType.BaseScore, calcScore());
 	
 	}
 

@@ -68,8 +68,11 @@ public class RunTests
 		Assert.Contains("labTitle label=\"复 活\"", output);
 		int coins = Shown(output, "labCoin").Single();
 		Assert.True(coins > 12);
-		Assert.True(Shown(output, "labDistance").Single() > 100);
-		Assert.Equal(2 * coins, Shown(output, "labScore").Single());
+		int distance = Shown(output, "labDistance").Single();
+		Assert.True(distance > 100);
+		// The run's score (a fifth of the coins and six tenths of the distance), two for each coin and
+		// the score's small bonus (BufferManager.CalcScore).
+		Assert.InRange(Shown(output, "labScore").Single() - (int)(2.2f * coins + 0.6f * distance), 0, 3);
 		Assert.Contains("waited 3 s; scene 2 menu2", output);
 
 		string restart = Play.Run("wait 4\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickClassicMode\nwait 1\nshow labCoin\nquit\n", dir);
