@@ -1,5 +1,8 @@
+using PetSystem;
+using System;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 // The classic run, started from the role hub on a new save: its first piece is the tutorial road,
@@ -65,11 +68,61 @@ public class RunTests
 		Assert.Contains("labTitle label=\"复 活\"", output);
 		int coins = Shown(output, "labCoin").Single();
 		Assert.True(coins > 12);
-		Assert.True(Shown(output, "labDistance").Single() > 100);
-		Assert.Equal(2 * coins, Shown(output, "labScore").Single());
+		int distance = Shown(output, "labDistance").Single();
+		Assert.True(distance > 100);
+		// The run's score (a fifth of the coins and six tenths of the distance), two for each coin and
+		// the score's small bonus (BufferManager.CalcScore).
+		Assert.InRange(Shown(output, "labScore").Single() - (int)(2.2f * coins + 0.6f * distance), 0, 3);
 		Assert.Contains("waited 3 s; scene 2 menu2", output);
 
 		string restart = Play.Run("wait 4\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickClassicMode\nwait 1\nshow labCoin\nquit\n", dir);
 		Assert.Equal(new[] { 5000 + coins }, Shown(restart, "labCoin"));
+	}
+
+	// A new save that holds what a purchase leaves: the item's count and level (ItemManager's keys)
+	// and, for a pet, the pet that goes along.
+	static string SaveHolding(int itemId, bool goesAlong = false)
+	{
+		string dir = Play.NewDataDir(), menu = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+		try
+		{
+			PlayerPrefs.SetString(MD5Code.Encode("ItemCount_" + itemId), MD5Code.Encode("1"));
+			PlayerPrefs.SetString(MD5Code.Encode("ItemLevel_" + itemId), MD5Code.Encode("1"));
+			if (goesAlong)
+				PetManager.SharedPetManager().m_ActivePetId = itemId;
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_DATA_DIR", menu); }
+		return dir;
+	}
+
+	[Fact]
+	public void AnOwnedMechCarriesThePlayerThroughItsSkillAndThenCoolsDown()
+	{
+		string output = Play.Run(Start + Tutorial + "wait 1\ntap GameRunUI.OnClickMechSkill\nwait 0.5\nshow m_mechContainer\nwait 4\nshow Player\n"
+			+ "tap GameRunUI.OnClickMechSkill\nshow AlertTip\nquit\n", SaveHolding(110));
+		string[] shown = output.Split("\nscene 3 game\n");
+		Assert.StartsWith("m_mechContainer\n  Mech_1(Clone) [MechModelControl]\n    Player\n      m_playerContainer [ModelControl]\n", shown[1]);
+		Assert.Contains("\n  m_playerContainer [ModelControl]\n", shown[2]);
+		Assert.Contains("\n  petPoint\n  playerCollider\n", shown[2]);
+		Assert.Contains("AlertTip label=\"道具暂时不可用\"", shown[3]);
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	// The pet's skill (key Alpha3) by its pet's place among the pets: the sixth and seventh pets take
+	// the wave and the plane of the merged numbering.
+	[Theory]
+	[InlineData(34, "skill_pet_coin", 0, 15)]
+	[InlineData(36, "skill_pet_wave", 1, 0)]
+	[InlineData(37, "skill_pet_plane", 1, 0)]
+	public void EachPetsSkillActsOnTheRoadAhead(int pet, string skill, int killed, int petCoins)
+	{
+		string output = Play.Run(Start + Tutorial + "wait 1.8\nshow labCoin\nkey Alpha3\nwait 0.2\nshow " + skill + "\nwait 2.3\nshow labKiller\nshow labCoin\nquit\n",
+			SaveHolding(pet, true));
+		Assert.Contains("\n" + skill + " [", output);
+		Assert.Equal(killed, Shown(output, "labKiller").Single());
+		int[] coins = Shown(output, "labCoin");
+		Assert.True(coins[1] - coins[0] >= petCoins);
+		Assert.DoesNotContain("Exception", output);
 	}
 }
