@@ -1,5 +1,6 @@
 // The host: boots scene 0 in the engine stand-in, steps frames and runs the typed commands of
-// DESIGN.md (tap, click, type, key, wait, show, quit). The start and the tests both drive it.
+// DESIGN.md (tap, click, type, key, wait, show, quit) and a finger's swipe on the screen (swipe).
+// The start and the tests both drive it.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -78,8 +79,21 @@ public class Host
 				Engine.Step();
 				output.WriteLine("pressed " + key);
 				break;
+			case "swipe":
+			{
+				float[] p = words.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : float.NaN).ToArray();
+				if (p.Length != 4 || p.Any(float.IsNaN)) { output.WriteLine("swipe takes two screen points: X1 Y1 X2 Y2"); break; }
+				// A finger down at the first point, moved over eight frames to the second, lifted there.
+				for (int i = 0; i <= 9; i++)
+				{
+					Input.AddTouch(Vector2.Lerp(new Vector2(p[0], p[1]), new Vector2(p[2], p[3]), Math.Min(i, 8) / 8f), i == 0 ? TouchPhase.Began : i == 9 ? TouchPhase.Ended : TouchPhase.Moved);
+					Engine.Step();
+				}
+				output.WriteLine("swiped " + rest);
+				break;
+			}
 			default:
-				output.WriteLine("unknown command " + words[0] + " (tap, click, type, key, wait, show, quit)");
+				output.WriteLine("unknown command " + words[0] + " (tap, click, type, key, swipe, wait, show, quit)");
 				break;
 		}
 		return !Application.isQuitting;
