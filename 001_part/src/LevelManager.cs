@@ -261,6 +261,7 @@ public class LevelManager : MonoBehaviour//游戏关卡管理类
             if (IsRunAfterLevel()) {
                 string[] strs = attribute.other.Split(',');
                 targetCount = strs.Length;
+                ShowReverseEnemy(Player.self.enemyVisibleDistance);
             } else	{
                 targetCount = attribute.targetCount;//目标数
             }

@@ -293,6 +293,10 @@ public class Scoll : MonoBehaviour
                             Player.self.springBoss.OnTouchHurt();
                             isFingerExit = false;
                         }
+                        else if (jumpEnemy.name.Equals("ReverseCollider"))
+                        {
+                            OnReverseEnemyHurt(jumpEnemy, hitPoint, isLeft);
+                        }
                         else
                         {
                             OnEnemyHurt(jumpEnemy, position, hitPoint, isLeft);
@@ -319,6 +323,10 @@ public class Scoll : MonoBehaviour
                         else if (jumpEnemy.name.Equals("SpringCollider"))
                         {
                             Player.self.springBoss.OnTouchHurt();
+                        }
+                        else if (jumpEnemy.name.Equals("ReverseCollider"))
+                        {
+                            OnReverseEnemyHurt(jumpEnemy, hitPoint, isLeft);
                         }
                         else
                         {

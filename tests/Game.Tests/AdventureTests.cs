@@ -141,4 +141,25 @@ public class AdventureTests
 		Assert.Contains("tapped UIManager.GetTopPanel = GameRunUI", output);
 		Assert.EndsWith("tapped GameDataManager.getVali = 1\nbye\n", output);
 	}
+
+	// Level 8 (run after the thief and catch the three scrolls it drops in 30 s), unlocked through
+	// the save: the thief waits ahead and starts the countdown; not caught, the time runs out, the
+	// revive offer is closed and the failure screen offers the retry; played again, swipes across
+	// the thief drop the scrolls and win the level.
+	[Fact]
+	public void ARunAfterLevelIsLostWhenItsTimeRunsOutAndWonByCatchingTheScrollsInTime()
+	{
+		string swipes = string.Concat(Enumerable.Repeat("swipe 440 360 840 360\nwait 0.3\n", 10));
+		string output = Play.Run(ToTheMap + "tap ModelLevel_ReadDatas.SaveLevelUnlockTo 8\ntap GameLevelDescUI.Show 8\n"
+			+ "tap GameLevelDescUI.OnStart\nwait 40\nshow mTaskItemInfo/labMsg\ntap UIBigGifts.OnClose\nshow NoteUpgradeUI/labTitle\n"
+			+ "tap NoteUpgradeUI.OnClose\nwait 1\nshow GameLevelOverPanel\ntap GameLevelOverUI.OnClickBtnLeft\nclick NoteUpgradeUI/button1\n"
+			+ "wait 9\n" + swipes + "wait 15\nshow GameLevelOverPanel/rlWin/spResult\nquit\n", Play.NewDataDir());
+		string[] shows = Shows(output);
+		Assert.Contains("labMsg label=\"00:00\"", shows[1]);
+		Assert.Contains("labTitle label=\"复 活\"", shows[2]);
+		Assert.Contains("spResult sprite=\"Notreached\"", shows[3]);
+		Assert.Contains("labLeftButton label=\"重新挑战\"", shows[3]);
+		Assert.Contains("spResult sprite=\"winner\"", shows[4]);
+		Assert.DoesNotContain("Exception", output);
+	}
 }
