@@ -3,7 +3,8 @@
  * rather than Update. OnStart or OnQteStart sets the first gap and starts driving; the gap then
  * widens to maxDistance and settles back to distance. The run animation slows while the attached
  * boss QTE asks for it, and pauses are passed on to that QTE. Health lives in the blood bar, which
- * is reset on Init, Restart and every enable.
+ * is reset on Init, Restart and every enable. On a boss level OnStart also starts the boss that
+ * rides at qtePoint (protectedBoss), which Logic drives and pauses with the bus.
  */
 using UnityEngine;
 
@@ -17,6 +18,7 @@ public class SchoolBus : MonoBehaviour {
 	public Transform qtePoint;//QTE战斗点
 	public GameObject blood;
 	public Animation ani;//动作指针
+	public ProtectedBoss protectedBoss;//Boss关的Boss
 	
 	private ProtectedBossQTE protectedBossQTE;
 	private Transform trans;//位置指针
@@ -87,6 +89,7 @@ public class SchoolBus : MonoBehaviour {
 		if(protectedBossQTE != null){
 			protectedBossQTE.Logic();
 		}
+		protectedBoss.Logic();
 	}
 	
 	//暂停动画
@@ -100,6 +103,7 @@ public class SchoolBus : MonoBehaviour {
 			if(protectedBossQTE != null){
 				protectedBossQTE.PauseAnimation();
 			}
+			protectedBoss.PauseAnimation();
 		}
 	}
 	
@@ -113,6 +117,7 @@ public class SchoolBus : MonoBehaviour {
 			if(protectedBossQTE != null){
 				protectedBossQTE.ResumeAnimation();
 			}
+			protectedBoss.ResumeAnimation();
 		}
 	}
 
@@ -124,6 +129,12 @@ public class SchoolBus : MonoBehaviour {
 		// exactly at that starting z.
 		interval = Player.self.initPostion.z - Player.self.transform.position.z;
 		ResumeAnimation();
+		if(RoadManager.self.levelManager.IsBossLevel()){//Boss关：Boss落下，属性取关卡的StoneEnemy
+			LevelEnemyAttribute attribute = RoadManager.self.levelManager.GetLevelAttribute().GetEnemyAttribute("StoneEnemy");
+			protectedBoss.gameObject.SetActive(true);
+			protectedBoss.SetAttribute(attribute.hitpoint,attribute.attack);
+			protectedBoss.Initalization();
+		}
 	}
 	
 	//QTE战斗开始
@@ -207,6 +218,7 @@ public class SchoolBus : MonoBehaviour {
 		if(protectedBossQTE != null){
 			protectedBossQTE.Reset();
 		}
+		protectedBoss.Reset();
 	}
 
 	//获取QTE

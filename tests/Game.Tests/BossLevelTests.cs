@@ -1,8 +1,8 @@
 using Xunit;
 
-// The map's third chapter, whose level 9 puts the school bus on the road ahead of the player and
-// protects it for 30 s: won, and lost when the bus is destroyed (the revive offer closed, the
-// failure screen).
+// The map's third chapter, whose levels put the school bus on the road ahead of the player: level 9
+// protects it for 30 s, level 10 fights the boss that rides ahead of it; each won, and lost when
+// the bus is destroyed (the revive offer closed, the failure screen).
 public class BossLevelTests
 {
 	const string ToTheMap = "wait 4\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickAdventureMode\nwait 1\n"
@@ -11,7 +11,16 @@ public class BossLevelTests
 	const string Lost = "tap UIBigGifts.OnClose\nshow NoteUpgradeUI/labTitle\ntap NoteUpgradeUI.OnClose\nwait 1\n"
 		+ "show GameLevelOverPanel/rlWin/spResult\n";
 
+	const string Retry = "tap GameLevelOverUI.OnClickBtnLeft\nclick NoteUpgradeUI/button1\n";
+
 	static string[] Shows(string output) { return output.Split("\nscene "); }
+
+	static void AssertLostThenWon(string[] shows, int lost)
+	{
+		Assert.Contains("labTitle label=\"复 活\"", shows[lost]);
+		Assert.Contains("spResult sprite=\"Notreached\"", shows[lost + 1]);
+		Assert.Contains("spResult sprite=\"winner\"", shows[shows.Length - 1]);
+	}
 
 	// Three bombs reach the bus in the 30 s, each taking 10 of its 25 HP; the shield takes the
 	// second's blow and the bus is kept to the end. Played again without the shield, the third
@@ -28,6 +37,20 @@ public class BossLevelTests
 		Assert.Contains("spResult sprite=\"winner\"", shows[2]);
 		Assert.Contains("labTitle label=\"复 活\"", shows[3]);
 		Assert.Contains("spResult sprite=\"Notreached\"", shows[4]);
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	// The boss falls ahead of the bus and strikes it every 4 s, three blows destroy it; retried, two
+	// fire arrows (Alpha1) while it winds up take its 250 HP and win.
+	[Fact]
+	public void TheBossLevelsBossDestroysTheBusAndTheSkillsBeatIt()
+	{
+		string output = Play.Run(ToTheMap + "tap GameLevelDescUI.Show 10\ntap GameLevelDescUI.OnStart\nwait 20\n" + Lost + Retry
+			+ "wait 3.5\nkey Alpha1\nwait 3\nshow bossBlood/slider\nkey Alpha1\nwait 15\nshow GameLevelOverPanel/rlWin/spResult\nquit\n",
+			Play.NewDataDir());
+		string[] shows = Shows(output);
+		AssertLostThenWon(shows, 1);
+		Assert.Matches("slider value=0\\.4[0-9]", shows[3]);
 		Assert.DoesNotContain("Exception", output);
 	}
 }
