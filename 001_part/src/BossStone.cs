@@ -71,6 +71,5 @@ public class BossStone : MonoBehaviour
         model.SetActive(false);
         deadEffect.SetActive(true);
         Player.self.modelControl.HitSound();
-        Player.self.attribute.AddEnemyCount(LevelEnemyAttribute.EnemyType.Type_Enemy_Stone, 1);
     }
 }

@@ -1,8 +1,8 @@
 using Xunit;
 
 // The map's third chapter, whose levels put the school bus on the road ahead of the player: level 9
-// protects it for 30 s, level 10 fights the boss that rides ahead of it; each won, and lost when
-// the bus is destroyed (the revive offer closed, the failure screen).
+// protects it for 30 s, level 10 fights the boss that rides ahead of it, level 11 the QTE boss; each
+// won, and lost when the bus is destroyed (the revive offer closed, the failure screen).
 public class BossLevelTests
 {
 	const string ToTheMap = "wait 4\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickAdventureMode\nwait 1\n"
@@ -51,6 +51,22 @@ public class BossLevelTests
 		string[] shows = Shows(output);
 		AssertLostThenWon(shows, 1);
 		Assert.Matches("slider value=0\\.4[0-9]", shows[3]);
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	// The QTE boss's first QTE (a new save's, which waits) tapped: the player's blow takes most of
+	// its HP; the next one missed, the stones it drops destroy the bus. Retried, its two QTEs tapped
+	// in time beat it.
+	[Fact]
+	public void TheQteBossIsBeatenThroughItsQtesAndItsStonesDestroyTheBus()
+	{
+		const string Tap = "click qteContainer/BossHit(Clone)\n";
+		string output = Play.Run(ToTheMap + "tap GameLevelDescUI.Show 11\ntap GameLevelDescUI.OnStart\nwait 10\n" + Tap
+			+ "wait 3\nshow bossBlood/slider\nwait 17\n" + Lost + Retry + "wait 6.5\n" + Tap + "wait 11.5\n" + Tap
+			+ "wait 15\nshow GameLevelOverPanel/rlWin/spResult\nquit\n", Play.NewDataDir());
+		string[] shows = Shows(output);
+		Assert.Matches("slider value=0\\.1[0-9]", shows[1]);
+		AssertLostThenWon(shows, 2);
 		Assert.DoesNotContain("Exception", output);
 	}
 }
