@@ -62,7 +62,7 @@ public class BossLevelTests
 	{
 		const string Tap = "click qteContainer/BossHit(Clone)\n";
 		string output = Play.Run(ToTheMap + "tap GameLevelDescUI.Show 11\ntap GameLevelDescUI.OnStart\nwait 10\n" + Tap
-			+ "wait 3\nshow bossBlood/slider\nwait 17\n" + Lost + Retry + "wait 6.5\n" + Tap + "wait 11.5\n" + Tap
+			+ "wait 3\nshow bossBlood/slider\nwait 17\n" + Lost + Retry + "wait 9.2\n" + Tap + "wait 11.5\n" + Tap
 			+ "wait 15\nshow GameLevelOverPanel/rlWin/spResult\nquit\n", Play.NewDataDir());
 		string[] shows = Shows(output);
 		Assert.Matches("slider value=0\\.1[0-9]", shows[1]);
