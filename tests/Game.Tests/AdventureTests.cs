@@ -162,4 +162,15 @@ public class AdventureTests
 		Assert.Contains("spResult sprite=\"winner\"", shows[4]);
 		Assert.DoesNotContain("Exception", output);
 	}
+
+	// The kill level's enemies are slashed by touch: swipes across the lane ahead count them.
+	[Fact]
+	public void SwipesSlashTheKillLevelsEnemies()
+	{
+		string swipes = string.Concat(System.Linq.Enumerable.Repeat("swipe 440 360 840 360\nwait 0.2\n", 40));
+		string output = Play.Run(ToTheMap + "tap ModelLevel_ReadDatas.SaveLevelUnlockTo 3\ntap GameLevelDescUI.Show 3\ntap GameLevelDescUI.OnStart\nwait 5\n"
+			+ swipes + "show mTaskItemInfo/labMsg\nquit\n", Play.NewDataDir());
+		Assert.Contains("labMsg label=\"3/3\"", output);
+		Assert.DoesNotContain("Exception", output);
+	}
 }
