@@ -46,6 +46,9 @@ static class Play
 			UseShellExecute = false,
 		};
 		start.Environment["GAME_DATA_DIR"] = dataDir;
+		// One seed for every run unless a test names its own, so a run plays the same each time.
+		if (Environment.GetEnvironmentVariable("GAME_SEED") == null)
+			start.Environment["GAME_SEED"] = "1";
 		using (Process p = Process.Start(start))
 		{
 			p.StandardInput.Write(commands);
