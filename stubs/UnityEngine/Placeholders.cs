@@ -83,7 +83,7 @@ namespace UnityEngine
 				else if (typeof(Component).IsAssignableFrom(ft))
 				{
 					Transform described = under().FindExisting(f.Name);
-					Component own = described == null ? under().go.components.FirstOrDefault(c => c != target && ft.IsInstanceOfType(c)) : null;
+					Component own = described == null ? under().go.components.FirstOrDefault(c => (object)c != target && ft.IsInstanceOfType(c)) : null;
 					Component found = described?.go.components.FirstOrDefault(c => ft.IsInstanceOfType(c)) ?? own;
 					if (found != null) value = found;
 					else if (!ft.IsAbstract && !HasAncestorWith(under(), ft))

@@ -8,6 +8,7 @@ public class MenuScreenTests
 	public void TheSettingButtonOpensAndClosesTheSettingButtons()
 	{
 		Host host = Menu.Host;
+		Assert.DoesNotContain("btnMusic", host.Show("SelectModePanel"));
 		host.Run("tap SelectModePanel.OnClickSetting");
 		host.Wait(1f);
 		Assert.Contains("btnMusic [LTAnimation]", host.Show("SelectModePanel"));
