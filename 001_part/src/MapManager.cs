@@ -110,6 +110,26 @@ public class MapManager : MonoBehaviour {
 		NewRoadInfo nri = roadInfos[0];
 		roadInfos.RemoveAt(0);
 		
+		GameObject _road = CreateRoadObject (nri, _loc, _rot);
+		StreetUtil _su = _road.GetComponent <StreetUtil>();
+        curRoads.Add (_road);
+
+        // The scene-change callback fires only after the piece has finished creating its follow-on
+        // content, and at most once per SetChangeScene.
+        yield return StartCoroutine (_su.createNextRoad(roadInfos));
+		roadInfos.Clear();
+		if (changeScene != null) {
+			changeScene();
+			changeScene = null;
+		}
+
+	}
+
+	/// <summary>
+	/// Takes the piece named in nri from the pool, places its m_start at _loc and dresses it; the
+	/// street's createNextRoad places its following pieces the same way.
+	/// </summary>
+	public GameObject CreateRoadObject(NewRoadInfo nri, Vector3 _loc, Quaternion _rot){
 		GameObject _road = ObjectPool.self.getObject (nri.Name);
 		StreetUtil _su = _road.GetComponent <StreetUtil>();
 		RoadUtil _ru = _su.myRoadUtil;
@@ -132,17 +152,7 @@ public class MapManager : MonoBehaviour {
 		ResetEnemyInRoadObject (_road, nri); 
         SetProtectedBoss(_ru, nri);
         _ru.ShowSkill (nri, nri.RoadId);
-        curRoads.Add (_road);
-
-        // The scene-change callback fires only after the piece has finished creating its follow-on
-        // content, and at most once per SetChangeScene.
-        yield return StartCoroutine (_su.createNextRoad(roadInfos));
-		roadInfos.Clear();
-		if (changeScene != null) {
-			changeScene();
-			changeScene = null;
-		}
-
+		return _road;
 	}
 	
 	/// <summary>

@@ -3,8 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// A street: a road piece with end triggers "endN" along it. The first end trigger the player
-/// passes marks it triggered; the next piece goes at its RoadUtil end.
+/// A street: a road piece with end triggers "endN" along it, followed by the pieces of the rest of
+/// its batch (RoadManager.generateNextRoad). The first end trigger the player passes marks it
+/// triggered; the next street goes at the end of its last piece. The following pieces are no
+/// streets of their own, so their end triggers add nothing, and they go back to the pool with it.
 /// </summary>
 public class StreetUtil : MonoBehaviour
 {
@@ -17,6 +19,7 @@ public class StreetUtil : MonoBehaviour
 
     private bool isTriggered;
     private int curIndex;
+    private List<StreetUtil> nextRoads = new List<StreetUtil>();
 
     public bool IsTriggered()
     {
@@ -37,31 +40,53 @@ public class StreetUtil : MonoBehaviour
         return curIndex >= roadCount;
     }
 
+    RoadUtil LastRoad()
+    {
+        return nextRoads.Count > 0 ? nextRoads[nextRoads.Count - 1].myRoadUtil : myRoadUtil;
+    }
+
     public Vector3 GetEndLocation()
     {
-        return myRoadUtil.getNextPosition();
+        return LastRoad().getNextPosition();
     }
 
     public Quaternion GetEndRotation()
     {
-        return myRoadUtil.getNextRotation();
+        return LastRoad().getNextRotation();
     }
 
     /// <summary>
-    /// Readies the placed street for the player: nothing triggered yet.
+    /// Readies the placed street for the player (nothing triggered yet) and lays the batch's other
+    /// pieces one after another from its end.
     /// </summary>
     public IEnumerator createNextRoad(List<NewRoadInfo> roadInfos)
     {
         isTriggered = false;
         curIndex = 0;
+        isStreet = true;
+        for (int i = 0; i < roadInfos.Count; i++)
+        {
+            RoadUtil last = LastRoad();
+            StreetUtil next = MapManager.self.CreateRoadObject(roadInfos[i], last.getNextPosition(), last.getNextRotation()).GetComponent<StreetUtil>();
+            next.isStreet = false;
+            nextRoads.Add(next);
+        }
         yield return null;
     }
 
     /// <summary>
-    /// Before the street goes back to the pool: its end triggers are switched on again.
+    /// Before the street goes back to the pool: its following pieces go back with their enemies and
+    /// obstacles, and its end triggers are switched on again.
     /// </summary>
     public IEnumerator recycleRoads()
     {
+        for (int i = 0; i < nextRoads.Count; i++)
+        {
+            yield return StartCoroutine(nextRoads[i].recycleRoads());
+            MapManager.self.RecycleEnemys(nextRoads[i].gameObject);
+            ObjectPool.self.addObject(nextRoads[i].gameObject);
+        }
+        nextRoads.Clear();
         Collider[] colliders = GetComponentsInChildren<Collider>(true);
         for (int i = 0; i < colliders.Length; i++)
         {

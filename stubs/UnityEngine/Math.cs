@@ -447,6 +447,12 @@ namespace UnityEngine
 
 		public void SetMinMax(Vector3 min, Vector3 max) { m_Extents = (max - min) * 0.5f; m_Center = min + m_Extents; }
 
+		public void Encapsulate(Bounds o)
+		{
+			Vector3 a0 = min, a1 = max, b0 = o.min, b1 = o.max;
+			SetMinMax(new Vector3(Math.Min(a0.x, b0.x), Math.Min(a0.y, b0.y), Math.Min(a0.z, b0.z)), new Vector3(Math.Max(a1.x, b1.x), Math.Max(a1.y, b1.y), Math.Max(a1.z, b1.z)));
+		}
+
 		public bool Contains(Vector3 p)
 		{
 			Vector3 lo = min, hi = max;

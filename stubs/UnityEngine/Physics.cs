@@ -1,8 +1,9 @@
 // Stand-in for the engine's (UnityEngine) physics, kept plain (not the real engine): colliders are
 // axis-aligned boxes (Collider/BoxCollider/CharacterController) whose world bounds come from their
 // center and size, the transform's position and lossyScale (rotation is ignored); each frame
-// Physics.Simulate sends OnTriggerEnter/Stay/Exit for overlapping pairs; CharacterController.Move
-// moves and lands; Physics.Raycast tests collider bounds. No forces are simulated.
+// Physics.Simulate sends OnTriggerEnter/Stay/Exit for overlapping pairs (a CharacterController's
+// colliders swept along the frame's moves); CharacterController.Move moves and lands;
+// Physics.Raycast tests collider bounds. No forces are simulated.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -72,8 +73,14 @@ namespace UnityEngine
 		internal override Vector3 LocalCenter { get { return center; } }
 		internal override Vector3 LocalSize { get { return new Vector3(radius * 2f, height, radius * 2f); } }
 
+		// Where the controller stood before its first move of the frame: the frame's trigger check
+		// sweeps its colliders from there, so a fast move does not pass through a trigger.
+		internal Vector3 sweepFrom;
+		internal int sweepFrame = -1;
+
 		public CollisionFlags Move(Vector3 motion)
 		{
+			if (sweepFrame != Time.frameCount) { sweepFrame = Time.frameCount; sweepFrom = transform.position; }
 			float feetBefore = bounds.min.y;
 			transform.position += motion;
 			isGrounded = false;
@@ -166,7 +173,14 @@ namespace UnityEngine
 			var live = Object.FindObjectsOfType<Collider>().Where(c => c.Live).ToArray();
 			var bodies = new GameObject[live.Length];
 			var bounds = new Bounds[live.Length];
-			for (int i = 0; i < live.Length; i++) { bodies[i] = live[i].Body; bounds[i] = live[i].bounds; }
+			for (int i = 0; i < live.Length; i++)
+			{
+				bodies[i] = live[i].Body;
+				bounds[i] = live[i].bounds;
+				CharacterController cc = bodies[i] == null ? null : bodies[i].GetComponents<CharacterController>().FirstOrDefault();
+				if (cc != null && cc.sweepFrame == Time.frameCount)
+					bounds[i].Encapsulate(new Bounds(bounds[i].center + cc.sweepFrom - bodies[i].transform.position, bounds[i].size));
+			}
 			var now = new Dictionary<long, KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < live.Length; i++)
 			{

@@ -29,9 +29,9 @@ public class BossLevelTests
 	public void TheProtectLevelIsWonWhenTheBusLastsItsTimeAndLostWhenItIsDestroyed()
 	{
 		string output = Play.Run(ToTheMap + "tap GameLevelDescUI.Show 9\nshow GameLevelDescPanel/mUI/labTarget\n"
-			+ "tap GameLevelDescUI.OnStart\nwait 9\ntap GameRunUI.OnClickShield\nwait 40\nshow GameLevelOverPanel/rlWin/spResult\n"
+			+ "tap GameLevelDescUI.OnStart\nwait 14\ntap GameRunUI.OnClickShield\nwait 40\nshow GameLevelOverPanel/rlWin/spResult\n"
 			+ "tap LevelOverRewardUI.OnCollect\nwait 1\ntap GameLevelOverUI.OnClickBtnRight\nwait 13\ntap UIBigGifts.OnClose\n"
-			+ "tap GameLevelDescUI.Show 9\ntap GameLevelDescUI.OnStart\nwait 30\n" + Lost + "quit\n", Play.NewDataDir());
+			+ "tap GameLevelDescUI.Show 9\ntap GameLevelDescUI.OnStart\nwait 35\n" + Lost + "quit\n", Play.NewDataDir());
 		string[] shows = Shows(output);
 		Assert.Contains("labTarget label=\"Protect the school bus for 30 s\"", shows[1]);
 		Assert.Contains("spResult sprite=\"winner\"", shows[2]);

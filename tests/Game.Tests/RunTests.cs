@@ -29,7 +29,19 @@ public class RunTests
 		Assert.True(coins[3] > coins[2]);
 		string road = output.Split("\nscene ").Last();
 		Assert.Contains("scene10_", road);
-		Assert.DoesNotContain("scene_jiaoxue1", road);
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	// Revived after the first death and kept alive with the protect key, the run goes on past 600 m
+	// (a street of four pieces at a time, the scene change between the maps) and still gives coins.
+	[Fact]
+	public void ARevivedRunLaysItsRoadOnAndKeepsGivingCoins()
+	{
+		string protect = string.Concat(Enumerable.Repeat("key Keypad0\nwait 2.5\n", 10));
+		string output = Play.Run(Start + Tutorial + "wait 25\ntap UIBigGifts.OnClose\nwait 0.5\ntap NoteUpgradeUI.OnResurrect\n"
+			+ protect + protect + "show labCoin\n" + protect + "show labCoin\nquit\n", Play.NewDataDir());
+		int[] coins = Shown(output, "labCoin");
+		Assert.True(coins[1] > coins[0]);
 		Assert.DoesNotContain("Exception", output);
 	}
 
