@@ -83,6 +83,9 @@ public class MenuScreenTests2
 		string role = host.Show("RolePropertyPanel/mRoleInfo");
 		Assert.Contains("labName label=\"Hero 1\"", role);
 		Assert.Contains("labDesc label=\"第一位英雄，开始游戏即可使用。\"", role);
+		host.Run("tap RolePropertyPanel.OnClickWakeIcon");
+		Assert.Contains("nameLabel label=\"Wing of hero 1\"", host.Show("RoleWakeUI"));
+		host.Run("tap RoleWakeUI.OnClose");
 		host.Run("tap RolePropertyPanel.OnClickShowPreRole");
 		Assert.True(RolePropertyPanel.instance.m_tweenerPackage.enabled);
 		Assert.Contains("extraPage", host.Show("RolePropertyPanel/mExtraMsg"));
