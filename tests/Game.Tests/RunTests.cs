@@ -49,11 +49,14 @@ public class RunTests
 	public void APropSpendsOneOwnedAndASkillKillsTheEnemyAhead()
 	{
 		string output = Play.Run(Start + Tutorial + "wait 1\nshow btnProp3/Label\ntap GameRunUI.OnClickShield\nshow btnProp3/Label\ntap ItemsFactory.GetItemValue ITEM_PROTECT\n"
+			+ "tap GameRunUI.OnClickShield\nshow NoticeBuyPropUI/labPrice\ntap NoticeBuyPropUI.OnClose\n"
 			+ "key Keypad1\ntap ItemsFactory.GetItemValue ITEM_DOUBLEATTACK\nwait 0.8\nkey Alpha1\nwait 2\nshow labKiller\nquit\n", Play.NewDataDir());
 		Assert.Equal(new[] { 1, 0 }, Regex.Matches(output, "Label label=\"x(\\d+)\"").Select(m => int.Parse(m.Groups[1].Value)));
 		Assert.Contains("tapped ItemsFactory.GetItemValue = 10\n", output);
 		Assert.Equal(2, Regex.Matches(output, "tapped ItemsFactory.GetItemValue = 10\n").Count);
 		Assert.Equal(new[] { 1 }, Shown(output, "labKiller"));
+		// None left, the shield's offer: five at its pay row's 10 diamonds each.
+		Assert.Equal(new[] { 50 }, Shown(output, "labPrice"));
 		Assert.DoesNotContain("Exception", output);
 	}
 
