@@ -405,6 +405,7 @@ public class ProtectedBoss : MonoBehaviour
                     curHp = 0;
                 }
                 isBossHurt = true;
+                GameEventDispatcher.dispatcherEvent(null, new BossHurtEvent());
             }
             //设置进度条
             GameConfig.gameInterface.SetBloodPercent(1.0f*curHp/maxHp, 1.0f*curSlideCount/slideCount);

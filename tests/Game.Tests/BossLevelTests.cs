@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 // The map's third chapter, whose levels put the school bus on the road ahead of the player: level 9
@@ -40,13 +41,15 @@ public class BossLevelTests
 		Assert.DoesNotContain("Exception", output);
 	}
 
-	// The boss falls ahead of the bus and strikes it every 4 s, three blows destroy it; retried, two
-	// fire arrows (Alpha1) while it winds up take its 250 HP and win.
+	// The boss falls ahead of the bus and strikes it every 4 s, three blows destroy it; retried, a
+	// fire arrow (Alpha1) while it winds up takes half its 250 HP, and five swipes across it in its
+	// next wind-up the rest: it dies and the level is won.
 	[Fact]
-	public void TheBossLevelsBossDestroysTheBusAndTheSkillsBeatIt()
+	public void TheBossLevelsBossDestroysTheBusAndTheSkillsAndSwipesBeatIt()
 	{
+		string swipes = string.Concat(Enumerable.Repeat("swipe 640 20 640 700\n", 8));
 		string output = Play.Run(ToTheMap + "tap GameLevelDescUI.Show 10\ntap GameLevelDescUI.OnStart\nwait 20\n" + Lost + Retry
-			+ "wait 3.5\nkey Alpha1\nwait 3\nshow bossBlood/slider\nkey Alpha1\nwait 15\nshow GameLevelOverPanel/rlWin/spResult\nquit\n",
+			+ "wait 3.5\nkey Alpha1\nwait 3\nshow bossBlood/slider\nwait 2.4\n" + swipes + "wait 15\nshow GameLevelOverPanel/rlWin/spResult\nquit\n",
 			Play.NewDataDir());
 		string[] shows = Shows(output);
 		AssertLostThenWon(shows, 1);
