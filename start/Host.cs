@@ -141,11 +141,14 @@ public class Host
 		return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 	}
 
-	// Finds an active object whose path from its root ends with the given path.
+	// Finds an active object whose path from its root ends with the given path; a last name's `#n`
+	// takes the n-th of the matches (1-based, in the order `show` lists them).
 	static GameObject FindPath(string path)
 	{
 		string wanted = "/" + path.Trim().Trim('/');
-		return Engine.ActiveObjects().FirstOrDefault(g => ("/" + PathOf(g.transform)).EndsWith(wanted, StringComparison.Ordinal));
+		int hash = wanted.LastIndexOf('#'), n = 1;
+		if (hash > wanted.LastIndexOf('/') && int.TryParse(wanted.Substring(hash + 1), NumberStyles.None, CultureInfo.InvariantCulture, out n)) wanted = wanted.Substring(0, hash);
+		return Engine.ActiveObjects().Where(g => ("/" + PathOf(g.transform)).EndsWith(wanted, StringComparison.Ordinal)).Skip(n - 1).FirstOrDefault();
 	}
 
 	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
