@@ -363,7 +363,7 @@ public class LTScroller : MonoBehaviour {
 	/// </summary>
 	public void generalCollider(float height){
 		this.maxSize = height;
-		
+		if (_trans == null) Awake ();
 		UIPanel panel = _trans.parent.gameObject.GetComponent<UIPanel> ();
 		if (isHorizon) {
 			panelSize = panel.width;

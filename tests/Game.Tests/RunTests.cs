@@ -76,7 +76,7 @@ public class RunTests
 	{
 		string dir = Play.NewDataDir();
 		string output = Play.Run(Start + Tutorial + "wait 25\ntap UIBigGifts.OnClose\nwait 0.5\nshow NoteUpgradeUI/labTitle\ntap NoteUpgradeUI.OnClose\nwait 0.5\nshow ScoreCountUI\n"
-			+ "tap ScoreCountUI.OnClose\nwait 3\nquit\n", dir);
+			+ "tap ScoreCountUI.ShowRank\nwait 0.1\ntap RankUIV2.OnClose\ntap ScoreCountUI.OnClose\nwait 3\nquit\n", dir);
 		Assert.Contains("labTitle label=\"复 活\"", output);
 		int coins = Shown(output, "labCoin").Single();
 		Assert.True(coins > 12);
@@ -87,8 +87,11 @@ public class RunTests
 		Assert.InRange(Shown(output, "labScore").Single() - (int)(2.2f * coins + 0.6f * distance), 0, 3);
 		Assert.Contains("waited 3 s; scene 2 menu2", output);
 
-		string restart = Play.Run("wait 4\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickClassicMode\nwait 1\nshow labCoin\nquit\n", dir);
+		// The second run's result opens the rank again: a new panel, as the save marks it opened before.
+		string restart = Play.Run("wait 4\ntap UIBigGifts.OnClose\ntap SelectModePanel.OnClickClassicMode\nwait 1\nshow labCoin\ntap RolePropertyPanel.OnClickStartGame\nwait 30.5\n"
+			+ "tap NoteUpgradeUI.OnClose\nwait 0.5\ntap ScoreCountUI.ShowRank\nwait 0.1\nquit\n", dir);
 		Assert.Equal(new[] { 5000 + coins }, Shown(restart, "labCoin"));
+		Assert.DoesNotContain("Exception", restart);
 	}
 
 	// A new save that holds what a purchase leaves: the item's count and level (ItemManager's keys)
