@@ -4,6 +4,8 @@ using UnityEngine;
 /// The pet page: one pet with its name, level and model, and the call (unlock) button, which
 /// the timed cheap offer (PlayerUtils "NeedShowCheapBtn") replaces while it runs. Show returns
 /// whether the page was opened. On close it runs the close callback and then the back callback.
+/// A level that wants a pet (ActiveLevelWithoutPet, whose ids are no pet's) gets the role's pet
+/// and its level panel back on close. A pet called on the page goes along.
 /// </summary>
 public class UIPetMain : MonoBehaviour
 {
@@ -36,6 +38,11 @@ public class UIPetMain : MonoBehaviour
             depth = UIManager.instance.GetTopPanelZ() + 500;
         }
         UIManager.instance.ShowPanel(Name, depth);
+        if (from == EnterPetFrom.ActiveLevelWithoutPet)
+        {
+            petId = RoleConfig.getRoleShownConfig(GameDataManager.getCurrentRoleId()).petId;
+            onBack = delegate { GameLevelDescUI.Show(ModelLevel_Gamelevel.self.curSelectLevelId); };
+        }
         instance.onCloseEvt = onClose;
         instance.onBackEvt = onBack;
         instance.rlArrows.SetActive(canSwitchPet);
@@ -83,6 +90,7 @@ public class UIPetMain : MonoBehaviour
     {
         if (result && gameObject.activeSelf)
         {
+            PetManager.SharedPetManager().ActivatePet(mPetId);
             ShowPet(mPetId);
         }
     }

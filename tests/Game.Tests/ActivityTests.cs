@@ -1,3 +1,4 @@
+using PetSystem;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -138,7 +139,30 @@ public class ActivityTests
 
 		host.Run("tap Callarix_Mission.OnClickEnterMission");
 		Assert.Contains("labTitle label=\"Exclusive mission 1\"", host.Show("GameLevelDescPanel"));
+		// Without a pet the mission sends the player to the pet page, on the role's pet; the pet
+		// called there goes along, and closing the page comes back to the mission.
+		int active = PetManager.SharedPetManager().m_ActivePetId;
+		PetManager.SharedPetManager().m_ActivePetId = -1;
+		host.Run("tap GameLevelDescUI.OnStart");
+		host.Run("tap NoticeUI.OnConfirm");
+		int pet = RoleConfig.getRoleShownConfig(GameDataManager.getCurrentRoleId()).petId;
+		Assert.Contains("labPetName label=\"" + ItemManager.instance.GetItem(pet).name + "\"", host.Show("PetMainPanel"));
+		PaymentSdk.Paid = true;
+		try
+		{
+			host.Run("tap UIPetMain.CallPet " + pet);
+			host.Run("tap NoticeUI.OnConfirm");
+			host.Wait(0.1f);
+		}
+		finally { PaymentSdk.Paid = false; }
+		Assert.Equal(pet, PetManager.SharedPetManager().m_ActivePetId);
+		host.Run("tap UIPetMain.OnClose");
+		Assert.DoesNotContain("PetMainPanel", host.Show(""));
+		Assert.Contains("labTitle label=\"Exclusive mission 1\"", host.Show("GameLevelDescPanel"));
 		host.Run("tap GameLevelDescUI.OnClose");
+		// The shared menu gets its pets back (the pet egg tests draw for the role's pet unowned).
+		ItemManager.instance.UseItem(pet, 1);
+		PetManager.SharedPetManager().m_ActivePetId = active;
 		host.Run("tap CallarixPanel.OnClickClose");
 
 		// The dungeon asks the role in play for an evolved weapon (the second of its chain).
