@@ -33,7 +33,7 @@ public class ShopTests
 		int pets = Item(33).Count, level = Item(33).Level;
 		try
 		{
-			host.Run("tap ExchangeItemUI.View");
+			host.Run("click ExchangeItem(Clone)/btnExchange");
 			Assert.Equal(0, Item(1040).Count);
 			Assert.Equal(pets + 1, Item(33).Count);
 			host.Run("tap ExchangeItemUI.View");
@@ -59,7 +59,7 @@ public class ShopTests
 		{
 			SetCount(2, 500);
 			int props = Item(1000).Count;
-			host.Run("tap PropShopItemUI.OnBuy");
+			host.Run("click PropShopItem(Clone)/btnBuy");
 			Assert.Equal(0, Item(2).Count);
 			Assert.Equal(props + 1, Item(1000).Count);
 			Assert.Equal(new[] { PaymentResultCode.PAYMENT_FAILED }, Results(410, host, "tap PropShopItemUI.OnBuy", "tap NoticeUI.OnConfirm"));
