@@ -76,10 +76,11 @@ public class ActivityTests
 	{
 		Host host = Menu.Host;
 		UIChannelActivityManager.instance.times = 0;
-		UIChannelActivityMainPanel.Show(false);
+		// The channel SDK's message opens the activity on its lucky wheel.
+		host.Run("tap ActivitysInterface.GoLuckyPanel");
 		Assert.Contains("获得1次幸运转盘机会", host.Show("ActivityLabel"));
-		host.Run("tap UIChannelActivityMainPanel.OnClickLucky");
 		host.Wait(0.5f);
+		Assert.Contains("[UIChannelActivityLuckyPanel]", host.Show("UIChannelActivityLuckyPanel"));
 		host.Run("tap UIChannelActivityLuckyPanel.OnClickStart");
 		Assert.Contains("抽奖次数不足", host.Show("AlertTip"));
 

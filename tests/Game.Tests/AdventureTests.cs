@@ -121,6 +121,20 @@ public class AdventureTests
 		}
 		Assert.Equal(3, rewards[0].Split("objRewardModel(Clone)").Length - 1);
 		Assert.Contains("no active object", rewards[1]);
+
+		// Every level of the map won with three stars: their training experience, on a map that
+		// keeps running.
+		for (int level = 1; level < 11; level++)
+		{
+			GameDataManager.setVal(G_DataType.LEVELID, level);
+			GameConfig.gameInterface.ShowGameSuccessPanel();
+			host.Wait(0.1f);
+			UIManager.instance.HidePanel("GameLevelOverPanel");
+		}
+		int errors = host.EngineErrorCount;
+		host.Wait(0.5f);
+		Assert.Equal(33 * 5, GrowLineDataManager.instance.GetExpNumByGameStarNum(ModelLevel_ReadDatas.self.Data_interface.GetGameStars()));
+		Assert.Equal(errors, host.EngineErrorCount);
 		UIManager.instance.HidePanel(ModelLevel_Gamelevel.Name, false);
 	}
 

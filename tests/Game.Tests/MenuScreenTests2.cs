@@ -90,6 +90,17 @@ public class MenuScreenTests2
 		Assert.True(RolePropertyPanel.instance.m_tweenerPackage.enabled);
 		Assert.Contains("extraPage", host.Show("RolePropertyPanel/mExtraMsg"));
 		host.Run("tap RolePropertyPanel.OnClickShowNextRole");
+
+		// Hero 5's unlock charges the price its pay row shows.
+		for (int i = 0; i < 4; i++)
+			host.Run("tap RolePropertyPanel.OnClickShowNextRole");
+		host.Run("tap RolePropertyPanel.OnClickStartGame");
+		Assert.Contains("15元购买人物?", host.Show("NoticeUI/labMsg"));
+		host.Run("tap NoticeUI.OnConfirm");
+		Assert.Contains("是否花费15元购买解锁人物？", host.Show("NoticeUI/labMsg"));
+		host.Run("tap NoticeUI.OnConfirm");
+		host.Wait(0.1f);
+		Assert.Equal(0, ItemManager.instance.GetItem(104).Count);
 		host.Run("tap RolePropertyPanel.OnClose");
 		host.Wait(0.5f);
 	}
