@@ -58,7 +58,7 @@ public class AudioManager : MonoBehaviour
         {
             if (soundList[0].isPlaying)
                 soundList[0].Stop();
-            Destroy(soundList[0]);
+            Destroy(soundList[0].gameObject);
             soundList[0] = null;
             soundList.RemoveAt(0);    
         }
