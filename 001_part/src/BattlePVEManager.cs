@@ -720,6 +720,7 @@ public class BattlePVEManager:MonoBehaviour
             if (fightEventList[i] == eve)
             {
                 fightEventList.RemoveAt(i);
+                i--;
             }
         }
     }
