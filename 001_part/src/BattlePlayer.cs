@@ -273,14 +273,12 @@ public class BattlePlayer : MonoBehaviour
         modelControl.PlayStand();
         gameObject.transform.localScale = Vector3.one * fOriginScale;
 
-        if (modelControl.ani.GetClip(aniName_RunStart) != null || modelControl.ani.GetClip(aniName_Attack) != null || modelControl.ani.GetClip(aniName_RunBack) != null)
-        { }
-        else
-        {
+        if (modelControl.ani.GetClip(aniName_RunStart) == null)
             modelControl.ani.AddClip(pveAnimation.GetClip(aniName_RunStart), aniName_RunStart);
+        if (modelControl.ani.GetClip(aniName_Attack) == null)
             modelControl.ani.AddClip(pveAnimation.GetClip(aniName_Attack), aniName_Attack);
+        if (modelControl.ani.GetClip(aniName_RunBack) == null)
             modelControl.ani.AddClip(pveAnimation.GetClip(aniName_RunBack), aniName_RunBack);
-        }
     }
 
     /// <summary>
