@@ -21,7 +21,7 @@ public class BattleSkillColliderMove : MonoBehaviour
 
     void Update()
     {
-        trans.Translate(trans.forward * speed * Time.deltaTime);
+        trans.Translate(trans.forward * speed * Time.deltaTime, Space.World);
         curTime += Time.deltaTime;
         if (curTime >= time)
             BattleObjectPool.self.addObject(trans.parent.gameObject);
@@ -32,6 +32,7 @@ public class BattleSkillColliderMove : MonoBehaviour
         if (particles == null)
             particles = effect.GetComponentsInChildren<ParticleSystem>();
         ParticleManager.Play(particles, false);
+        trans.localPosition = initPos;
         curTime = 0;
     }
 }
