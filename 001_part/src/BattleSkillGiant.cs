@@ -34,9 +34,9 @@ public class BattleSkillGiant : BattleSkillBase
                 if (curScale <= 1.01f)
                 {
                     curScale = 1;
+                    playSkill = false;
                 }
-                model.transform.localScale = Vector3.one;
-                playSkill = false;
+                model.transform.localScale = Vector3.one * curScale;
             }
         }
     }
