@@ -136,7 +136,7 @@ public class Bomb : EnemyBase {
         if (!isEnemyDead) {
             isEnemyDead = true;
             SetState(STATE_EFFECT);
-            if (GameConfig.gameInterface.IsOpenMusic()) {
+            if (GameConfig.gameInterface.IsOpenMusic() && deadSound != null) {
                 deadSound.Play();
             }
             return true;
