@@ -249,7 +249,7 @@ public class Chase : MonoBehaviour {
             doingJumpTime -= Time.deltaTime;
         }
         if (doingJump) {
-            moveDirection.y = startSpeed * Time.deltaTime + gravity * Mathf.Pow(Time.deltaTime, 2) / 2;
+            moveDirection.y = startSpeed + gravity * Time.deltaTime / 2;
             startSpeed += gravity * Time.deltaTime;
         } else if (!controller.isGrounded) {
             moveDirection.y += Player.self.jumpGravity * Time.deltaTime;
