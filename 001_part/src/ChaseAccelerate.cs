@@ -88,7 +88,7 @@ public class ChaseAccelerate
     {
         curTime += Time.deltaTime;
 
-        float curMutiple = deltaMutiple*curTime - accelerate * Mathf.Pow(curTime, 2) / 2;
+        float curMutiple = deltaMutiple - accelerate * Mathf.Pow(curTime, 2) / 2;
 
         if (curMutiple <= 0)
         {
