@@ -127,7 +127,7 @@ public abstract class EnemyBase : MonoBehaviour {
                     normalAttack.SetActive(visible);
                 }
 				// #region Sight Logic Fixed when the enemy is not in screen, the sight will be a position. Used for attack the player also
-                if (visible) {
+                if (visible && sight != null) {
                     sight.position = trans.position + initSightPos - Vector3.forward * sightOffset;
                 }
 				// #endregion
@@ -384,8 +384,9 @@ public abstract class EnemyBase : MonoBehaviour {
 				float a = Mathf.Pow(runSpeed, 2) / Mathf.Pow(moveSpeed, 2) -1;
 				float b = 2 * Vector3.Dot(playerTrans.forward, (trans.position - colliderPoint).normalized) * Vector3.Distance(trans.position, colliderPoint);
 				float c = -Mathf.Pow(Vector3.Distance(trans.position, colliderPoint), 2);
-				float distance = (-b + Mathf.Sqrt(Mathf.Pow(b, 2) - 4 * a * c)) / (2 * a);
-				m_forwardDirection = (playerTrans.position + deltaPos + playerTrans.forward * distance - trans.position).normalized;
+				float disc = Mathf.Pow(b, 2) - 4 * a * c;
+				float distance = (-b + Mathf.Sqrt(disc)) / (2 * a);
+				m_forwardDirection = a == 0 || disc < 0 ? -playerTrans.forward : (playerTrans.position + deltaPos + playerTrans.forward * distance - trans.position).normalized;
 				if(activeDistance > 0 && Vector3.Dot(playerTrans.forward, m_forwardDirection) >= 0) {
 					m_forwardDirection = -playerTrans.forward;
 				}
