@@ -150,7 +150,7 @@ public class ItemsFactory : MonoBehaviour
 	/// </summary>
 	public bool UseItem(ItemType itemType, float value)
 	{
-		if (!CheckUseItem(itemType))
+		if (!CheckUseItem(itemType) || (itemType == ItemType.ITEM_SHAPECHANGED && CheckAItemUsed(ItemType.ITEM_SHAPECHANGED)))
 		{
 			return false;
 		}
