@@ -176,6 +176,18 @@ public class ModelControl : MonoBehaviour {
 					 (!isPlayer && ArenaDataManager.instance.GetEnemyVO().nRoleLevel >= 6 )) {
 				wing.SetActive(true);
 				wingAni = wing.GetComponent<Animation>();
+				for(int i=0;null != wingAni && i<jumpName.Length;i++)
+				{
+					if (CheckWingAnimation(jumpName[i])) {
+						wingAni[jumpName[i]].wrapMode = WrapMode.ClampForever;
+					}
+				}
+				for(int i=0;null != wingAni && i<runName.Length;i++)
+				{
+					if (CheckWingAnimation(runName[i])) {
+						wingAni[runName[i]].wrapMode = WrapMode.Loop;
+					}
+				}
 			} else {
 				wing.SetActive(false);
 				wingAni = null;
@@ -585,7 +597,7 @@ public class ModelControl : MonoBehaviour {
 			jumpId = index * (weapon.Length + 1) + weaponId;
 			PlayAnimation(jumpName[jumpId]);
 		}
-		if (runSound.isPlaying) {
+		if (runSound != null && runSound.isPlaying) {
 			runSound.Stop();
 		}
 	}
@@ -606,11 +618,11 @@ public class ModelControl : MonoBehaviour {
 		slideId = index * (weapon.Length + 1) + weaponId;
 		PlayAnimation(slipeName[slideId]);
 		
-		if(runSound.isPlaying){
+		if(runSound != null && runSound.isPlaying){
 			runSound.Stop();
 		}
 		
-		if (GameConfig.gameInterface.IsOpenMusic() && !slideSound.isPlaying) {
+		if (slideSound != null && GameConfig.gameInterface.IsOpenMusic() && !slideSound.isPlaying) {
 			slideSound.Play();	
 		}
 	}
@@ -823,7 +835,7 @@ public class ModelControl : MonoBehaviour {
 	/// 撞墙的声音
 	/// </summary>
 	public void HitWallSound(){
-		if( GameConfig.gameInterface.IsOpenMusic() ){
+		if( hitWallSound != null && GameConfig.gameInterface.IsOpenMusic() ){
 			if(hitWallSound.isPlaying){
 				return;
 			}
@@ -842,7 +854,7 @@ public class ModelControl : MonoBehaviour {
 	/// 落地的声音
 	/// </summary>
 	public void FallSound(){
-		if(GameConfig.gameInterface.IsOpenMusic() && !fallSound.isPlaying ){
+		if(fallSound != null && GameConfig.gameInterface.IsOpenMusic() && !fallSound.isPlaying ){
 			fallSound.Play();
 		}
 	}
@@ -857,7 +869,7 @@ public class ModelControl : MonoBehaviour {
 	/// 播放攻击变身前的声音
 	/// </summary>
 	public void AttackSound(){
-		if(GameConfig.gameInterface.IsOpenMusic()){
+		if(attackSound != null && GameConfig.gameInterface.IsOpenMusic()){
 			attackSound.Play();
 		}
 	}
@@ -866,7 +878,7 @@ public class ModelControl : MonoBehaviour {
 	/// 变形时的声音
 	/// </summary>
 	public void ChangeSound(){
-		if(GameConfig.gameInterface.IsOpenMusic()){
+		if(changeSound != null && GameConfig.gameInterface.IsOpenMusic()){
 			changeSound.Play();
 		}
 	}
@@ -875,7 +887,7 @@ public class ModelControl : MonoBehaviour {
 	/// 变形后打击时的声音
 	/// </summary>
 	public void HitSound(){
-		if(GameConfig.gameInterface.IsOpenMusic()){
+		if(hitSound != null && GameConfig.gameInterface.IsOpenMusic()){
 			hitSound.Play();
 		}
 	}
@@ -887,7 +899,7 @@ public class ModelControl : MonoBehaviour {
 	}
 	
 	public void SkillSound(){
-		if(GameConfig.gameInterface.IsOpenMusic()){
+		if(skillSound != null && GameConfig.gameInterface.IsOpenMusic()){
 			skillSound.Play();
 		}
 	}
