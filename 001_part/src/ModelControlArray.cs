@@ -693,7 +693,8 @@ public class ModelControlData
         if (string.IsNullOrEmpty(path)) return null;
         // Transform.Find follows the slash-separated path one level at a time and takes the first
         // child with a matching name at each level.
-        return modelControl.transform.Find(path).gameObject;
+        Transform found = modelControl.transform.Find(path);
+        return found != null ? found.gameObject : null;
     }
 
 
