@@ -170,7 +170,7 @@ public class MountControl : MonoBehaviour
 						bullet.enemy = null;
 						RemoveBullet(bulletList[i]);
 						i--;
-						return;
+						continue;
 					}
 
 					bulletList[i].transform.position += Player.self.transform.forward * Time.deltaTime * bulletSpeed;
