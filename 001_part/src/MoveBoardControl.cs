@@ -25,7 +25,8 @@ public class MoveBoardControl : MonoBehaviour {
 		if(!actived)
 			return;
 		
-		startTime += Time.deltaTime / Time.timeScale * 0.3f;
+		if(Time.timeScale > 0f)
+			startTime += Time.deltaTime / Time.timeScale * 0.3f;
 		
 		tr.position = Vector3.Lerp(start.position, end.position, startTime);
 	}
