@@ -242,6 +242,7 @@ public class ObjectPool : MonoBehaviour {
                         sceneIDs[j] = sceneIDs[j+1];
                     }
                     len3--;
+                    i--;
                 }
             }
             int[] tmpls = new int[len3];
