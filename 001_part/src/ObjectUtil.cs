@@ -105,6 +105,10 @@ public class ObjectUtil : MonoBehaviour
 					break;
 				}
 			}
+			if (num == 22)
+			{
+				return;
+			}
 		}
 		switch (num)
 		{
