@@ -142,7 +142,9 @@ public class PVEFigterManager
         if (bossConfigs == null)
             return null;
         PVEBossConfig lastPVEConfig = null;
-        foreach (int key in bossConfigs.Keys)
+        List<int> keys = new List<int>(bossConfigs.Keys);
+        keys.Sort();
+        foreach (int key in keys)
         {
             if (key > fighterCount)
                 break;
