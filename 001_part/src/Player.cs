@@ -942,11 +942,11 @@ public class Player : MonoBehaviour {
 
 		if (naviJumpHeight <= 0 || !naviCanJump) {
 			naviJumpHeight = 0;
-			doingJump = false;
-			if (downLastTime == -1) {
+			if (doingJump && downLastTime == -1) {
 				isJumpGround = true;
 				modelControl.PlayJumpGround();
 			}
+			doingJump = false;
 		}
 	}
 
