@@ -70,7 +70,7 @@ public class PlayerAccelerate
 	private void ApplyAccelerateDown()
 	{
 		curTime += Time.deltaTime;
-		float delta = deltaMutiple * curTime - accelerate * Mathf.Pow(curTime, 2) / 2;
+		float delta = deltaMutiple - accelerate * Mathf.Pow(curTime, 2) / 2;
         if (delta <= 0)
         {
             delta                       = 0;
