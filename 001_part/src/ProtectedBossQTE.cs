@@ -89,6 +89,7 @@ public class ProtectedBossQTE : MonoBehaviour {
 	private float dropKeyFrameTime;
 
 	private float curBossCameraSpeed;
+	private string curCameraAniName;
 
 	private float curStoneShift;
 
@@ -125,7 +126,7 @@ public class ProtectedBossQTE : MonoBehaviour {
 
 				int qteIndex = qteCount < qteGroup.Length ? qteCount : qteGroup.Length - 1;
 				curQTEGroup = qteGroup[qteIndex];
-				playQteTime = cameraAni[cameraAni.clip.name].length * bossQteKeyFrame.keyFrame / bossQteKeyFrame.totalFrame;
+				playQteTime = cameraAni[curCameraAniName ?? cameraAni.clip.name].length * bossQteKeyFrame.keyFrame / bossQteKeyFrame.totalFrame;
 				break;
 			case STATE_DEAD:
 				deadState = 0;
@@ -222,7 +223,7 @@ public class ProtectedBossQTE : MonoBehaviour {
 
 	private void ApplyQte() {
 		if(!isPlayQte) {
-			float curCameraTime = cameraAni[cameraAni.clip.name].time;
+			float curCameraTime = cameraAni[curCameraAniName ?? cameraAni.clip.name].time;
 			if(curCameraTime >= playQteTime) {
 				isPlayQte = true;
 				PlayAnimation(qteName);
@@ -574,6 +575,7 @@ public class ProtectedBossQTE : MonoBehaviour {
 	}
 
 	private void PlayCameraAni(string name) {
+		curCameraAniName = name;
 		cameraAni[name].time = 0;
 		cameraAni[name].speed = 1;
 		cameraAni.Play(name);
@@ -599,12 +601,12 @@ public class ProtectedBossQTE : MonoBehaviour {
 
 	private void PauseCameraAni() {
 		if(cameraAni.isPlaying) {
-			string aniName = cameraAni.clip.name;
+			string aniName = curCameraAniName ?? cameraAni.clip.name;
 			cameraAni[aniName].speed = 0;
 		}
 
 		if(cameraTargetAni.isPlaying) {
-			string targetName = cameraTargetAni.clip.name;
+			string targetName = curCameraAniName ?? cameraTargetAni.clip.name;
 			cameraTargetAni[targetName].speed = 0;
 		}
 
@@ -620,10 +622,10 @@ public class ProtectedBossQTE : MonoBehaviour {
 	}
 
 	private void ResumeCameraAni() {
-		string aniName = cameraAni.clip.name;
+		string aniName = curCameraAniName ?? cameraAni.clip.name;
 		cameraAni[aniName].speed = curBossCameraSpeed;
 
-		string targetName = cameraTargetAni.clip.name;
+		string targetName = curCameraAniName ?? cameraTargetAni.clip.name;
 		cameraTargetAni[targetName].speed = curBossCameraSpeed;
 
 		string failedName = cameraFailedAni.clip.name;
@@ -635,10 +637,10 @@ public class ProtectedBossQTE : MonoBehaviour {
 
 	public void SlowCameraAni(float speed) {
 		curSlowSpeed = speed;
-		string aniName = cameraAni.clip.name;
+		string aniName = curCameraAniName ?? cameraAni.clip.name;
 		cameraAni[aniName].speed = speed;
 
-		string targetName = cameraTargetAni.clip.name;
+		string targetName = curCameraAniName ?? cameraTargetAni.clip.name;
 		cameraTargetAni[targetName].speed = speed;
 		curBossCameraSpeed = speed;
 		isSpeedSlowDown = true;
@@ -648,10 +650,10 @@ public class ProtectedBossQTE : MonoBehaviour {
 	}
 
 	private void ResetCameraAni() {
-		string aniName = cameraAni.clip.name;
+		string aniName = curCameraAniName ?? cameraAni.clip.name;
 		cameraAni[aniName].speed = 1;
 
-		string targetName = cameraTargetAni.clip.name;
+		string targetName = curCameraAniName ?? cameraTargetAni.clip.name;
 		cameraTargetAni[targetName].speed = 1;
 		curBossCameraSpeed = 1;
 		isSpeedSlowDown = false;
