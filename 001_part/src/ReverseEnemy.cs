@@ -102,6 +102,7 @@ public class ReverseEnemy : MonoBehaviour {
 		isMaxSpeed = false;
 		isEnemyActive = false;
         roadIndex = 1;
+        hurtTimer = 0;
 
         
         curChangeTime = 0;
