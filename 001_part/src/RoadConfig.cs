@@ -23,7 +23,7 @@ public class RoadConfig
 
 	public bool IsBossRoad()
 	{
-		return this.roadType == RoadConfig.RoadType.Type_Boss_Stone || this.roadType == RoadConfig.RoadType.Type_Boss_Tree;
+		return this.roadType == RoadConfig.RoadType.Type_Boss_Stone || this.roadType == RoadConfig.RoadType.Type_Boss_Move || this.roadType == RoadConfig.RoadType.Type_Boss_Tree;
 	}
 
 	public bool IsTutorialRoad()
