@@ -20,6 +20,10 @@ public class SceneTransition : MonoBehaviour {
 		}
 	}
 	
+	private void OnDisable(){
+		OnDisbale();
+	}
+	
 	private void OnDisbale(){
 		for(int i=0;i<coinGrounp.Length;i++){
 			coinGrounp[i].SetActive(false);
