@@ -168,7 +168,7 @@ public class Scoll : MonoBehaviour
 
                     GameConfig.gameInterface.SetEffectionActive(false);
                 }
-                else
+                else if (Input.GetMouseButton(0))
                 {
                     FingerSlideLogic(Input.mousePosition);
                 }
