@@ -52,7 +52,7 @@ public class SkillPetAttack : MonoBehaviour
             {
                 if(effectList[i].activeSelf)
                 {
-                    effectList[i].transform.localPosition = trans.right * (offset + i * levelInterval) * ratio;
+                    effectList[i].transform.localPosition = Vector3.right * (offset + i * levelInterval) * ratio;
                 }
             }
         }
