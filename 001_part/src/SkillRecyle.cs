@@ -47,7 +47,7 @@ public class SkillRecyle : MonoBehaviour
             if (curDelayTime < moveTime)
             {
                 float time = curDelayTime + Time.deltaTime <= moveTime ? Time.deltaTime : moveTime - curDelayTime;
-                skillCollider.transform.localPosition += transform.forward * time * distance / moveTime;
+                skillCollider.transform.position += transform.forward * time * distance / moveTime;
             }
             curDelayTime += Time.deltaTime;
         }
