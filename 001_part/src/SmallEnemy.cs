@@ -216,7 +216,7 @@ public class SmallEnemy : MonoBehaviour
         if (isXSameDirection)
         {
             int direction = Player.self.transform.forward == Vector3.right ? 1 : -1;
-            x = bounds.center.x + bounds.extents.x + 40 * direction;
+            x = bounds.center.x + (bounds.extents.x + 40) * direction;
         }
         else
         {
@@ -228,7 +228,7 @@ public class SmallEnemy : MonoBehaviour
         if (isZSameDirection)
         {
             int direcion = Player.self.transform.forward == Vector3.forward ? 1 : -1;
-            z = bounds.center.z + bounds.extents.z + 40 * direcion;
+            z = bounds.center.z + (bounds.extents.z + 40) * direcion;
         }
         else
         {
