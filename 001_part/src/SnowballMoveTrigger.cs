@@ -11,6 +11,7 @@ public class SnowballMoveTrigger : MonoBehaviour {
 		if(collider.name.Equals("Player")){		
 			if(snowball != null){
 				for(int i = 0; i < snowball.Length; i ++){
+					if(snowball[i] == null) continue;
 					SnowRotate sr = snowball[i].GetComponent<SnowRotate>();
 					sr.IsScrollBall=true;
 				}
