@@ -388,10 +388,7 @@ public class SpringBoss : MonoBehaviour
 					if (!bHasStartLastQTE)
 					{
 						bHasStartLastQTE = true;
-						for (int i = 0; i < enemyGroup.childCount; i++)
-						{
-							Destroy(enemyGroup.GetChild(i).gameObject);
-						}
+						GameConfig.DeleteAllEnemys(false);
 
 						SetState(STATE_QTE);	//设置为qte动画播放状态
 					}
@@ -628,7 +625,7 @@ public class SpringBoss : MonoBehaviour
 				while (posAngryHP < vecAngryHP.Count && vecAngryHP[posAngryHP] > curLastHp)
 					posAngryHP++;
 				if (posAngryHP >= vecAngryHP.Count)
-					posAngryHP = vecAngryHP.Count - 1;
+					posAngryHP = vecAngryHP.Count;
 			}
 		}
 	}
