@@ -50,8 +50,8 @@ public class SpringChain : MonoBehaviour
         float lenDiff = (dist - restLength) * springForce;
 
         // 计算风力
-        float wm = 5 + windOscillationMagnitude * Mathf.Sin(Time.time * Mathf.PI * windOscillationFrequency);
-        Vector3 windForce = windDirection * wm;
+        float wm = windMagnitude + windOscillationMagnitude * Mathf.Sin(Time.time * Mathf.PI * windOscillationFrequency);
+        Vector3 windForce = globalWind ? windDirection * wm : Vector3.zero;
         GetComponent<Rigidbody>().AddForce(dir * lenDiff + windForce, ForceMode.Acceleration);
 
         // 摩擦
@@ -60,6 +60,7 @@ public class SpringChain : MonoBehaviour
 
     protected void ClampDistanceAndReorient()
     {
+        if (!target || !targetTransform) return;
         Vector3 targetPos = targetTransform.position;
         Vector3 diff = targetPos - trans.position;
         float dist = diff.magnitude;
