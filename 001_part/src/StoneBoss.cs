@@ -202,7 +202,7 @@ public class StoneBoss : MonoBehaviour
         RandomAttackMode();
         if (attackMode == 0)
         {
-            curAttackCount = Random.Range(attackCount.min, attackCount.max);
+            curAttackCount = Random.Range(attackCount.min, attackCount.max + 1);
             tempAttackCount = curAttackCount;
         }
         else
