@@ -196,6 +196,8 @@ public class SuperSkill : MonoBehaviour {
             delay = 0.0f;
             playTime = 0.0f;
 			smoothfollow.self.startCamera.GetComponent<Camera>().cullingMask = saveCullingMask;
+			smoothfollow.self.startCamera.GetComponent<Camera>().clearFlags = saveClearFlags;
+			smoothfollow.self.startCamera.GetComponent<Camera>().fieldOfView = fieldOfView;
 			yijibisha.SetActive(false);
 			skillMech.SetActive(false);
 			skillMechEffect.SetActive(false);
