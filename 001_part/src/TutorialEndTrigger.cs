@@ -4,6 +4,9 @@ public class TutorialEndTrigger : MonoBehaviour
 {
     void OnTriggerEnter(Collider collider)
     {
+        if (collider.GetComponentInParent<Player>() != Player.self)
+            return;
+
         RoadManager.self.isPlayerProtect = false;
 
         RoadManager.self.IsTutorial = false;
