@@ -63,7 +63,7 @@ public class LevelAttribute
     {
         for (int i = 0; i < enemys.Count; i++)
         {
-            if (enemys[i].GetEnemyName().Equals(enemyName))
+            if (enemys[i].GetEnemyName() != null && enemys[i].GetEnemyName().Equals(enemyName))
                 return enemys[i];
         }
         return null;
