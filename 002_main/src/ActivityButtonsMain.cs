@@ -296,6 +296,9 @@ public class ActivityButtonsMain : MonoBehaviour {
 				btnImg.mainTexture = imgTextrue;
 
 				UIButton mUIButton = this.gameObject.GetComponent<UIButton>();
+				EventDelegate.Remove(mUIButton.onClick, OnClickActivityMainBtn);
+				EventDelegate.Remove(mUIButton.onClick, OnClickLogin);
+				EventDelegate.Remove(mUIButton.onClick, OnClickOpenURL);
 				if (ABCfg.ButtonType == "Login")
 				{
 					EventDelegate.Add(mUIButton.onClick, OnClickLogin);
@@ -313,6 +316,8 @@ public class ActivityButtonsMain : MonoBehaviour {
 			{
 				//主按钮响应
 				UIButton mUIButton = this.gameObject.GetComponent<UIButton>();
+				EventDelegate.Remove(mUIButton.onClick, OnClickLogin);
+				EventDelegate.Remove(mUIButton.onClick, OnClickOpenURL);
 				EventDelegate.Add(mUIButton.onClick, OnClickActivityMainBtn);
 			}
 		}
