@@ -136,7 +136,7 @@ public class ArenaEnemyVO
         nPetID = petId;
         nPetLevel = 1;
         scoreAddConfigId = 1;
-        attackAddConfigId = 1;
+        coinAddConfigId = 1;
         itemtimeAddConfigId = 1;
         attackAddConfigId = 1;
 
