@@ -221,7 +221,7 @@ public class BossBattleManager : UnityEngine.MonoBehaviour
         }
         else
         {
-            if (isGuid)
+            if (isGuid && receivedQTENumber < bossHits.Count)
             {
                 mFinger.localPosition = new UnityEngine.Vector3(bossHits[receivedQTENumber].transform.localPosition.x + 40f, bossHits[receivedQTENumber].transform.localPosition.y+30, 0);
                 mFinger.localScale = UnityEngine.Vector3.one;
