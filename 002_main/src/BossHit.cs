@@ -58,7 +58,7 @@ public class BossHit : UnityEngine.MonoBehaviour
         }
         else if (state == BossQTEState.Failed)
         {
-            clickTweenLabelScale.enabled = false;
+            clickTweenLabelAlpha.enabled = false;
         }
     }
     public void ContinueBossHit()
@@ -71,13 +71,13 @@ public class BossHit : UnityEngine.MonoBehaviour
             clickTweenLabelScale.enabled = true;
             clickTweenLabelAlpha.enabled = true;
         }
-        if (state == BossQTEState.Great)
+        if (state == BossQTEState.Great && !isClicked)
         {
             disapperTweenAlpha.enabled = true;
         }
-        else if (state == BossQTEState.Failed)
+        else if (state == BossQTEState.Failed && clickTweenLabelAlpha.tweenFactor < 1f)
         {
-            clickTweenLabelScale.enabled = true;
+            clickTweenLabelAlpha.enabled = true;
         }
 
     }
