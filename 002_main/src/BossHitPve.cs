@@ -84,6 +84,7 @@ public class BossHitPve : MonoBehaviour
         clickTweenScale.from=new Vector3(1.7f, 1.7f, 1f);
         clickTweenScale.to = new Vector3(1f, 1f, 1f);
         
+        clickTweenScale.ResetToBeginning();
         clickTweenScale.PlayForward();
     }
 
