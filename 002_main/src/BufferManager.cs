@@ -113,7 +113,7 @@ public class BufferManager
         //成长线
         ret += value * GrowLineDataManager.instance.GetItemTimeAddRate();
 
-        return (int)ret;
+        return ret;
 
     }
 

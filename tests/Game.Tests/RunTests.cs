@@ -52,8 +52,8 @@ public class RunTests
 			+ "tap GameRunUI.OnClickShield\nshow NoticeBuyPropUI/labPrice\ntap NoticeBuyPropUI.OnClose\n"
 			+ "key Keypad1\ntap ItemsFactory.GetItemValue ITEM_DOUBLEATTACK\nwait 0.8\nkey Alpha1\nwait 2\nshow labKiller\nquit\n", Play.NewDataDir());
 		Assert.Equal(new[] { 1, 0 }, Regex.Matches(output, "Label label=\"x(\\d+)\"").Select(m => int.Parse(m.Groups[1].Value)));
-		Assert.Contains("tapped ItemsFactory.GetItemValue = 10\n", output);
-		Assert.Equal(2, Regex.Matches(output, "tapped ItemsFactory.GetItemValue = 10\n").Count);
+		// The shield's 10 s and the grow line's first 1 %; the double attack's key gives its 10 s.
+		Assert.Equal(new[] { "10.1", "10" }, Regex.Matches(output, "tapped ItemsFactory.GetItemValue = (.*)\n").Select(m => m.Groups[1].Value));
 		Assert.Equal(new[] { 1 }, Shown(output, "labKiller"));
 		// None left, the shield's offer: five at its pay row's 10 diamonds each.
 		Assert.Equal(new[] { 50 }, Shown(output, "labPrice"));
