@@ -813,6 +813,8 @@ public class DataController : MonoBehaviour
     #endregion
     public UIAtlas[] AllAtlas;
 
+    private static UIAtlas sEmptyAtlas;
+
     public static UIAtlas GetAtlasByName(string spName)
     {
         if (spName == "")
@@ -833,7 +835,11 @@ public class DataController : MonoBehaviour
             }
             Debug.LogError("所有图集中均没有该图片" + spName);
         }
-        return new UIAtlas();//没找到显示图片，返回一个空图片避免bug
+        if (sEmptyAtlas == null)
+        {
+            sEmptyAtlas = new GameObject("EmptyAtlas").AddComponent<UIAtlas>();
+        }
+        return sEmptyAtlas;//没找到显示图片，返回一个空图片避免bug
     }
 
     static public bool IsIos
