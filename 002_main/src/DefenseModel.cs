@@ -35,14 +35,14 @@ public class DefenseModel : MonoBehaviour {
 			                                         Quaternion.identity);
 			point.transform.parent = pointContainer;
 			point.transform.localScale = Vector3.one;
-			float y = (360f / (round-1) ) * i + Min_Length;
+			float y = (360f / Mathf.Max(round-1, 1) ) * i + Min_Length;
 			point.transform.localPosition = new Vector3(0, y, 0);
 			points[i] = point.transform;
 		}
 	}
 	
 	public void changeMyPoint(float number) {
-		float y = 360f * (number / (round -1)) + Min_Length;
+		float y = 360f * (number / Mathf.Max(round -1, 1)) + Min_Length;
 		myPoint.localPosition = new Vector3(0, y, 0);
 		if (number > completeRound) {
 			points[completeRound].GetComponent<UISprite>().spriteName = "defend_win";
