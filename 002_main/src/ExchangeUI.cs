@@ -40,8 +40,14 @@ public  class ExchangeUI : MonoBehaviour,Scrollable {
 	private void OnCfgUpdateResult( string cfgName)
 	{
 		if(File_Name==cfgName){
+			for (int i = 0; i < lstExcItemUIVO.Count; i++)
+			{
+				Destroy(lstExcItemUIVO[i].gameObject);
+			}
 			lstExcItemUIVO.Clear();
+			mContainerHeight = 0;
 			LoadExchangeItemData();
+			initExchangeItemUIList();
 		}
 	}
 	
