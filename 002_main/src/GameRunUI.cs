@@ -1226,7 +1226,8 @@ public class GameRunUI : MonoBehaviour {
 			
 			if(lvData!=null && StoryInterface.self != null)
 			{
-				StoryInterface.self.setCurMission(mTask.Mission_Index);
+				if(mTask != null)
+					StoryInterface.self.setCurMission(mTask.Mission_Index);
 				StoryCheck.instance.CheckGameStory();
 			}
 		}
@@ -1280,7 +1281,7 @@ public class GameRunUI : MonoBehaviour {
 	
 	private void RefreshDefenseModel()
 	{
-		if (DataController.instance.CurSelectGameMode == GameMode.Adventure && mTask.Mission_type ==15)
+		if (DataController.instance.CurSelectGameMode == GameMode.Adventure && mTask != null && mTask.Mission_type ==15)
 		{
 			Debug.LogError("显示！");
 			defenseModel.gameObject.SetActive(true);
