@@ -123,6 +123,7 @@ public class GrowLineDataManager : MonoBehaviour
             }
             else
             {
+                DicLevelExpVO.Clear();
                 if (0 == DicLevelExpVO.Count)
                 {
                     for (int i = 0; i < listGrowData_LevelExpVO.Count; i++)
@@ -142,6 +143,7 @@ public class GrowLineDataManager : MonoBehaviour
             }
             else
             {
+                DicPassedLevelExpVO.Clear();
                 if (0 == DicPassedLevelExpVO.Count)
                 {
                     for (int i = 0; i < listGrowData_PassedLevelExpVO.Count; i++)
@@ -487,10 +489,12 @@ public class GrowLineDataManager : MonoBehaviour
         GrowLineMainPanel.instance.canClick = false;
 
         List<int> prevItemLevel = new List<int>();
+        List<int> prevItemCount = new List<int>();
         for(int i = 0; i < GrowValueIdList.Count; ++i)
         {
             int itemLevel = ItemManager.instance.GetItem(GrowValueIdList[i]).Level - 1;
             prevItemLevel.Add(itemLevel);
+            prevItemCount.Add(ItemManager.instance.GetItem(GrowValueIdList[i]).Count);
             if (itemLevel == TRAIN_ITEM_SIZE)
                 continue;
             for (int k = itemLevel; k < TRAIN_ITEM_SIZE; ++k)
@@ -518,7 +522,7 @@ public class GrowLineDataManager : MonoBehaviour
 
             // 进度条起始处理
             int startLevel = itemLevel; 
-            int startCount = ItemManager.instance.GetItem(GrowValueIdList[i]).Count;
+            int startCount = prevItemCount[i];
             GrowData_DetailConfig dStartConfig = GetGrowData_DetailConfig((GrowType)i, startLevel);
             GrowLineMainPanel.instance.processAnimControllDict[(GrowType)i].SetStart(startLevel,
                         (float)startCount / dStartConfig.NeedUpgradeTime);
