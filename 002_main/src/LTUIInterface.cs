@@ -1268,8 +1268,8 @@ public class LTUIInterface : MonoBehaviour
 	public void ResetRoleAddAttack(int roleID)
 	{
 		roleID = ValidateRoleId(roleID);
-		UIconfig.EquipAttackAdd[roleID] =0;
-		PlayerPrefs.SetString(MD5Code.Encode("heroAttackAdd_"+(roleID)), MD5Code.Encode(UIconfig.EquipAttackAdd[roleID].ToString()));
+		UIconfig.EquipAttackAdd[roleID-100] =0;
+		PlayerPrefs.SetString(MD5Code.Encode("heroAttackAdd_"+(roleID)), MD5Code.Encode(UIconfig.EquipAttackAdd[roleID-100].ToString()));
 	}
 	
 	/// <summary>
@@ -1311,7 +1311,7 @@ public class LTUIInterface : MonoBehaviour
 		int[] curAttackValue = new int[UIconfig.RoleMax];
 		for(int i=0;i<UIconfig.RoleMax;i++)
 		{
-			UIconfig.EquipAttackAdd[i] = int.Parse(MD5Code.Decode( PlayerPrefs.GetString(MD5Code.Encode("heroAttackAdd_"+i), MD5Code.Encode("0"))));
+			UIconfig.EquipAttackAdd[i] = int.Parse(MD5Code.Decode( PlayerPrefs.GetString(MD5Code.Encode("heroAttackAdd_"+(i+100)), MD5Code.Encode("0"))));
 		}
 	}
 	
@@ -1450,7 +1450,7 @@ public class LTUIInterface : MonoBehaviour
 			
 			if(type == UISkillType.Specific_1 || type == UISkillType.Specific_2)
 			{
-				skillLevel = getHeroSkillLevel(roleID,index);
+				skillLevel = getHeroSkillLevel(roleID,skillIndex);
 			}
 			
 			skillAttack = getRoleAttack(roleID,item.Level)+UIconfig.skillupdateAttack[arrayroleId,index,skillLevel];
