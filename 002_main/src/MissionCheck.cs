@@ -64,6 +64,7 @@ public class MissionCheck : MonoBehaviour {
 				
 				
 				//读取任务
+				mission = null;
 				try
 				{
 					int level = GameDataManager.getVali(G_DataType.LEVEL)+1;
@@ -174,10 +175,17 @@ public class MissionCheck : MonoBehaviour {
 
 
 				//读取任务
+				mission = null;
 				try
 				{
 					int level = GameDataManager.getVali (G_DataType.LEVEL) + 1;
-					LittleLevelData littleLevelData = ModelLevel_ReadDatas.Alldata.GetLittleLevelData(level);
+					LittleLevelData littleLevelData = null;
+
+					if(GameDataManager.getVali(G_DataType.EVENTTYPE) > 0){
+						littleLevelData = Callarix_ReadDatas.self.exclusiveLevelData[level - 1];
+					}else{
+						littleLevelData = ModelLevel_ReadDatas.Alldata.GetLittleLevelData(level);
+					}
 
 					if(null!=littleLevelData){
 						int currentMission=littleLevelData.unDoneMissionIds[0];
