@@ -116,14 +116,14 @@ public class MusicManager : MonoBehaviour {
         int heroID = DataController.instance.CurSelectRoleIdInUI;
         int realHeroID = heroID - 100;
 
-        if (HeroSoundsControls.self.StorySounds[realHeroID-100, index] == null )
+        if (HeroSoundsControls.self.StorySounds[realHeroID, index] == null )
         {
             return;
         }
         else
         {
             this.audio.Stop();
-            this.audio.clip = HeroSoundsControls.self.StorySounds[realHeroID - 100, index];
+            this.audio.clip = HeroSoundsControls.self.StorySounds[realHeroID, index];
             this.audio.Play();
         }
     }
