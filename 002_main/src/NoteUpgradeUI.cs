@@ -1575,7 +1575,7 @@ public class NoteUpgradeUI : MonoBehaviour {
 			// 如果是武器，则判断是否是同属性武器
 			if(WeaponConfig.FindWeaponOwner(upgradeId) == WeaponConfig.FindWeaponOwner(curNoteId)) {
 				curNoteId = upgradeId;
-				mCurItem = oldItem;
+				mCurItem = upgradeItem;
 				isDirty = true;
 			}
 			if (curShowReason == ShowReason.Show_Skill) {
@@ -1618,7 +1618,7 @@ public class NoteUpgradeUI : MonoBehaviour {
 					}
 				}
 			} else if(curNoteType == NoteUIType.NewYearActivity) {
-				if(5 <= oldItem.Level) {
+				if(10 <= oldItem.Level) {
 					mNotice = NoticeManager.getNoticeItem(NoticeType.NewYearActivity_RoleMax);
 				}
 				
@@ -1705,7 +1705,7 @@ public class NoteUpgradeUI : MonoBehaviour {
 		GMGSDKAssist.AndroidPlayVideo(-6,0,0,delegate(bool _result) 
 		                              {
 			                                  		// 视频播放成功，则直接复活
-			if(GMGSDKAssist.isADVideoOpen())
+			if(_result && GMGSDKAssist.isADVideoOpen())
 				{
 					GameDataManager.addVal(G_DataType.BEGIN_NUM, 1);
 					LTUIInterface.instance.getInterface().Revive();
