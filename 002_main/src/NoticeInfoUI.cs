@@ -135,7 +135,7 @@ public class NoticeInfoUI
 				spRoleLogo.atlas = callarixPetAtlas;
 
 			}
-			if(petId >= 36)
+			else if(petId >= 36)
 			{
 				spRoleLogo.atlas = SelectModePanel.instance.NewHeroAtlas;
 				
@@ -215,7 +215,7 @@ public class NoticeInfoUI
 						}
 				}
 			}
-			else if((NoticeType)mNoticeItem.noticeType ==  NoticeType.PET_MAX)
+			else if((NoticeType)mNoticeItem.noticeType ==  NoticeType.Upgrade_Pet || (NoticeType)mNoticeItem.noticeType ==  NoticeType.PET_MAX)
 			{
 				if(curNoteId==itemId)
 				{
