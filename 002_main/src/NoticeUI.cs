@@ -171,6 +171,10 @@ public class NoticeUI : MonoBehaviour
             m_BuyItemId = -1;
             UIMusicManager.instance.PlayButton(true);
             UIManager.instance.HidePanel(Name, true);
+            if (mInf != null)
+                mInf.OnClosePanel(requestCode);
+            if (isCameraBack && RoleCamera.instance != null)
+                RoleCamera.instance.front(4);
             cancelCallBack();
         }
         else
@@ -234,7 +238,7 @@ public class NoticeUI : MonoBehaviour
                 {
                     objCancelBtn.SetActive(true);
                     objIosVideoBtn.SetActive(false);
-                    objAndroidVideoBtn.SetActive(true);
+                    objAndroidVideoBtn.SetActive(false);
                 }
             }
         }
