@@ -190,6 +190,10 @@ public class NoticeUIForPay : MonoBehaviour
 
 		UIMusicManager.instance.PlayButton();
 		UIManager.instance.HidePanel(Name, false);
+		if(isCameraBack && RoleCamera.instance != null)
+		{
+			RoleCamera.instance.front(4);
+		}
 		if(mInf != null)
 		{ 
 			Debug.LogError("Notice UI : _____mInf");
