@@ -176,9 +176,9 @@ public class PetInfImpl : PetInf
 	{
         if (null != WeaponPropertyPanel.instance) WeaponPropertyPanel.instance.ClearSnowTag();
 		UIManager.instance.HidePanel("WeapPropertyPanel", false);
-		WeaponPropertyPanel.instance.checkStep();
-		WeaponPropertyPanel.instance.mSencondStep = WeaponUpgradeStep.Step_None;
-		if(WeaponPropertyPanel.instance.isFromGameLevelNote)
+		if (null != WeaponPropertyPanel.instance) WeaponPropertyPanel.instance.checkStep();
+		if (null != WeaponPropertyPanel.instance) WeaponPropertyPanel.instance.mSencondStep = WeaponUpgradeStep.Step_None;
+		if(null != WeaponPropertyPanel.instance && WeaponPropertyPanel.instance.isFromGameLevelNote)
 		{
 			WeaponPropertyPanel.Show(EnterWeaponFrom.Normal,null,WeaponPropertyPanel.instance.onBackEvt,false);
 		}
