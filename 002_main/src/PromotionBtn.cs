@@ -108,7 +108,10 @@ public class PromotionBtn : MonoBehaviour
 						}
 						
 						hasPromotion = true;
-						img.gameObject.SetActive(true);
+						if(img != null)
+						{
+							img.gameObject.SetActive(true);
+						}
 						if(img != null && usePromotionTex)
 						{
 							img.mainTexture = (Texture)data.bannerTexture;
@@ -199,6 +202,7 @@ public class PromotionBtn : MonoBehaviour
 							call();
 						}
 						Debug.LogError("获取到贴图：" + tempData.icon);
+						wwwIcon.Dispose();
 						break;
 					}
 				}
@@ -226,6 +230,7 @@ public class PromotionBtn : MonoBehaviour
 							call();
 						}
 						Debug.LogError("获取到banner" + tempData.banner);
+						wwwBanner.Dispose();
 						break;
 					}
 				}
@@ -252,6 +257,7 @@ public class PromotionBtn : MonoBehaviour
 							call();
 						}
 						Debug.LogError("获取到img" + tempData.img);
+						wwwImg.Dispose();
 						break;
 					}
 				}
