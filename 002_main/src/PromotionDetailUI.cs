@@ -20,7 +20,7 @@ public class PromotionDetailUI : MonoBehaviour
 	{
 		this.pos = pos;
 		this.data = data;
-		if(img.mainTexture != null)
+		if(data.imgTexture != null)
 		{
 			img.mainTexture = data.imgTexture;
 		}
