@@ -283,7 +283,8 @@ public class SelectModePanel : MonoBehaviour
                     }
                     else
                     {
-                        spNewActivityTexture.gameObject.SetActive(false);
+                        if (spNewActivityTexture != null)
+                            spNewActivityTexture.gameObject.SetActive(false);
                         spNewActivity.gameObject.SetActive(true);
                     }
                 });
