@@ -80,6 +80,14 @@ public class ShopUI : MonoBehaviour
     void InitModels()
     {
         int MaxCount = shopItemps.Count;
+        if (items != null)
+        {
+            for (int i = 0; i < items.Count; i++)
+            {
+                items[i].obj.SetActive(false);
+                GameObject.Destroy(items[i].obj);
+            }
+        }
         items = new List<ShopItemInfo>();
         ShopItemInfo vo;
         for (int i = 0; i < MaxCount; i++)
