@@ -96,6 +96,7 @@ public class StoryCheck : MonoBehaviour
 	}
 	void OnEnable ()
 	{
+		turialCantReset=false;
 	}
 
 
@@ -248,8 +249,8 @@ public class StoryCheck : MonoBehaviour
 					int index1= GameDataManager.getVali(G_DataType.ROLEIDINGAME)-100;
 					string name=particleName[index1];
 					Transform obj= attacktips[i].transform.Find(name);
-					GameObject model = attacktips[i].transform.Find(particleName[GameDataManager.getVali(G_DataType.ROLEIDINGAME)-100]).gameObject;
-					if(model!=null&&!model.activeSelf)
+					GameObject model = obj!=null ? obj.gameObject : null;
+					if(model!=null&&!model.activeSelf&&!turialCantReset)
 					{
 						model.SetActive(true);
 					}
@@ -261,7 +262,8 @@ public class StoryCheck : MonoBehaviour
 					if(attacktips[i].gameObject.activeSelf)
 					{
 						attacktips[i].gameObject.SetActive(false);
-						GameObject model = attacktips[i].transform.Find(particleName[GameDataManager.getVali(G_DataType.ROLEIDINGAME)-100]).gameObject;
+						Transform modelTr = attacktips[i].transform.Find(particleName[GameDataManager.getVali(G_DataType.ROLEIDINGAME)-100]);
+						GameObject model = modelTr!=null ? modelTr.gameObject : null;
 						if(model!=null&&model.activeSelf)
 						{
 							model.SetActive(false);
@@ -277,7 +279,8 @@ public class StoryCheck : MonoBehaviour
 				if(attacktips[i].gameObject.activeSelf)
 				{
 					attacktips[i].gameObject.SetActive(false);
-					GameObject model = attacktips[i].transform.Find(particleName[GameDataManager.getVali(G_DataType.ROLEIDINGAME)-100]).gameObject;
+					Transform modelTr = attacktips[i].transform.Find(particleName[GameDataManager.getVali(G_DataType.ROLEIDINGAME)-100]);
+					GameObject model = modelTr!=null ? modelTr.gameObject : null;
 					if(model!=null&&model.activeSelf)
 					{
 						model.SetActive(false);
@@ -309,8 +312,8 @@ public class StoryCheck : MonoBehaviour
 	{
 		TweenPosition position = attacktips [index].GetComponent<TweenPosition>();
 		TweenAlpha alpha =attacktips [index].GetComponent<TweenAlpha>();
-		GameObject model = attacktips[index].transform.Find(particleName[GameDataManager.getVali(G_DataType.ROLEIDINGAME)-100]).gameObject;
-		model.SetActive(false);
+		Transform modelTr = attacktips[index].transform.Find(particleName[GameDataManager.getVali(G_DataType.ROLEIDINGAME)-100]);
+		if(modelTr!=null) modelTr.gameObject.SetActive(false);
 		turialCantReset=true;
 		StartCoroutine(delay_(position,alpha,attacktips[index].gameObject));
 	}
@@ -328,8 +331,8 @@ public class StoryCheck : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		tp.PlayForward();
 		ap.PlayForward();
-		GameObject model1= obj.transform.Find(particleName[GameDataManager.getVali(G_DataType.ROLEIDINGAME)-100]).gameObject;
-		model1.SetActive(true);
+		Transform model1= obj.transform.Find(particleName[GameDataManager.getVali(G_DataType.ROLEIDINGAME)-100]);
+		if(model1!=null) model1.gameObject.SetActive(true);
 		turialCantReset=false;
 	}
 	
