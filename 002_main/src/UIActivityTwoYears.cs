@@ -146,6 +146,10 @@ public class UIActivityTwoYears : MonoBehaviour
             ItemManager.instance.AddItem(ItemID.Coin, 2000);
             str = str + "金币x" + 2000;
         }
+        else
+        {
+            return;
+        }
         UIManager.instance.showAlertTip(str);
     }
     /// <summary>
@@ -211,14 +215,14 @@ public class UIActivityTwoYears : MonoBehaviour
         while (m_Ftime > 0)
         {
 
-            // Splits the remaining seconds by 60 twice. For example, 3725 seconds gives _m = 5, _h
-            // = 2 and _d = 1, shown as 1:2:5.
+            // Splits the remaining seconds into days, hours and minutes. For example, 90125 seconds
+            // gives _m = 2, _h = 1 and _d = 1, shown as 1:1:2.
             int _s = (int)m_Ftime;
+            _s = _s / 60;
             int _m = _s % 60;
             _s = _s / 60;
-            int _h = _s % 60;
-            _s = _s / 60;
-            int _d = _s % 60;
+            int _h = _s % 24;
+            int _d = _s / 24;
             string _str = _d + ":" + _h + ":" + _m;
             m_labelTime.text = string.Format(m_stringTime, _str);
             // Counts down locally once per second; the server value is only read again when
