@@ -83,7 +83,7 @@ public class UIArenaBloodFly : MonoBehaviour
     // 缩放结束后飞行
     public void PlayBloodFlyAfterScaleChange()
     {
-        PlayNumFly(0);
+        PlayNumFly(-1);
     }   
 
     //飞行结束后隐去
