@@ -71,8 +71,8 @@ public class UIBox : UIBoxConfig
 						}
 					}
 									
-					SaveRewards (rewards[0,0],rewards[0,1]);
-					SaveRewards (rewards[1,0],rewards[1,1]);
+					if(rewards[0,0] == 0) SaveRewards (rewards[0,0],rewards[0,1]);
+					if(rewards[1,0] == 0) SaveRewards (rewards[1,0],rewards[1,1]);
 
 					Box.transform.parent.parent.gameObject.SetActive(false);
 					
@@ -430,18 +430,22 @@ public class UIBox : UIBoxConfig
 				}
 				if(iscost2 == true)
 				{
+					if(iscost1 == true)
+					{
+						LTUIInterface.instance.reduceCurrentMissionTypeValue (Heroticket_id,iscost_type,iscost_count);
+					}
 					iscost_templet = UIReadData.instance.mission_cons[equip_temp.Conditions[1]-1].mission_Type;
 					iscost_type = UIMissionSystem.instance.getCurrentMissionType (iscost_templet);
 					iscost_count = UIReadData.instance.mission_cons[equip_temp.Conditions[1]-1].mission_value;
 				}
 				
 				LTUIInterface.instance.reduceCurrentMissionTypeValue (Heroticket_id,iscost_type,iscost_count);		//扣除消费
-				LTUIInterface.instance.setMissionState (Heroticket_id,index,UIStateSet.Complete);						//设置完成
+				LTUIInterface.instance.setMissionState (Heroticket_id,i,UIStateSet.Complete);						//设置完成
 				
 				setMissionComplete (true);			//设置是否要开宝箱
-				if(index < 5)
+				if(i < 5)
 				{
-				LTUIInterface.instance.setMissionState (Heroticket_id,index+1,UIStateSet.Open);							//开启下一个解锁栏
+				LTUIInterface.instance.setMissionState (Heroticket_id,i+1,UIStateSet.Open);							//开启下一个解锁栏
 				}
 				continue;
 			}
