@@ -196,7 +196,7 @@ public class UIChannelActivityManager : MonoBehaviour
 
             if (LuckyWheelConfigDict[i].isInGame == 0)
             {
-                WWW www;
+                WWW www = null;
                 if (File.Exists(ActivityImageCachePath + url))
                 {
                     string localPath = "file:///" + ActivityImageCachePath + url;
@@ -207,6 +207,10 @@ public class UIChannelActivityManager : MonoBehaviour
                 {
                     do
                     {
+                        if (www != null)
+                        {
+                            www.Dispose();
+                        }
                         www = new WWW(LuckyWheelConfigDict[i].ImgUrl);
                         yield return www;
                     }
@@ -215,6 +219,7 @@ public class UIChannelActivityManager : MonoBehaviour
                     File.WriteAllBytes(ActivityImageCachePath + url, bytes);
                 }
                 DownLoadedLuckyImageDict.Add(i, www.texture);
+                www.Dispose();
             }
         }
 
