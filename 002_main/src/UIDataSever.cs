@@ -25,9 +25,10 @@ public static class UIDataSever
     {
         if (s_callback != null)
         {
-            s_callback();
-            // Cleared after the call so a reply fires the callback at most once.
+            CallBack_Void _callback = s_callback;
+            // Cleared before the call so a reply fires the callback at most once.
             s_callback = null;
+            _callback();
         }
     }
     public static void initData(CallBack_Void callback, string stringEditor = null)
