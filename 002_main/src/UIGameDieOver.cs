@@ -247,6 +247,7 @@ public class UIGameDieOver : MonoBehaviour {
             //全解锁 只有在继续游戏的时候显示这个图标
             if (ItemId == -1)
             {
+                lockObj.SetActive(false);
                 interpolation.text = "";
                 
                 interpolationDesc.text = "";
@@ -381,7 +382,7 @@ public class UIGameDieOver : MonoBehaviour {
     static public void RefreshItemState()
     {
         int heroID = DataController.instance.CurSelectRoleIdInUI;
-        int charaid = heroID;
+        int charaid = heroID - 100;
         int itemId = 0;
         while (LTUIInterface.instance.getMissionState(charaid,itemId) == UIStateSet.Complete && itemId <= 5)
         {
