@@ -62,8 +62,8 @@ public class UIGameOverTwoYears : MonoBehaviour
         }
         foreach (GameObject _obj in m_listObjectNetNot)
         {
-            // The offline objects are always hidden, whatever the state.
-            _obj.SetActive(false);
+            // The offline objects show only in the offline state.
+            _obj.SetActive(!m_isInternet);
         }
     }
 
