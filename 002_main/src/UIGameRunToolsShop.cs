@@ -60,7 +60,6 @@ public class UIGameRunToolsShop : MonoBehaviour {
             if (LTUIInterface.instance.getState() == UISTATE.RUNITEMSHOP_PANEL && positionOver)
             {
                 onClose();
-                MusicManager.self.PlayDialogOut_In();
             }
         }
     }
