@@ -90,7 +90,6 @@ public class UIGameRunUpdateItem : MonoBehaviour {
             if (LTUIInterface.instance.getState() == UISTATE.RUN_UPDATE_PANEL && TweenPositionOver)
             {
                 onClose(null);
-                MusicManager.self.PlayDialogOut_In();
             }
         }
     }
@@ -130,7 +129,7 @@ public class UIGameRunUpdateItem : MonoBehaviour {
             reward_pro1.text = pro1[0] == null ? "" : pro1[0];
             reward_pro2.text = pro2[0] == null ? "" : pro2[0];
 
-            if (pro2[0].Equals("生命最大：") || pro2[0].Equals("普通攻击："))
+            if (pro2[0] == "生命最大：" || pro2[0] == "普通攻击：")
             {
                 reward_pro2.color = normal[0];
                 reward_pro2.effectColor = normal[1];
@@ -602,7 +601,10 @@ public class UIGameRunUpdateItem : MonoBehaviour {
         UIUpdateHero.instance.FlushAll();
         if (updateherour != null)
         {
-            updateherour.gantanhao[ItemId].gameObject.SetActive(false);
+            for (int i = 0; i < 6; i++)
+            {
+                updateherour.gantanhao[i].gameObject.SetActive(false);
+            }
         }
 
         if (getwords.spriteName != "equipalready")
