@@ -86,8 +86,12 @@ public class UIGameTools : MonoBehaviour
             else
             {
                 string heroname = trailName[heroidd];
-                GameObject operateTrailObj = effectionParent.transform.FindChild(heroname).gameObject;
-                LTUIInterface.instance.setoperateEffectionObj(operateTrailObj);
+                Transform operateTrail = effectionParent.transform.FindChild(heroname);
+                if (null != operateTrail)
+                {
+                    GameObject operateTrailObj = operateTrail.gameObject;
+                    LTUIInterface.instance.setoperateEffectionObj(operateTrailObj);
+                }
             }
         }
     }
