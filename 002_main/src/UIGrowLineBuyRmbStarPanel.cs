@@ -163,6 +163,10 @@ public class UIGrowLineBuyRmbStarPanel : MonoBehaviour
 				{
 					OnClickClose ();
 				}
+				else
+				{
+					RefreshTrainLevelTip();
+				}
 
 			}
 			else
