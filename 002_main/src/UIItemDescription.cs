@@ -127,7 +127,6 @@ public class UIItemDescription : MonoBehaviour
                 if (TweenPositionOver)
                 {
                     onBackToUpdatePropertyPanel(null);
-                    MusicManager.self.PlayDialogOut_In();
                 }
             }
 	    }
