@@ -122,7 +122,7 @@ public class UIPVEGameRun : MonoBehaviour
         GameEventDispatcher.addListener("QTEResultEvent", OnGetQTEResult);
     }
 
-    void Destroy()
+    void OnDestroy()
     {
         GameEventDispatcher.removeListener("ArenaBloodEvent", OnArenaBloodListener);
         GameEventDispatcher.removeListener("WeaponUpgradeEvent", OnEvent_Upgrade);
@@ -923,7 +923,7 @@ public class UIPVEGameRun : MonoBehaviour
 
     void LabDemageMove()
     {
-        for (int i = 0; i < DemageContains.childCount; i++)
+        for (int i = DemageContains.childCount - 1; i >= 0; i--)
         {
             GameObject go = DemageContains.GetChild(i).gameObject;
             go.transform.localPosition += new Vector3(0, Time.deltaTime * labMoveSpeed, 0);
