@@ -968,12 +968,12 @@ public class UIPVESelect : MonoBehaviour
             }
         }
 
-        // Flags the grid to reposition with keepWithinPanel set false, then puts back its original
+        // Repositions the grid with keepWithinPanel set false, then puts back its original
         // value.
         UIGrid grid = parent.GetComponent<UIGrid>();
         bool ret = grid.keepWithinPanel;
         grid.keepWithinPanel = false;
-        grid.repositionNow = true;
+        grid.Reposition();
         grid.keepWithinPanel = ret;
     }
 
