@@ -62,7 +62,9 @@ public class PrizeCupMainPanel : MonoBehaviour {
 
     void OnDisable()
     {
+        GameEventDispatcher.removeListener("ItemCountChangeEvent", OnItemCountChangeListener);
 
+        GameEventDispatcher.removeListener("PetUpgradeEvent", OnPetUpgraded);
     }
 
     void UpdateTopInfo()
@@ -270,7 +272,7 @@ public class PrizeCupMainPanel : MonoBehaviour {
             {
                 backups += 0.01f;
             }
-            ProgressBar.fillAmount = value % 1;
+            ProgressBar.fillAmount = value;
             yield return 1;
         }
         isPlayingAnim = false;
