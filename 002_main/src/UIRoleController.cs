@@ -172,6 +172,7 @@ public class UIRoleController : MonoBehaviour
     /// </summary>
     public void autoPlayAnima()
     {
+        CancelInvoke("PlayWeaponAnima");
         PlayWeaponAnima();
     }
 
@@ -299,7 +300,7 @@ public class UIRoleController : MonoBehaviour
             standAnimaName = names[weaponIndex];
             selectAnimaName = names[weaponIndex + 4];
             wakeUpAnimaName = names[names.Count - 2];
-            if (wingAnima != null)
+            if (wingAnima != null && wingNames.Count > weaponIndex + 4)
             {
                 wingStandAnimaName = wingNames[weaponIndex];
                 wingSelectAnimaName = wingNames[weaponIndex + 4];
