@@ -587,7 +587,7 @@ public class UISkillItemDescription : MonoBehaviour
             Dictionary<int, int> randList = new Dictionary<int, int>();//能解锁的技能集合
             int randN = 0;
             int curSelectRoleIdInLogic = DataController.instance.CurSelectRoleIdInUI;
-            int role1 = role - (int)RoleTypeInUI.UIRT_SHELDON;
+            int role1 = role;
             // Icon of the slot opposite clicktoskillIndex, looked up for role1, so the reroll
             // cannot duplicate it.
             string oSkillName = clicktoskillIndex == 0 ? getSkillIconNameByType(LTUIInterface.instance.getHeroSkillType(role1, 1)) : getSkillIconNameByType(LTUIInterface.instance.getHeroSkillType(role1, 0)); ;
