@@ -47,7 +47,6 @@ public class UISkillUpdateProperty : MonoBehaviour {
 			if(LTUIInterface.instance.getState() == (int)UIState.EHeroSkill) {
 				if(TweenPositionOver) {
 					onBackToUpdatePropertyPanel(null);
-					MusicManager.self.PlayDialogOut_In();
 				}
 			}
 		}
