@@ -785,7 +785,7 @@ public class UIUpdateHero : MonoBehaviour
         }
         else
         {
-            curRoleId = 100 + UIconfig.RoleMax;
+            curRoleId = UIconfig.RoleMax;
             if (!lockitemClickplay)
                 StartCoroutine(waitForMusic(curRoleId));
             StartCoroutine("SwitchToNextGroup", -1);          //操作
@@ -957,7 +957,7 @@ public class UIUpdateHero : MonoBehaviour
                 StartCoroutine(waitForMusic(1));
             }
         }
-        updateItemClick(obj, 100);
+        updateItemClick(obj, 0);
     }
 
     public void onItem2Click(GameObject obj)
@@ -978,7 +978,7 @@ public class UIUpdateHero : MonoBehaviour
                 StartCoroutine(waitForMusic(2));
             }
         }
-        updateItemClick(obj, 101);
+        updateItemClick(obj, 1);
     }
 
     public void onItem3Click(GameObject obj)
@@ -999,7 +999,7 @@ public class UIUpdateHero : MonoBehaviour
                 StartCoroutine(waitForMusic(3));
             }
         }
-        updateItemClick(obj, 102);
+        updateItemClick(obj, 2);
     }
 
     public void onItem4Click(GameObject obj)
@@ -1020,7 +1020,7 @@ public class UIUpdateHero : MonoBehaviour
                 StartCoroutine(waitForMusic(4));
             }
         }
-        updateItemClick(obj, 103);
+        updateItemClick(obj, 3);
     }
 
     public void onItem5Click(GameObject obj)
@@ -1029,20 +1029,20 @@ public class UIUpdateHero : MonoBehaviour
         {
             return;
         }
-        if (heromusicid != 1)
+        if (heromusicid != 5)
         {
-            heromusicid = 1;
+            heromusicid = 5;
             lockitemClick = false;
         }
         if (!lockitemClick)
         {
             lockitemClick = true;
             {
-                StartCoroutine(waitForMusic(1));
+                StartCoroutine(waitForMusic(5));
 
             }
         }
-        updateItemClick(obj, 104);
+        updateItemClick(obj, 4);
     }
 
     #endregion
