@@ -51,10 +51,10 @@ public class UI_yijibiSha : MonoBehaviour
         GameObject Bi = YJBS_Obj.transform.FindChild("Bi").gameObject;
         GameObject Sha = YJBS_Obj.transform.FindChild("Sha").gameObject;
 
-        Vector3 p1 = Yi.transform.localPosition;
-        Vector3 p2 = Ji.transform.localPosition;
-        Vector3 p3 = Bi.transform.localPosition;
-        Vector3 p4 = Sha.transform.localPosition;
+        Vector3 p1 = Yi_p;
+        Vector3 p2 = Ji_p;
+        Vector3 p3 = Bi_p;
+        Vector3 p4 = Sha_p;
 
         Yi.transform.localScale = 5 * Vector3.one;
         Ji.transform.localScale = 5 * Vector3.one;
