@@ -602,6 +602,7 @@ public class UIgameEffect : MonoBehaviour {
 
         ChaseAfter_title.SetActive(false);
         ChaseAfter_kill.SetActive(false);
+        chasedistance = LTUIInterface.MaxChaseAfterdistance;
         checkChaseAfter_process(0, 100, true);
     }
 
