@@ -1,6 +1,6 @@
 /*
- * Lets the player edit their leaderboard nickname. The current name is read from the SDK once in
- * Awake and written into the input each time the panel is enabled. OnConfirm checks for a
+ * Lets the player edit their leaderboard nickname. The current name is read from the SDK each time
+ * the panel is enabled and written into the input. OnConfirm checks for a
  * connection, shows a waiting notice and submits the name. UpdateName gets the result either from
  * the SDK callback or directly when the request could not start. On success it hides this panel
  * and asks the rank panel to reload.
@@ -34,6 +34,7 @@ public class UpdateNicknameUI : MonoBehaviour {
 	// Use this for initialization
 	void OnEnable () 
 	{
+		nickName = AldeniaManager.instance.aldeniaSDK.getNickName();
 		if(nickName != "")
 		{
 			input.text = nickName;
