@@ -192,7 +192,7 @@ public class WeaponConfig {
     }
 
     public static WeaponUpgradeResult UpgradeWeapon(WeaponID weaponId, bool unlock, int levelUp = 1) {
-        WeaponUpgradeResult ret;
+        WeaponUpgradeResult ret = WeaponUpgradeResult.UNKOWN;
         WeaponProperty vo = getWeaponVO((int)weaponId);
 
         if (null != vo)
@@ -213,7 +213,7 @@ public class WeaponConfig {
                 lVo.Save();
             }
 
-            ret = WeaponUpgradeResult.SUCCESS;
+            if (ret != WeaponUpgradeResult.SUCCESS_AND_LEVELUP) ret = WeaponUpgradeResult.SUCCESS;
             mWeaponUpgradeEvent.weaponId = weaponId;
             GameEventDispatcher.dispatcherEvent("WeaponUpgradeEvent", mWeaponUpgradeEvent);
 
@@ -233,7 +233,7 @@ public class WeaponConfig {
 
             for (int i = 0; i < len; i++)
             {
-                WeaponLevelProperty lVo = getWeaponLevelInfo(weaponId, lInfoIds[i]);
+                WeaponLevelProperty lVo = weaponLevelInfos[lInfoIds[i]];
                 //一键升级的时候升级次数等于大于总次数，和往常升级不一样啊
                 lVo.alreadyUpgradeTimes = lVo.upgradeTimes;
                 lVo.Save();
@@ -267,6 +267,7 @@ public class WeaponConfig {
 
     public static void checkWeapon(int weaponId) {
         WeaponProperty vo = getWeaponVO(weaponId);
+        int targetId = weaponId;
         bool hasPre;
         do
         {
@@ -287,6 +288,8 @@ public class WeaponConfig {
             }
         }while(hasPre);        
 
+        weaponId = targetId;
+        vo = getWeaponVO(weaponId);
         if(  ItemManager.instance.GetItem(weaponId).Count > 0 )
         {
             if (vo != null && vo.GetLevel() <= 0)
@@ -338,7 +341,7 @@ public class WeaponConfig {
             wVo = getWeaponVO(wVo.nextLevelWeaponId);
             if (WeaponCount <= len)
             {
-                UnityEngine.Debug.LogError("CHECK IS Error : " + wVo.weaponId + "__" + wVo);
+                UnityEngine.Debug.LogError("CHECK IS Error : " + (wVo != null ? wVo.weaponId.ToString() : "null") + "__" + wVo);
                 break;
             }
         }
