@@ -39,7 +39,7 @@ public class ScrollObject : MonoBehaviour {
         }
         else if (transform.localPosition.y < -maxHight)
         {
-            targetPos.y = maxHight;
+            targetPos.y = -maxHight;
         }
     }
 
