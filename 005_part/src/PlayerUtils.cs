@@ -121,7 +121,9 @@ public class PlayerUtils {
     /// <returns></returns>
     public static int GetInt(string key,int defaultValue = 0) {
         int ret = defaultValue;
-        int.TryParse(MD5Code.Decode(PlayerPrefs.GetString(GetKey(key), MD5Code.Encode(defaultValue.ToString()))), out ret);
+        if(!int.TryParse(MD5Code.Decode(PlayerPrefs.GetString(GetKey(key), MD5Code.Encode(defaultValue.ToString()))), out ret)) {
+            ret = defaultValue;
+        }
         return ret;
     }
 
@@ -132,7 +134,9 @@ public class PlayerUtils {
 
     public static float GetFloat(string key,float defaultValue) {
         float ret = defaultValue;
-        float.TryParse(MD5Code.Decode(PlayerPrefs.GetString(GetKey(key), MD5Code.Encode(defaultValue.ToString()))), out ret);
+        if(!float.TryParse(MD5Code.Decode(PlayerPrefs.GetString(GetKey(key), MD5Code.Encode(defaultValue.ToString()))), out ret)) {
+            ret = defaultValue;
+        }
         return ret;
     }
 
