@@ -21,7 +21,7 @@ public class LocalizeManager
         localizes.Add(localize);
 
         localize = new Localize();
-        localize.channel = "999999";
+        localize.channel = DefaultChannel;
         localize.items = new List<LocalizeItem>();
         localize.items.Add(new LocalizeItem());
         localize.items.Add(new LocalizeItem());
@@ -51,7 +51,7 @@ public class LocalizeManager
                 {
                     LocalizeItem item = temp.items[j];
 
-                    if (!items.Contains(item.key))
+                    if (!string.IsNullOrEmpty(item.key) && !items.Contains(item.key))
                     {
                         items.Add(item.key);
                     }
