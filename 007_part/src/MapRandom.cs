@@ -249,6 +249,7 @@ public class MapRandom : MonoBehaviour
     public MapConfig SkipMap(int skipNum)
     {
         SceneMapId += skipNum;
+        if (skipNum != 0) ArrayMapId = 0;
         return GetNextMapContent();
 
     }
@@ -264,6 +265,7 @@ public class MapRandom : MonoBehaviour
     public void ResetMapRandom()
     {
         SceneMapId = 0;
+        ArrayMapId = 0;
         SceneID = 1;
         for (int i = 0; i < sceneLoopCount.Length; i++)
         {
