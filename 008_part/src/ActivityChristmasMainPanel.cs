@@ -290,6 +290,7 @@ public class ActivityChristmasMainPanel : MonoBehaviour
                 SpineTree.gameObject.SetActive(true);
                 SpineTree.AnimationName = state3;
                 SpineTree.Update();
+                valueMark = growthValue[growthValue.Length - 1];
                 ShowShakeState();
             }
         }
@@ -593,8 +594,8 @@ public class ActivityChristmasMainPanel : MonoBehaviour
                 fFocusCurrAdd -= fStep;
                 if (fFocusCurrAdd <= 0 || fValueAfterMinus <= 0)
                 {
-                    UpdateCursorValid();
                     spFocusCurrBar.fillAmount = fValueAfterMinus;
+                    UpdateCursorValid();
                     if (spFocusCurrBar.fillAmount <= 0 && Mngr.nCurrTreePower <= 0)
                     {
                         spFocusCurrBar.fillAmount = 0f;
