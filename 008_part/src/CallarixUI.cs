@@ -369,7 +369,7 @@ public class CallarixUI :ModelLevel_Gamelevel {
 		bool isSpecialGame = GameDataManager.getVali(G_DataType.PauseScene, false)>0;
 		if(isSpecialGame)
 		{
-			if(levelId < Callarix_ReadDatas.self.callarixExclusiveDungeons.levelData.id)
+			if(levelId == Callarix_ReadDatas.self.callarixExclusiveDungeons.levelData.id)
 			{
 				completeExclusiveDungeons();
 			}
@@ -497,6 +497,7 @@ public class DatasClass
 		
 		giftInfos.Clear();
 		littleDatas.Clear();
+		dicActivityLevelVO.Clear();
 		bigDatas.Clear();
 		levelSpecialData.Clear();
 	}
