@@ -67,9 +67,9 @@ public class Callarix_Exclusive_Reward
             }
             else
             {
-                // A text missing from the joined description so far closes the current group and
+                // A text missing from the description lines so far closes the current group and
                 // opens a new one. A text already contained stays in the current group.
-                if (description.IndexOf(descStrs[i]) < 0)
+                if (Array.IndexOf(description.Split('\n'), descStrs[i]) < 0)
                 {
                     //add
                     rewardItems.Add(keys, values);
