@@ -75,8 +75,7 @@ public class ConfigParser : MonoBehaviour {
 			{
 				Debug.Log("id : " + ids[j]);
 				int val = -1;
-				int.TryParse(ids[j],out val);
-				if(val >= 0)
+				if(int.TryParse(ids[j],out val) && val >= 0)
 				{
 					info.rewardIds.Add(val);
 				}
