@@ -358,6 +358,8 @@ public void OnStart() {
                 )
             {
                 showWindow = true;
+                CharacterConditionCheck = data.minRoleLevel > 0 && (mainWeapon.Count <= 0 || mainWeapon.Level < data.minRoleLevel);
+                subWeaponCheck = data.minWeaponLevel > 0 && (subWeapon == null || subWeapon.Count <= 0 || subWweaponLevel < data.minWeaponLevel);
             }
         }
 
@@ -484,6 +486,9 @@ public void OnStart() {
             else
             {
                 ModelLevel_ReadDatas.self.Data_interface.AddStars(addNum);
+                mUI.btnStar.gameObject.SetActive(true);
+                mUI.mUnlockInfo.rlContent.SetActive(false);
+                mUI.labButton.text = "挑 战";
             }
         }
         else
