@@ -362,6 +362,7 @@ public class GameLevelOverUI : MonoBehaviour
 		}else
 		{
             GameDataManager.setVal(G_DataType.CUR_STARS, 0);
+            curLevelStar = 0;
             isAlreadyComplete = false;
 			result=false;
 	        AldeniaManager.instance.aldeniaSDK.ShowInitAdBuyPosition(5);
