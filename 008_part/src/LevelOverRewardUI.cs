@@ -97,9 +97,15 @@ public class LevelOverRewardUI : MonoBehaviour
         {
             anima.startIntro(false);
         }
-        // Real gifts show only the texture and leave the item row untouched.
+        // Real gifts show only the texture and hide the item row.
         if (RewardType.TypeRealGift == rwdType)
+        {
+            for (int i = 0; i < scripts.Count; i++)
+            {
+                scripts[i].gameObject.SetActive(false);
+            }
             return;
+        }
         int itemCount = rewards.Count;
 
         // A pool larger than this reward list is thrown away and rebuilt. Destroy takes effect
