@@ -255,7 +255,7 @@ public class ModelLevel_GameOver : MonoBehaviour {
         targetTips = "";
         for (int i = 0; i < tips.Length - 1; i++)
         {
-            targetTips += tips[i];
+            targetTips += (i > 0 ? "," : "") + tips[i];
         }
         target.text = targetTips;
 
