@@ -888,9 +888,9 @@ public class ModelLevel_Gamelevel : MonoBehaviour
             lastLevel = ModelLevel_ReadDatas.Alldata.lastLevelIndex();
         if (isFirstEnter)//第一次进来，需要跳转页面
         {
-            // This assumes 20 levels per chapter: for example, lastLevel 45 gives chapter 45 / 20
-            // + 1 = 3; TrueRefresh may still replace it with GetNowChapter.
-            chapterIndex = lastLevel / 20 + 1;
+            // This assumes 20 levels per chapter: for example, lastLevel 45 gives chapter (45 - 1)
+            // / 20 + 1 = 3; TrueRefresh may still replace it with GetNowChapter.
+            chapterIndex = (lastLevel - 1) / 20 + 1;
         }
 
         TrueRefresh();
