@@ -98,12 +98,16 @@ public class ModelLevel_ReadDatas: MonoBehaviour
         {
             Alldata.bigDatas.Clear();
             Alldata.bigLevelShowDatas.Clear();
+            Alldata.littleDatas.Clear();
+            Alldata.littleLevelShowDatas.Clear();
+            Alldata.littleLevelHideDatas.Clear();
             onLoadBigLevelResult();
         }
         else if (cfgName == "littleLevel")
         {
             Alldata.littleDatas.Clear();
             Alldata.littleLevelShowDatas.Clear();
+            Alldata.littleLevelHideDatas.Clear();
             onLoadLittleLevelResult();
         }
 		else if (cfgName == "GiftConfig")
