@@ -64,7 +64,6 @@ public class NewLevel : MonoBehaviour
 		openNewLevelEffect.SetActive(false);
 		
 		levelId = id;
-		isShowFinger = false;
 		LittleLevelData data = ModelLevel_ReadDatas.Alldata.GetLittleLevelData(id);
 		 levelIdLabel.text = id.ToString();
 		if(data.LevelStatue == LockState.Close)
@@ -168,7 +167,7 @@ public class NewLevel : MonoBehaviour
 		{
 			UnityEngine.Debug.LogError("更改为显示"+levelId);
 			finger.SetActive(true);
-		}else if (finger.activeSelf)
+		}else if (!isShowFinger && finger.activeSelf)
 		{
 			finger.SetActive(false);
 		}
