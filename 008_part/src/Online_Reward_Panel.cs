@@ -18,6 +18,8 @@ public class Online_Reward_Panel : MonoBehaviour
 
     bool isUpdate = false;
     Online_Reward_Mananger manager;
+    List<Item> shownRewards;
+    List<Item> shownDoubleRewards;
 
     public GameObject objAndroidVideoBtn;
     public GameObject objIosVideoBtn;
@@ -63,7 +65,7 @@ public class Online_Reward_Panel : MonoBehaviour
             int getIndex = PlayerUtils.GetInt(Online_Reward_Mananger.GetTime()) + 1;
             if (getIndex > manager.rewardDatas.Count) getIndex = manager.rewardDatas.Count;
             manager.TrueGetNormalReward();
-            List<Item> rewards = manager.rewardDatas[getIndex - 1].getRewards();
+            List<Item> rewards = shownRewards ?? manager.rewardDatas[getIndex - 1].getRewards();
             GetRewards(rewards);
             RefreshRewards();
             AldeniaManager.instance.logSender.SendTmpLog(-115);
@@ -78,7 +80,7 @@ public class Online_Reward_Panel : MonoBehaviour
             int getIndex = PlayerUtils.GetInt(Online_Reward_Mananger.GetTime()) + 1;
             if (getIndex > manager.rewardDatas.Count) getIndex = manager.rewardDatas.Count;
             manager.TryeGetDoubleReward();
-            List<Item> rewards = manager.rewardDatas[getIndex - 1].getDoubleRewards();
+            List<Item> rewards = shownDoubleRewards ?? manager.rewardDatas[getIndex - 1].getDoubleRewards();
             GetRewards(rewards);
             RefreshDoubleGet();
             CheckPetFragment();
@@ -140,6 +142,7 @@ public class Online_Reward_Panel : MonoBehaviour
         int tiredCount = PlayerUtils.GetInt(Online_Reward_Mananger.GetTime());
         if (tiredCount >= manager.rewardDatas.Count) tiredCount = manager.rewardDatas.Count - 1;
         List<Item> rewards = manager.rewardDatas[tiredCount].getRewards();
+        shownRewards = rewards;
         for (int i = 0; i < normalRewards.Count; i++)
         {
             if (rewards.Count > i)
@@ -154,6 +157,7 @@ public class Online_Reward_Panel : MonoBehaviour
             }
         }
         rewards = manager.rewardDatas[tiredCount].getDoubleRewards();
+        shownDoubleRewards = rewards;
         for (int i = 0; i < doubleRewards.Count; i++)
         {
             if (rewards.Count > i)
@@ -240,7 +244,7 @@ public class Online_Reward_Panel : MonoBehaviour
                 int getIndex = PlayerUtils.GetInt(Online_Reward_Mananger.GetTime()) + 1;
                 if (getIndex > manager.rewardDatas.Count) getIndex = manager.rewardDatas.Count;
                 manager.TryeGetDoubleReward();
-                List<Item> rewards = manager.rewardDatas[getIndex - 1].getDoubleRewards();
+                List<Item> rewards = shownDoubleRewards ?? manager.rewardDatas[getIndex - 1].getDoubleRewards();
                 GetRewards(rewards);
                 CheckPetFragment();
 
@@ -292,7 +296,7 @@ public class Online_Reward_Panel : MonoBehaviour
             int getIndex = PlayerUtils.GetInt(Online_Reward_Mananger.GetTime()) + 1;
             if (getIndex > manager.rewardDatas.Count) getIndex = manager.rewardDatas.Count;
             manager.TryeGetDoubleReward();
-            List<Item> rewards = manager.rewardDatas[getIndex - 1].getDoubleRewards();
+            List<Item> rewards = shownDoubleRewards ?? manager.rewardDatas[getIndex - 1].getDoubleRewards();
             GetRewards(rewards);
             CheckPetFragment();
 
