@@ -233,6 +233,7 @@ public class SpecialLevel : MonoBehaviour {
     gasTween.ResetToBeginning();
     gasStation.SetActive(true);
     gasTween.PlayForward();
+    canClick = true;
   }
 
   public void RefreshGasStation() {
