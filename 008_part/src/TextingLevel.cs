@@ -79,6 +79,10 @@ public class TextingLevel : MonoBehaviour {
       angle = 180 + k;
     } else if (end.y < start.y && end.x < start.x) {
       angle = k;
+    } else if (end.x == start.x && end.y < start.y) {
+      angle = 90;
+    } else if (end.y == start.y && end.x < start.x) {
+      angle = 0;
     } else {
       angle = -90;
     }
