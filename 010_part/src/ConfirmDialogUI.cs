@@ -71,8 +71,9 @@ public class ConfirmDialogUI : MonoBehaviour
 		UIManager.instance.HidePanel("ConfirmDialogUI", false);
 		if (callback != null)
 		{
-			callback(param1: false);
+			CallBack_Void_B closeCallback = callback;
 			callback = null;
+			closeCallback(param1: false);
 		}
 	}
 }
