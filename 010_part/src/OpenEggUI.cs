@@ -128,6 +128,7 @@ public class OpenEggUI: MonoBehaviour {
 	void OnDisable(){
 		// Clearing the offer here keeps LateUpdate from showing it again until a first refresh
 		// picks it anew.
+		CancelInvoke("CheapBuyAniEnd");
 		m_CheapBuy = null;
 		CheapBuy_TenLianChou.cheapBuyObj.SetActive(false);
 		CheapBuy_DanChou.cheapBuyObj.SetActive(false);
