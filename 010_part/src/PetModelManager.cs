@@ -225,12 +225,14 @@ public class PetModelManager : MonoBehaviour
                         petGameModels.Add(pet.m_PetId, null);
                     }
                     petGameModels[pet.m_PetId] = m_PetAssetFromWWW.assetBundle.Load("Pet_Game_" + (pet.m_PetId + 1 - 31)) as GameObject;
+                    m_PetAssetFromWWW.assetBundle.Unload(false);
                 }
                 else
                 {
                     Debug.LogError("LoadFromCache ----->" + url + " Error. " + m_PetAssetFromWWW.error);
                     
                 }
+                m_PetAssetFromWWW.Dispose();
             }
         }
     }
@@ -241,6 +243,12 @@ public class PetModelManager : MonoBehaviour
 		GameEventDispatcher.dispatcherEvent(this, new PetModelDownloadEvent(petIdToNote));
     }
 
+    private IEnumerator NotePetDownloadFinishLater(int petId)
+    {
+        yield return new WaitForSeconds(0.5f);
+        GameEventDispatcher.dispatcherEvent(this, new PetModelDownloadEvent(petId));
+    }
+
 	//添加宠物ID参数，用于事件广播
     private int petIdToNote;
     private IEnumerator Download(Pet pet,CallBack_Void callback)
@@ -248,6 +256,7 @@ public class PetModelManager : MonoBehaviour
         String url = m_ServerURL + GetPetAssetBundleFileName(pet);
 
         m_PetAssetFromWWW = WWW.LoadFromCacheOrDownload(url, pet.m_Version);
+        WWW www = m_PetAssetFromWWW;
 
         yield return m_PetAssetFromWWW;
         try
@@ -258,8 +267,9 @@ public class PetModelManager : MonoBehaviour
                 petGameModels[pet.m_PetId] = m_PetAssetFromWWW.assetBundle.Load("Pet_Game_" + (pet.m_PetId + 1 - 31)) as GameObject;
                 
                 
+                www.assetBundle.Unload(false);
 				this.petIdToNote = pet.m_PetId;
-                Invoke("NotePetDownloadFinish", 0.5f);
+                StartCoroutine(NotePetDownloadFinishLater(pet.m_PetId));
             }
             else
             {
@@ -281,6 +291,8 @@ public class PetModelManager : MonoBehaviour
         }
         finally
         {
+            if (www != null)
+                www.Dispose();
             if(callback != null)
                 callback();
         }
@@ -298,7 +310,8 @@ public class PetModelManager : MonoBehaviour
         }
         PetManager pm = PetManager.SharedPetManager();
         Pet pet = pm.getPet((ItemID)petId);
-        yield return StartCoroutine(Download(pet, callback));
+        m_SingleDownloadRoutine = Download(pet, callback);
+        yield return StartCoroutine(m_SingleDownloadRoutine);
     }
 
     public void DownloadPetAsset(int petId, CallBack_Void callback)
@@ -314,12 +327,13 @@ public class PetModelManager : MonoBehaviour
         }
     }
 
+    private IEnumerator m_SingleDownloadRoutine;
     public void CancelDownLoadPetAsset()
     {
         if (m_PetAssetFromWWW != null)
         {
             m_PetAssetFromWWW.Dispose();
-            StopCoroutine("LoadPetAsset");
+            if (m_SingleDownloadRoutine != null) StopCoroutine(m_SingleDownloadRoutine);
         }
         Resources.UnloadUnusedAssets();
     }

@@ -75,6 +75,8 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		public Object Load(string name) { return Resources.Load(name); }
+
+		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
 	// Nothing is ever cached.
