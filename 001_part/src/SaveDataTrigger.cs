@@ -8,6 +8,9 @@ public class SaveDataTrigger : MonoBehaviour
 {
     void OnTriggerEnter(Collider collider)
     {
+        if (collider.GetComponentInParent<Player>() != Player.self)
+            return;
+
         int id = LevelManager.levelId;
 
         if (id == -1)
