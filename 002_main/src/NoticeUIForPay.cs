@@ -163,6 +163,10 @@ public class NoticeUIForPay : MonoBehaviour
             m_BuyItemId = -1;
 			UIMusicManager.instance.PlayButton();
 			UIManager.instance.HidePanel(Name);
+			if(mInf != null)
+				mInf.OnClosePanel(requestCode);
+			if(isCameraBack && RoleCamera.instance != null)
+				RoleCamera.instance.front(4);
 			this.cancelCallBack();
 		}
 		else
@@ -244,7 +248,7 @@ public class NoticeUIForPay : MonoBehaviour
 				{
 					this.objCancelBtn.SetActive(true);
 					this.objIosVideoBtn.SetActive(false);
-					this.objAndroidVideoBtn.SetActive(true);
+					this.objAndroidVideoBtn.SetActive(false);
 				}
 			}
 		}
