@@ -185,6 +185,8 @@ public class NoticeUI : MonoBehaviour
     {
         UIMusicManager.instance.PlayButton(true);
         UIManager.instance.HidePanel(Name, false);
+        if (isCameraBack && RoleCamera.instance != null)
+            RoleCamera.instance.front(4);
         if (mInf != null)
         {
             Debug.LogError("Notice UI : _____mInf");
