@@ -40,6 +40,11 @@ public class UIGameTools : MonoBehaviour
     private int combos = 0;
     private int hurtalphaTime = 0;
 
+    void OnEnable()
+    {
+        turialCantReset = false;
+    }
+
     // Use this for initialization
     void Start()
     {
@@ -197,7 +202,7 @@ public class UIGameTools : MonoBehaviour
                     attacktips[i].gameObject.SetActive(true);
                     wenbenDesc.SetActive(true);                                                        
                     GameObject obj = attacktips[i].transform.FindChild(particleName[role]).gameObject;
-                    if (obj != null && !obj.activeSelf)
+                    if (obj != null && !obj.activeSelf && !turialCantReset)
                     {
                         obj.SetActive(true);
                     }
