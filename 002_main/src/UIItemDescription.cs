@@ -732,7 +732,10 @@ public class UIItemDescription : MonoBehaviour
 
         if (currUIUpdateHero != null)
         {
-            currUIUpdateHero.gantanhao[ItemId].gameObject.SetActive(false);
+            for (int i = 0; i < 6; i++)
+            {
+                currUIUpdateHero.gantanhao[i].gameObject.SetActive(false);
+            }
         }
 
 
