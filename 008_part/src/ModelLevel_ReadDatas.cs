@@ -786,7 +786,7 @@ public class LittleLevelData
     private void Init()
     {
         int defaultItemId = -1;
-        int.TryParse(MD5Code.Decode(PlayerPrefs.GetString(getStateKey(this.id), MD5Code.Encode(defaultItemId.ToString()))), out defaultItemId);
+        if (!int.TryParse(MD5Code.Decode(PlayerPrefs.GetString(getStateKey(this.id), MD5Code.Encode(defaultItemId.ToString()))), out defaultItemId)) defaultItemId = -1;
         levelState = (LockState)defaultItemId;
 
         defaultItemId = 0;
