@@ -219,7 +219,7 @@ public class ModelLevel_LevelDesc : MonoBehaviour {
         string[] Target_Datas = target_str.Split(',');
         target_str = "";
         for (int i = 0;i < Target_Datas.Length - 1;i++) {
-            target_str += Target_Datas[i];
+            target_str += (i > 0 ? "," : "") + Target_Datas[i];
         }
         target.text = target_str;
 
