@@ -315,6 +315,14 @@ public class NewLevel : MonoBehaviour
 		else if (end.y < start.y && end.x < start.x)
 		{
 			angle = tanAngle;
+		}
+		else if (end.x == start.x && end.y < start.y)
+		{
+			angle = 90.0f;
+		}
+		else if (end.y == start.y && end.x < start.x)
+		{
+			angle = 0.0f;
 		}else
 		{
 			angle = -90.0f;
