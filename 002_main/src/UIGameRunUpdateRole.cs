@@ -47,7 +47,6 @@ public class UIGameRunUpdateRole : MonoBehaviour
                 if (TweenPositionOver == true)
                 {
                     onClose(null);
-                    MusicManager.self.PlayDialogOut_In();
                 }                
             }
         }

@@ -148,7 +148,6 @@ public class UISkillItemDescription : MonoBehaviour
 				if (TweenPositionOver == true)
 				{
 					onBackToUpdateHeroPanel(null);
-					MusicManager.self.PlayDialogOut_In();
 				}
 			}
         }

@@ -37,7 +37,6 @@ public class UIUpdateRoleProperty : MonoBehaviour {
                 if (TweenPositionOver)
                 {
                     onBackToUpdatePropertyPanel(null);
-                    MusicManager.self.PlayDialogOut_In();
                 }
             }
 
