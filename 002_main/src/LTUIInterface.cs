@@ -17,7 +17,7 @@ public class LTUIInterface : MonoBehaviour
 	public const int MaxLevel = 5;
 	public const int MaxSkillLevel = 2;
 	private int distance = 0;
-	public bool IsMute = false;
+	public bool IsSoundOn = false;
 	
 	private int[,,] heromission = {
 									{{1000,-1},{-1,-1},{-1,-1},{-1,-1},{-1,-1},{-1,-1}},
@@ -151,7 +151,7 @@ public class LTUIInterface : MonoBehaviour
 	// Use this for initialization
 	void Start () {
  
-		IsMute = PaymentManager.instance.paymentSdk.isMusic();
+		IsSoundOn = PaymentManager.instance.paymentSdk.isMusic();
  
  
 		if( getHeroLevel(100) <= 0)

@@ -22,7 +22,7 @@ public class MusicManager : MonoBehaviour {
     }
 	public void PlayDialogOut_In()
 	{
-        if (LTUIInterface.instance.IsMute)
+        if (LTUIInterface.instance.IsSoundOn)
         {
             this.audio.Stop();
             this.audio.clip = dialogOut_In;
@@ -33,7 +33,7 @@ public class MusicManager : MonoBehaviour {
     
 	public void playButtonClick()
 	{
-        if (LTUIInterface.instance.IsMute == false)
+        if (LTUIInterface.instance.IsSoundOn == false)
             return;
         
 		this.audio.Stop();
@@ -43,7 +43,7 @@ public class MusicManager : MonoBehaviour {
 
 	public void PlayPlayerChoose(int heroId)
 	{
-        if (LTUIInterface.instance.IsMute == false)
+        if (LTUIInterface.instance.IsSoundOn == false)
             return;
 		switch (heroId)
 		{
@@ -82,7 +82,7 @@ public class MusicManager : MonoBehaviour {
 
 	public void PlayWelcomeToDota()
 	{
-        if (LTUIInterface.instance.IsMute == false)
+        if (LTUIInterface.instance.IsSoundOn == false)
             return;
 		this.audio.Stop();
 		this.audio.clip = this.welcometoDOta;
@@ -91,7 +91,7 @@ public class MusicManager : MonoBehaviour {
 
 	public void PlayChooseHero()
 	{
-        if (LTUIInterface.instance.IsMute == false)
+        if (LTUIInterface.instance.IsSoundOn == false)
             return;
 		this.audio.Stop();
 		this.audio.clip = chooseHero;
@@ -100,7 +100,7 @@ public class MusicManager : MonoBehaviour {
 
 	public void PlayGame()
 	{
-        if (LTUIInterface.instance.IsMute == false)
+        if (LTUIInterface.instance.IsSoundOn == false)
             return;
 		this.audio.Stop();
 		this.audio.clip = startgame;
@@ -111,7 +111,7 @@ public class MusicManager : MonoBehaviour {
 
     public void PlayGameInfoMusic( int index )
     {
-       if (LTUIInterface.instance.IsMute == false)
+       if (LTUIInterface.instance.IsSoundOn == false)
            return;
         int heroID = DataController.instance.CurSelectRoleIdInUI;
         int realHeroID = heroID - 100;

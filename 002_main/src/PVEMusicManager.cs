@@ -27,7 +27,7 @@ public class PVEMusicManager : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-	    if(LTUIInterface.instance.IsMute)
+	    if(LTUIInterface.instance.IsSoundOn)
 	    {
 	        if (bg != null)
 	        {
@@ -67,7 +67,7 @@ public class PVEMusicManager : MonoBehaviour
             source = audio;
         }
 
-        if (LTUIInterface.instance.IsMute && clip != null)
+        if (LTUIInterface.instance.IsSoundOn && clip != null)
         {
             source.clip = clip;
             source.Play();

@@ -386,7 +386,7 @@ public class SelectModePanel : MonoBehaviour
     void showSettings(bool forceHide)
     {
         UIMusicManager.instance.PlayButton(true);
-        spMusic.spriteName = LTUIInterface.instance.IsMute ? "main_music" : "main_unmusic";
+        spMusic.spriteName = LTUIInterface.instance.IsSoundOn ? "main_music" : "main_unmusic";
        
 
         int iLength = buttonAnimas.Length;
@@ -434,10 +434,10 @@ public class SelectModePanel : MonoBehaviour
     {
         UIMusicManager.instance.PlayButton(true);
 
-        LTUIInterface.instance.IsMute = !LTUIInterface.instance.IsMute;
+        LTUIInterface.instance.IsSoundOn = !LTUIInterface.instance.IsSoundOn;
         MusicManager.self.playButtonClick();
 
-        if (LTUIInterface.instance.IsMute)
+        if (LTUIInterface.instance.IsSoundOn)
         { 
             UILoopMusicManager.self.PlayUIBackMusic();
         }
@@ -446,7 +446,7 @@ public class SelectModePanel : MonoBehaviour
             UILoopMusicManager.self.PauseUIBackMusic();
         }
 
-        spMusic.spriteName = LTUIInterface.instance.IsMute ? "main_music" : "main_unmusic";
+        spMusic.spriteName = LTUIInterface.instance.IsSoundOn ? "main_music" : "main_unmusic";
     }
 
     [ContextMenu("测试广告移位")]
@@ -483,8 +483,8 @@ public class SelectModePanel : MonoBehaviour
     {
         UIMusicManager.instance.PlayButton(true);
 
-        LTUIInterface.instance.IsMute = !LTUIInterface.instance.IsMute;
-        if (LTUIInterface.instance.IsMute)
+        LTUIInterface.instance.IsSoundOn = !LTUIInterface.instance.IsSoundOn;
+        if (LTUIInterface.instance.IsSoundOn)
         {
             UIBgMusicManager.instance.Play(true);
         }
@@ -494,7 +494,7 @@ public class SelectModePanel : MonoBehaviour
 
             UIMusicManager.instance.Stop();
         }
-        spMusic.spriteName = LTUIInterface.instance.IsMute ? "main_music" : "main_unmusic";
+        spMusic.spriteName = LTUIInterface.instance.IsSoundOn ? "main_music" : "main_unmusic";
     }
 
     public void OnClickMoreGame()

@@ -16,7 +16,7 @@ public class UIBgMusicManager : MonoBehaviour {
 
     public void Play(bool menu)
     {
-        if (LTUIInterface.instance.IsMute)
+        if (LTUIInterface.instance.IsSoundOn)
         {
             if (menu)
             {
@@ -35,7 +35,7 @@ public class UIBgMusicManager : MonoBehaviour {
 
     public void PlayLuckComeBgMusic(bool play = true)
     {
-        if (LTUIInterface.instance.IsMute)
+        if (LTUIInterface.instance.IsSoundOn)
         {
             if (play)
             {

@@ -1,6 +1,6 @@
 /*
  * Stores itself in a static field in Start so other code can control the menu music on this
- * object's AudioSource; play, replay and stop act only when IsMute is true, while pause always
+ * object's AudioSource; play, replay and stop act only when IsSoundOn is true, while pause always
  * acts.
  */
 using UnityEngine;
@@ -15,8 +15,8 @@ public class UILoopMusicManager : MonoBehaviour {
 	}
 
     public void PlayUIBackMusic() {
-        Debug.Log(LTUIInterface.instance.IsMute + "__" + audio.name);
-        if (LTUIInterface.instance.IsMute) {
+        Debug.Log(LTUIInterface.instance.IsSoundOn + "__" + audio.name);
+        if (LTUIInterface.instance.IsSoundOn) {
             // Loop is set before Play so the music repeats until it is paused or stopped.
             audio.loop = true;
             audio.Play();
@@ -28,13 +28,13 @@ public class UILoopMusicManager : MonoBehaviour {
     }
 
     public void ReplayUIBackMusic() {
-        if (LTUIInterface.instance.IsMute) {
+        if (LTUIInterface.instance.IsSoundOn) {
             audio.Play();
         }
     }
 
     public void StopUIBackMusic() {
-        if (LTUIInterface.instance.IsMute) {
+        if (LTUIInterface.instance.IsSoundOn) {
             audio.Stop();
         }
     }

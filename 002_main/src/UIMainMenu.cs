@@ -52,9 +52,9 @@ public class UIMainMenu : MonoBehaviour {
 
 	void Start () {
         UISprite musicbackground = this.transform.FindChild("topleft/btns/setting/musicbtn/Background").GetComponent<UISprite>();
-        // Uses the same sprite choice for IsMute as onClickMusic, so the button matches the stored
-        // mute flag from the first frame.
-        musicbackground.spriteName = LTUIInterface.instance.IsMute ? "main_music" : "main_unmusic";
+        // Uses the same sprite choice for IsSoundOn as onClickMusic, so the button matches the stored
+        // sound flag from the first frame.
+        musicbackground.spriteName = LTUIInterface.instance.IsSoundOn ? "main_music" : "main_unmusic";
 
 		MusicManager.self.PlayWelcomeToDota();
 
@@ -417,10 +417,10 @@ public class UIMainMenu : MonoBehaviour {
 
     public void onClickMusic(GameObject obj)
     {
-        LTUIInterface.instance.IsMute = !LTUIInterface.instance.IsMute;
+        LTUIInterface.instance.IsSoundOn = !LTUIInterface.instance.IsSoundOn;
         MusicManager.self.playButtonClick();
 
-        if (LTUIInterface.instance.IsMute)
+        if (LTUIInterface.instance.IsSoundOn)
         {
             UILoopMusicManager.self.PlayUIBackMusic();
         }else
@@ -431,7 +431,7 @@ public class UIMainMenu : MonoBehaviour {
 
         // The clicked object must have a child named "Background" holding a UISprite.
         UISprite curSprite = obj.transform.FindChild("Background").GetComponent<UISprite>();
-        curSprite.spriteName = LTUIInterface.instance.IsMute ? "main_music" : "main_unmusic"; 
+        curSprite.spriteName = LTUIInterface.instance.IsSoundOn ? "main_music" : "main_unmusic"; 
 
         Debug.Log("onClickMusic");
     }

@@ -500,7 +500,7 @@ public class UIMusicManager : MonoBehaviour {
         (this.audio as AudioSource).Stop();
         if ( !bTruePlayOrFalseStop ) return;
 
-        if (null != clip && LTUIInterface.instance.IsMute)
+        if (null != clip && LTUIInterface.instance.IsSoundOn)
         {
             this.audio.clip = clip;
             this.audio.Play();

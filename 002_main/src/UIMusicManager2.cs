@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The second sound-effect player of the menus, beside UIMusicManager: the cheap-offer button,
 /// the lucky-star animation and the ten-draw start. Like UIMusicManager it plays only when the
-/// sound is on (LTUIInterface.IsMute is true when sound is on).
+/// sound is on (LTUIInterface.IsSoundOn).
 /// </summary>
 public class UIMusicManager2 : MonoBehaviour
 {
@@ -29,7 +29,7 @@ public class UIMusicManager2 : MonoBehaviour
         (this.audio as AudioSource).Stop();
         if (!bTruePlayOrFalseStop) return;
 
-        if (null != clip && LTUIInterface.instance.IsMute)
+        if (null != clip && LTUIInterface.instance.IsSoundOn)
         {
             this.audio.clip = clip;
             this.audio.Play();

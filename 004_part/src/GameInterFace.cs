@@ -221,8 +221,8 @@ public class GameInterface : IGameInterface
     }
     public bool IsOpenMusic()
     {
-        // Returns the IsMute flag unchanged, so the result is true exactly when IsMute is true.
-        return LTUIInterface.instance.IsMute;
+        // Returns the IsSoundOn flag unchanged, so the result is true exactly when IsSoundOn is true.
+        return LTUIInterface.instance.IsSoundOn;
     }
     public void ResetDatas()
     {

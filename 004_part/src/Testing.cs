@@ -61,9 +61,9 @@ public class Testing : MonoBehaviour
     [ContextMenu("关闭音乐")]
     public void CloseMusic()
     {
-        LTUIInterface.instance.IsMute = false;
+        LTUIInterface.instance.IsSoundOn = false;
 
-        if (LTUIInterface.instance.IsMute)
+        if (LTUIInterface.instance.IsSoundOn)
         {
             UIBgMusicManager.instance.Play(true);
         }
