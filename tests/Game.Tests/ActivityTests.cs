@@ -175,5 +175,29 @@ public class ActivityTests
 			if (ItemManager.instance.GetItem(weapon).Count <= 0) ItemManager.instance.AddItem(weapon, 1);
 		DataController.instance.InitUserData((int)ItemID.ROLE1);
 		Assert.True(CallarixUI.enterExclusive(dungeon));
+
+		// Level 2 of the map won with three stars, then the mission started and lost: the mission is
+		// not done, and the panel offers it again.
+		DataController.instance.CurSelectGameMode = GameMode.Adventure;
+		ModelLevel_Gamelevel.Show(false);
+		GameDataManager.setVal(G_DataType.LEVELID, 1);
+		GameDataManager.setVal(G_DataType.TYPE_HEART, 3);
+		GameConfig.gameInterface.ShowGameSuccessPanel();
+		host.Wait(2f);
+		host.Run("tap LevelOverRewardUI.OnCollect");
+		UIManager.instance.HidePanel("GameLevelOverPanel");
+		host.Run("tap CallarixManager.OnClickOpenCallarix");
+		host.Run("tap Callarix_Mission.OnClickEnterMission");
+		UIManager.instance.HidePanel("GameLevelDescPanel", false);
+		GameDataManager.setVal(G_DataType.LEVELID, 0);
+		GameDataManager.setVal(G_DataType.END_RESULT, 0);
+		GameLevelOverUI.Show();
+		host.Wait(1f);
+		UIManager.instance.HidePanel("GameLevelOverPanel");
+		host.Run("tap Callarix_Mission.OnClickEnterMission");
+		Assert.Contains("labTitle label=\"Exclusive mission 1\"", host.Show("GameLevelDescPanel"));
+		host.Run("tap GameLevelDescUI.OnClose");
+		host.Run("tap CallarixPanel.OnClickClose");
+		UIManager.instance.HidePanel(ModelLevel_Gamelevel.Name, false);
 	}
 }
