@@ -171,6 +171,10 @@ public class NoticeUI : MonoBehaviour
             m_BuyItemId = -1;
             UIMusicManager.instance.PlayButton(true);
             UIManager.instance.HidePanel(Name, true);
+            if (mInf != null)
+                mInf.OnClosePanel(requestCode);
+            if (isCameraBack && RoleCamera.instance != null)
+                RoleCamera.instance.front(4);
             cancelCallBack();
         }
         else
@@ -181,6 +185,8 @@ public class NoticeUI : MonoBehaviour
     {
         UIMusicManager.instance.PlayButton(true);
         UIManager.instance.HidePanel(Name, false);
+        if (isCameraBack && RoleCamera.instance != null)
+            RoleCamera.instance.front(4);
         if (mInf != null)
         {
             Debug.LogError("Notice UI : _____mInf");
@@ -234,7 +240,7 @@ public class NoticeUI : MonoBehaviour
                 {
                     objCancelBtn.SetActive(true);
                     objIosVideoBtn.SetActive(false);
-                    objAndroidVideoBtn.SetActive(true);
+                    objAndroidVideoBtn.SetActive(false);
                 }
             }
         }

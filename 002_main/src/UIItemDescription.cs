@@ -127,7 +127,6 @@ public class UIItemDescription : MonoBehaviour
                 if (TweenPositionOver)
                 {
                     onBackToUpdatePropertyPanel(null);
-                    MusicManager.self.PlayDialogOut_In();
                 }
             }
 	    }
@@ -733,7 +732,10 @@ public class UIItemDescription : MonoBehaviour
 
         if (currUIUpdateHero != null)
         {
-            currUIUpdateHero.gantanhao[ItemId].gameObject.SetActive(false);
+            for (int i = 0; i < 6; i++)
+            {
+                currUIUpdateHero.gantanhao[i].gameObject.SetActive(false);
+            }
         }
 
 

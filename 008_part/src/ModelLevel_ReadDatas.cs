@@ -98,12 +98,16 @@ public class ModelLevel_ReadDatas: MonoBehaviour
         {
             Alldata.bigDatas.Clear();
             Alldata.bigLevelShowDatas.Clear();
+            Alldata.littleDatas.Clear();
+            Alldata.littleLevelShowDatas.Clear();
+            Alldata.littleLevelHideDatas.Clear();
             onLoadBigLevelResult();
         }
         else if (cfgName == "littleLevel")
         {
             Alldata.littleDatas.Clear();
             Alldata.littleLevelShowDatas.Clear();
+            Alldata.littleLevelHideDatas.Clear();
             onLoadLittleLevelResult();
         }
 		else if (cfgName == "GiftConfig")
@@ -782,7 +786,7 @@ public class LittleLevelData
     private void Init()
     {
         int defaultItemId = -1;
-        int.TryParse(MD5Code.Decode(PlayerPrefs.GetString(getStateKey(this.id), MD5Code.Encode(defaultItemId.ToString()))), out defaultItemId);
+        if (!int.TryParse(MD5Code.Decode(PlayerPrefs.GetString(getStateKey(this.id), MD5Code.Encode(defaultItemId.ToString()))), out defaultItemId)) defaultItemId = -1;
         levelState = (LockState)defaultItemId;
 
         defaultItemId = 0;
