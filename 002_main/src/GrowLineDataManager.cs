@@ -124,12 +124,9 @@ public class GrowLineDataManager : MonoBehaviour
             else
             {
                 DicLevelExpVO.Clear();
-                if (0 == DicLevelExpVO.Count)
+                for (int i = 0; i < listGrowData_LevelExpVO.Count; i++)
                 {
-                    for (int i = 0; i < listGrowData_LevelExpVO.Count; i++)
-                    {
-                        DicLevelExpVO.Add(listGrowData_LevelExpVO[i].Level,listGrowData_LevelExpVO[i]);
-                    }
+                    DicLevelExpVO.Add(listGrowData_LevelExpVO[i].Level,listGrowData_LevelExpVO[i]);
                 }
             }
         }
@@ -144,12 +141,9 @@ public class GrowLineDataManager : MonoBehaviour
             else
             {
                 DicPassedLevelExpVO.Clear();
-                if (0 == DicPassedLevelExpVO.Count)
+                for (int i = 0; i < listGrowData_PassedLevelExpVO.Count; i++)
                 {
-                    for (int i = 0; i < listGrowData_PassedLevelExpVO.Count; i++)
-                    {
-                        DicPassedLevelExpVO.Add(listGrowData_PassedLevelExpVO[i].PassLevel, listGrowData_PassedLevelExpVO[i]);
-                    }
+                    DicPassedLevelExpVO.Add(listGrowData_PassedLevelExpVO[i].PassLevel, listGrowData_PassedLevelExpVO[i]);
                 }
             }
         }
