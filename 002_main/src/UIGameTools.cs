@@ -94,8 +94,7 @@ public class UIGameTools : MonoBehaviour
                 Transform operateTrail = effectionParent.transform.FindChild(heroname);
                 if (null != operateTrail)
                 {
-                    GameObject operateTrailObj = operateTrail.gameObject;
-                    LTUIInterface.instance.setoperateEffectionObj(operateTrailObj);
+                    LTUIInterface.instance.setoperateEffectionObj(operateTrail.gameObject);
                 }
             }
         }
