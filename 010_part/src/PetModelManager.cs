@@ -238,19 +238,12 @@ public class PetModelManager : MonoBehaviour
     }
 
     //宠物模型包下载完成后发送该事件
-    private void NotePetDownloadFinish()
-    {
-		GameEventDispatcher.dispatcherEvent(this, new PetModelDownloadEvent(petIdToNote));
-    }
-
-    private IEnumerator NotePetDownloadFinishLater(int petId)
+    private IEnumerator NotePetDownloadFinish(int petId)
     {
         yield return new WaitForSeconds(0.5f);
-        GameEventDispatcher.dispatcherEvent(this, new PetModelDownloadEvent(petId));
+		GameEventDispatcher.dispatcherEvent(this, new PetModelDownloadEvent(petId));
     }
 
-	//添加宠物ID参数，用于事件广播
-    private int petIdToNote;
     private IEnumerator Download(Pet pet,CallBack_Void callback)
     {
         String url = m_ServerURL + GetPetAssetBundleFileName(pet);
@@ -268,8 +261,7 @@ public class PetModelManager : MonoBehaviour
                 
                 
                 www.assetBundle.Unload(false);
-				this.petIdToNote = pet.m_PetId;
-                StartCoroutine(NotePetDownloadFinishLater(pet.m_PetId));
+                StartCoroutine(NotePetDownloadFinish(pet.m_PetId));
             }
             else
             {
