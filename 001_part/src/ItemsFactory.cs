@@ -15,9 +15,9 @@ public class ItemsFactory : MonoBehaviour
 {
 	/// <summary>
 	/// Sizes both arrays, which are indexed by casting an ItemType to int. Any ItemType whose int
-	/// value is 7 or more would throw when it is used here.
+	/// value is 8 or more would throw when it is used here.
 	/// </summary>
-	public const int ITEM_COUNT = 7;
+	public const int ITEM_COUNT = 8;
 	
 	private float[] itemLastTime = new float[ITEM_COUNT];// 道具使用的剩余时间
 	public GameObject[] models = new GameObject[ITEM_COUNT];

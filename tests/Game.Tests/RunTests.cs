@@ -50,11 +50,13 @@ public class RunTests
 	{
 		string output = Play.Run(Start + Tutorial + "wait 1\nshow btnProp3/Label\ntap GameRunUI.OnClickShield\nshow btnProp3/Label\ntap ItemsFactory.GetItemValue ITEM_PROTECT\n"
 			+ "tap GameRunUI.OnClickShield\nshow NoticeBuyPropUI/labPrice\ntap NoticeBuyPropUI.OnClose\n"
-			+ "key Keypad1\ntap ItemsFactory.GetItemValue ITEM_DOUBLEATTACK\nwait 0.8\nkey Alpha1\nwait 2\nshow labKiller\nquit\n", Play.NewDataDir());
+			+ "key Keypad1\ntap ItemsFactory.GetItemValue ITEM_DOUBLEATTACK\nwait 0.8\nkey Alpha1\nwait 2\nshow labKiller\ntap ItemsFactory.UseItem ITEM_ADDBLOOD 3\nquit\n", Play.NewDataDir());
 		Assert.Equal(new[] { 1, 0 }, Regex.Matches(output, "Label label=\"x(\\d+)\"").Select(m => int.Parse(m.Groups[1].Value)));
 		// The shield's 10 s and the grow line's first 1 %; the double attack's key gives its 10 s.
 		Assert.Equal(new[] { "10.1", "10" }, Regex.Matches(output, "tapped ItemsFactory.GetItemValue = (.*)\n").Select(m => m.Groups[1].Value));
 		Assert.Equal(new[] { 1 }, Shown(output, "labKiller"));
+		// A healing pickup, the last item type, has its own timer.
+		Assert.Contains("tapped ItemsFactory.UseItem = True", output);
 		// None left, the shield's offer: five at its pay row's 10 diamonds each.
 		Assert.Equal(new[] { 50 }, Shown(output, "labPrice"));
 		Assert.DoesNotContain("Exception", output);
