@@ -7,6 +7,7 @@ public class SkillGiant : MonoBehaviour
     public float duration;
     public void OnStart(float duration, bool isFollowMan)
     {
+        this.duration = duration;
         if (Player.self.isEnemyRoadTouchMode)
         {
             this.enemyLevel.OnStart(duration, isFollowMan);
