@@ -103,8 +103,8 @@ public class SmallPlane : MonoBehaviour
     public void SetStartPosition(Vector3 startPosition, bool isSlowly)
     {
         this.startPosition = startPosition;
-        endPosition = RandomPosition();
         curTotalTime = isSlowly ? totalTime * 2 : totalTime;
+        endPosition = RandomPosition();
         ani.gameObject.SetActive(true);
         deadEffect.SetActive(false);
         curTime = 0;
