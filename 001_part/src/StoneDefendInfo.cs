@@ -24,10 +24,10 @@ public class StoneDefendInfo  {
         if(curEnemyCount<maxEnemyCount){
             curEnemyCount++;
             if(curEnemyCount==maxEnemyCount){
-                ResetEnemyRange();
                 if(rangeIndex<enemyRange.Length-1){
                     rangeIndex++;
                 }
+                ResetEnemyRange();
                 return true;
             }
         }
