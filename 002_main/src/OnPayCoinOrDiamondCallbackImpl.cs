@@ -20,13 +20,13 @@ public class OnPayCoinOrDiamondCallbackImpl : OnCostCurrencyListener
 
         if (DataController.IsIos )
         {
-            NoticeUI.Is_BuyCoinAndDiamond = true;
-            NoticeUI.m_BuyItemId = (int)itemId;
+            NoticeUIForPay.Is_BuyCoinAndDiamond = true;
+            NoticeUIForPay.m_BuyItemId = (int)itemId;
         }
         else
         {
-            NoticeUI.Is_BuyCoinAndDiamond = false;
-            NoticeUI.m_BuyItemId = -1;
+            NoticeUIForPay.Is_BuyCoinAndDiamond = false;
+            NoticeUIForPay.m_BuyItemId = -1;
         }
         NoticeUIParam noticeParam = new NoticeUIParam(NoticePanelType.DoubleButton_Close, message);
         NoticeUIForPay.Show(onResult, noticeParam, "", "", 5000);
