@@ -166,11 +166,11 @@ public class ResurrectUI : MonoBehaviour {
 		}
         if (canResurrect)
         {
-            mInfo.btnContinue.gameObject.SetActive(false);
+            mInfo.btnContinue.gameObject.SetActive(true);
 
         }
         else {
-            mInfo.btnContinue.gameObject.SetActive(true);
+            mInfo.btnContinue.gameObject.SetActive(false);
 
         }
     }
