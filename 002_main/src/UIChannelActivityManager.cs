@@ -205,20 +205,25 @@ public class UIChannelActivityManager : MonoBehaviour
                 }
                 else
                 {
+                    int tries = 0;
                     do
                     {
                         if (www != null)
                         {
                             www.Dispose();
+                            yield return new WaitForSeconds(1f);
                         }
                         www = new WWW(LuckyWheelConfigDict[i].ImgUrl);
                         yield return www;
                     }
-                    while (www == null || (www != null && !string.IsNullOrEmpty(www.error)));
-                    var bytes = www.texture.EncodeToPNG();
-                    File.WriteAllBytes(ActivityImageCachePath + url, bytes);
+                    while (!string.IsNullOrEmpty(www.error) && ++tries < 3);
+                    if (string.IsNullOrEmpty(www.error))
+                    {
+                        var bytes = www.texture.EncodeToPNG();
+                        File.WriteAllBytes(ActivityImageCachePath + url, bytes);
+                    }
                 }
-                DownLoadedLuckyImageDict.Add(i, www.texture);
+                DownLoadedLuckyImageDict.Add(i, string.IsNullOrEmpty(www.error) ? www.texture : null);
                 www.Dispose();
             }
         }
