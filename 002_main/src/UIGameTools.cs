@@ -431,6 +431,9 @@ public class UIGameTools : MonoBehaviour
             case INDEX_HPRECOVERY:
                 type = UICurrencyType.Tools4_HpRecovery;
                 break;
+            case INDEX_YIJIBISHA:
+                type = UICurrencyType.Tools5_YijiBisha;
+                break;
         }
         float time = LTUIInterface.instance.getToolsUseTime(type);
         if (time != -1)
