@@ -127,15 +127,15 @@ public class NewYearActivityHelpPanel : MonoBehaviour {
 				{
 					if (result)
 					{
-						// Grants item 32, activates the pet and refreshes the skill icon only when
+						// Grants item 32; activates the pet and refreshes the skill icon only when
 						// a game model for pet 32 exists.
+						ItemManager.instance.AddItem(32, 1);
 						if (PetModelManager.SharedPetModelManager().HasPetGameModel(32))
 						{
-							ItemManager.instance.AddItem(32, 1);
 							ModelLevel_ReadDatas.self.Data_interface.getInterface().ActivePet(32);
 							ModelLevel_ReadDatas.self.Data_interface.getInterface().resetPetSKillIconOnly();
-							ActionAfterBuySuccess();
 						}
+						ActionAfterBuySuccess();
 					}
 				});
             }
