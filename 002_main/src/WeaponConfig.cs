@@ -431,7 +431,7 @@ public class WeaponConfig {
         {
             level = vo.maxLevel;
         }
-        if( !(vo.levelInfosIds.Count >(level - 1)))
+        if( level < 1 || !(vo.levelInfosIds.Count >(level - 1)))
         {
             return null;
         }
